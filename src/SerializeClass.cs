@@ -1,0 +1,38 @@
+using UnityEngine;
+using System;
+using System.IO;
+using System.Runtime.Serialization.Formatters.Binary;
+
+public class SerializeClass
+{
+    public static string SerializeObject<T>(T objectToSerialize)
+    {
+        BinaryFormatter ms = new BinaryFormatter();
+        MemoryStream stream = new MemoryStream();
+        try
+        {
+            ms.Serialize(stream, objectToSerialize);
+            stream.Position = 0;
+            return System.Convert.ToBase64String(stream.ToArray());
+        }
+        finally
+        {
+            stream.Close();
+        }
+    }
+
+    public static T DeserializeObject<T>(string str)
+    {
+        BinaryFormatter ms = new BinaryFormatter();
+        byte[] b = System.Convert.FromBase64String(str);
+        MemoryStream stream = new MemoryStream(b);
+        try
+        {
+            return (T)ms.Deserialize(stream);
+        }
+        finally
+        {
+            stream.Close();
+        }
+    }
+}

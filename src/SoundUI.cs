@@ -1,0 +1,16 @@
+using UnityEngine;
+using UnityEngine.UI;
+using System.Collections.Generic;
+
+/// <summary>
+/// Sound control widgets; each list is indexed by SOUNDOPTION, so rows must be found in that order.
+/// </summary>
+public class SoundUI
+{
+    public List<Button> MinusButton = new List<Button>();
+    public List<Button> PlusButton = new List<Button>();
+    public List<Button> MuteButton = new List<Button>();
+    public List<Image> CheckImg = new List<Image>();
+    public List<CoolTimeButton> CoolTime = new List<CoolTimeButton>();
+    public List<Text> CoolTimeText = new List<Text>();
+}
