@@ -125,7 +125,7 @@ public class CostumeUI : MonoBehaviour
             // shared loop counter.
             PLAYER.COSTUME TempCostume = (PLAYER.COSTUME)i;
             //=====================================Point를 통한 Upgrade 구조(V2)
-            if (TempCostume == PLAYER.COSTUME.DEFAULT)
+            if (TempCostume == PLAYER.COSTUME.NORMAL)
             {
                 // The default costume has its upgrade button hidden, but its listener is still
                 // added below.

@@ -363,11 +363,11 @@ public class DungeonManager : MonoBehaviour
 	{
 		if(Static.GetInstance.PlayerC.record.DungeonECount < GetDungeonEnterCountMax())
 		{
-			DateTime stime = Static.GetInstance.PlayerC.record.CheckTimes[(int)TIME_CHECK.DUNGEON];
+			DateTime stime = Static.GetInstance.PlayerC.record.CheckTimes[(int)UI.CHECKTIME.DUNGEON_ENTER];
 
 			if(Static.GetInstance.PlayerC.record.IsTimeCheck(stime) ==  true)
 			{
-				TimeSpan span = Static.GetInstance.GetNetworkManager().GetServerTime() - Static.GetInstance.PlayerC.record.CheckTimes[(int)TIME_CHECK.DUNGEON];
+				TimeSpan span = Static.GetInstance.GetNetworkManager().GetServerTime() - Static.GetInstance.PlayerC.record.CheckTimes[(int)UI.CHECKTIME.DUNGEON_ENTER];
 
 				int maxCount = GetDungeonEnterCountMax() - Static.GetInstance.PlayerC.record.DungeonECount;
 				// The +1 counts the entry due at the stored time itself; 40 minutes past it gives
@@ -383,7 +383,7 @@ public class DungeonManager : MonoBehaviour
 				// left as is.
 				if(Static.GetInstance.PlayerC.record.DungeonECount < GetDungeonEnterCountMax())
 				{
-					Static.GetInstance.PlayerC.record.CheckTimes[(int)TIME_CHECK.DUNGEON] = Static.GetInstance.GetNetworkManager().GetServerTime().AddMinutes(DUNGEON_MIN_TIME);
+					Static.GetInstance.PlayerC.record.CheckTimes[(int)UI.CHECKTIME.DUNGEON_ENTER] = Static.GetInstance.GetNetworkManager().GetServerTime().AddMinutes(DUNGEON_MIN_TIME);
 				}
 				
 				Static.GetInstance.GetUIManager().GetDungeonUI().ShowInnerPanelSet();
@@ -407,7 +407,7 @@ public class DungeonManager : MonoBehaviour
 		// no new time.
 		if(Static.GetInstance.PlayerC.record.DungeonECount == EnterMax)
 		{
-			Static.GetInstance.PlayerC.record.CheckTimes[(int)TIME_CHECK.DUNGEON] = Static.GetInstance.GetNetworkManager().GetServerTime().AddMinutes(DUNGEON_MIN_TIME);
+			Static.GetInstance.PlayerC.record.CheckTimes[(int)UI.CHECKTIME.DUNGEON_ENTER] = Static.GetInstance.GetNetworkManager().GetServerTime().AddMinutes(DUNGEON_MIN_TIME);
 		}
 
 		Static.GetInstance.PlayerC.record.DungeonECount -= 1;

@@ -428,7 +428,7 @@ public class DungeonUI : MonoBehaviour
     public void ShowTime()
     {
         Static.GetInstance.GetDungeonManger().CheckDungeonEnter();
-        System.DateTime Temp  = Static.GetInstance.PlayerC.record.CheckTimes[(int)RECORD_TIME.DB_ENTER];
+        System.DateTime Temp  = Static.GetInstance.PlayerC.record.CheckTimes[(int)UI.CHECKTIME.DUNGEON_ENTER];
 
         // When IsTimeCheck passes, a fixed text shows in place of the time left.
         if (Static.GetInstance.PlayerC.record.IsTimeCheck(Temp))

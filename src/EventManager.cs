@@ -95,7 +95,7 @@ public class EventManager : MonoBehaviour {
 			return false;	
 		}
 
-		int time  = Static.GetInstance.PlayerC.record.DailyDatas[(int)PlayerRecord.EDailyDatas.CONNECT_TIME];
+		int time  = Static.GetInstance.PlayerC.record.DailyDatas[(int)PlayerController.RecordInfo.EDailyDatas.CONNECT_TIME];
 		int value = ConnectEventContainer[index].time;
 
 		if (time < (value*60))

@@ -307,7 +307,7 @@ public class EventUI : MonoBehaviour {
 	public void ShowConnectEvent()
 	{
 		Dictionary<int,ConnectEventInfo> tempcon =Static.GetInstance.GetEventManager().ConnectEventContainer;
-		int time =Static.GetInstance.PlayerC.record.DailyDatas[(int)ETC.RECORD.Playtime];
+		int time =Static.GetInstance.PlayerC.record.DailyDatas[(int)PlayerController.RecordInfo.EDailyDatas.CONNECT_TIME];
 		// Seconds split into h:m:s; for example 3725 gives 01:02:05. Hours are not wrapped, so 100
 		// hours or more prints three digits.
 		int h =time / 3600;

@@ -108,7 +108,7 @@ public class FriendManager: MonoBehaviour
     /// </summary>
     public void SetFriendFunc()
     {
-        Static.GetInstance.PlayerC.info.FriendFun[(int)PLAYER.FRIEND_TYPE.BURTLER] = new PlayerController.FriendFun( () =>{
+        Static.GetInstance.PlayerC.info.FriendFun[(int)PLAYER.FRIEND_TYPE.BUTLER] = new PlayerController.FriendFun( () =>{
             Static.GetInstance.GetQuestManager().BurtlerQuestClear();
             return true;
         });

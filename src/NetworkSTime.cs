@@ -22,7 +22,9 @@ public class NetworkSTime : MonoBehaviour
         bool issucess = false;
 
         int index = UnityEngine.Random.Range(0, URLs.Length);
-        HttpWebRequest request = (HttpWebRequest)WebRequest.Create(URLs[index]);
+        // The SERVER_TIME_URL setting, when set, points the request at a time server on this machine.
+        string url = Environment.GetEnvironmentVariable("SERVER_TIME_URL") ?? URLs[index];
+        HttpWebRequest request = (HttpWebRequest)WebRequest.Create(url);
         request.Method = "GET";
         request.Proxy = null;
         ServicePointManager.ServerCertificateValidationCallback += new RemoteCertificateValidationCallback(ValidateServerCertificate);

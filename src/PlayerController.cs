@@ -51,7 +51,7 @@ public class PlayerController : MonoBehaviour
         internal int[] QuestLevels = new int[50];
         internal int[] Delays = new int[3];
         internal int[] FriendLevels = new int[5];
-        internal int[] GrowthLevels = new int[15];
+        internal int[] GrowthLevels = new int[16];
         internal int[] PlayerBuffs = new int[3];
         internal int[] FriendDelays = new int[5];
         internal bool[] FriendRunCheck = new bool[5];
@@ -63,6 +63,8 @@ public class PlayerController : MonoBehaviour
         internal int[] SoundValue = new int[2];
         internal bool[] SoundMute = new bool[2];
         internal int[] DailyDatas = new int[2];
+        // DailyDatas index: today's free ads, seconds played today
+        public enum EDailyDatas { FREE_ADS, CONNECT_TIME }
         internal bool[] ConnectEvents = new bool[6];
 
         // 저장된 타입 체크 
@@ -379,18 +381,18 @@ public class PlayerController : MonoBehaviour
     }
 
     /// <summary>
-    /// Only SPEED_UP has on/off handlers here; other buff slots stay null and are skipped. This
+    /// Only SPEED_BUFF has on/off handlers here; other buff slots stay null and are skipped. This
     /// re-applies the time scale from the saved buff timers, for example after loading.
     /// </summary>
     public void BuffSet()
     {
-        info.buffon[(int)PLAYER.BUFF.SPEED_UP] = delegate(){
+        info.buffon[(int)PLAYER.BUFF.SPEED_BUFF] = delegate(){
             // Doubles as the game speed: every timer scaled by Time.timeScale in this class runs
             // 2.2 times faster in game time while the buff lasts.
             Time.timeScale = 2.2f;
         };
 
-        info.buffoff[(int)PLAYER.BUFF.SPEED_UP] = delegate(){
+        info.buffoff[(int)PLAYER.BUFF.SPEED_BUFF] = delegate(){
             Time.timeScale = 1.0f;
         };
 
@@ -744,7 +746,7 @@ public class PlayerController : MonoBehaviour
     {
         float bv = 2.5f;
         float sillv = Static.GetInstance.GetSkillManager().GetSkillCriticalAddValue();
-        float addv = Static.GetInstance.GetDungeonManger().GetTreasureCriticalAddValue();
+        float addv = (float)Static.GetInstance.GetDungeonManger().GetTreasureCriticalAddValue();
 
         float Total = bv + sillv + addv;
         return Total;
@@ -823,7 +825,7 @@ public class PlayerController : MonoBehaviour
 
             if (arrow)
             {
-                arrow.Shot(FirePos.position + Vector3.up * pos_up);
+                arrow.Shot(FirePos.position + Vector3.up * pos_up, 0f);
                 PlayerHandAnim.SetTrigger("Fire");
             }
 
@@ -916,8 +918,8 @@ public class PlayerController : MonoBehaviour
         record.RecordGold.Init();
         record.BestAttack.Init();
 
-        Static.GetInstance.PlayerC.record.SoundValue[(int)SOUND_LIST.Player] = 10;
-        Static.GetInstance.PlayerC.record.SoundValue[(int)SOUND_LIST.Stage] = 10;
+        Static.GetInstance.PlayerC.record.SoundValue[(int)PLAYER.SOUNDOPTION.OTHER] = 10;
+        Static.GetInstance.PlayerC.record.SoundValue[(int)PLAYER.SOUNDOPTION.BGM] = 10;
 
         switch (Application.systemLanguage)
         {
@@ -987,8 +989,8 @@ public class PlayerController : MonoBehaviour
                 return;
             }
 
-            int SAttack = record.GrowthLevels[(int)PLAYER.GROWTH_TYPE.ATTACK_UP];
-            int SAttack2 = record.GrowthLevels[(int)PLAYER.GROWTH_TYPE.ATTACK_UP2];
+            int SAttack = record.GrowthLevels[(int)PLAYER.GROWTH_TYPE.POWER_UP];
+            int SAttack2 = record.GrowthLevels[(int)PLAYER.GROWTH_TYPE.PT_POWER_UP];
             
             if (Static.GetInstance.GetRegenManager().GetDungeonFlag())
             {

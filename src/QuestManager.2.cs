@@ -105,7 +105,7 @@ public class QuestManager : MonoBehaviour
         TempQuestGold.Add(Static.GetInstance.PlayerC.record.Gold.CurrentGValue);
         
         int NeedQLevel = GetNeedQuestLevel(index);
-        int GrowthQLevel = Static.GetInstance.PlayerC.record.GrowthLevels[(int)PLAYER.GROWTH_TYPE.BUTLER];
+        int GrowthQLevel = Static.GetInstance.PlayerC.record.GrowthLevels[(int)PLAYER.GROWTH_TYPE.BUTLER_TRAINING];
         if (NeedQLevel > GrowthQLevel)
             return false;
 
@@ -394,7 +394,7 @@ public class QuestManager : MonoBehaviour
 
                     // Above the lowest letter grade, the value is shifted down one grade and
                     // multiplied by 5 before it is added to the store.
-                    if (gvalue.grade > ETC.GRATEVALUE_GRADE.LETTER_A)
+                    if (gvalue.grade > ETC.GRATEVALUE_GRADE.A)
                     {
                         gvalue.value *= 5;
                         gvalue.grade -= 1;
@@ -419,9 +419,9 @@ public class QuestManager : MonoBehaviour
 
     public float GetQuestLevelAddGoldPer()
     {
-        int quest_level = Static.GetInstance.PlayerC.record.GrowthLevels[(int)PLAYER.GROWTH_TYPE.BUTLER];
+        int quest_level = Static.GetInstance.PlayerC.record.GrowthLevels[(int)PLAYER.GROWTH_TYPE.BUTLER_TRAINING];
         
-        // The log is recomputed only when the BUTLER level changes, and the result is floored at
+        // The log is recomputed only when the BUTLER_TRAINING level changes, and the result is floored at
         // 1. For example, level 100 gives log base 2.5 of 100, about 5.03, minus 4 = 1.03.
         if(before_quest_level != quest_level)
         {

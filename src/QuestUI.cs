@@ -328,9 +328,9 @@ public class QuestUI : MonoBehaviour {
             if (i < QuestInfoCon.quest_needlevel.Count) {
 	            int iNeedQuestLev = Static.GetInstance.GetQuestManager().GetNeedQuestLevel(i);
 	            if(iNeedQuestLev > 0) {
-					// The needed level is compared with the QUEST_UP growth level, red while not
+					// The needed level is compared with the BUTLER_TRAINING growth level, red while not
 					// yet met.
-					int iGrowthLev = Static.GetInstance.PlayerC.record.GrowthLevels[(int)PLAYER.GROWTH_TYPE.QUEST_UP];
+					int iGrowthLev = Static.GetInstance.PlayerC.record.GrowthLevels[(int)PLAYER.GROWTH_TYPE.BUTLER_TRAINING];
 
 					if(iNeedQuestLev <= iGrowthLev) {
 						QuestInfoCon.quest_needlevel[i].color = Color.white;

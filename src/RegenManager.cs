@@ -365,8 +365,8 @@ public class RegenManager : MonoBehaviour
         // longer.
         yield return new WaitForSeconds(0.5f * Time.timeScale);
 
-        if (Static.GetInstance.PlayerC.record.FriendLevels[(int)OBJ.FRIEND.WARLOCK] > 0)
-            Static.GetInstance.PlayerC.info.FriendFun[(int)OBJ.FRIEND.WARLOCK]();
+        if (Static.GetInstance.PlayerC.record.FriendLevels[(int)PLAYER.FRIEND_TYPE.WARLOCK] > 0)
+            Static.GetInstance.PlayerC.info.FriendFun[(int)PLAYER.FRIEND_TYPE.WARLOCK]();
     }
 
     public int GetInnerIndex()

@@ -11,7 +11,7 @@ public class StoreGV {
 	/// Each slot holds three decimal digits of one grade, index 0 being the lowest; for example,
 	/// 1,234,567 is stored as [567, 234, 1].
 	/// </summary>
-	public int[] GValues = new int[(int)ETC.GRATEVALUE_GRADE.GRADE_END];
+	public int[] GValues = new int[(int)ETC.GRATEVALUE_GRADE.MAX];
 	
 	
 	public StoreGV()
@@ -20,7 +20,7 @@ public class StoreGV {
 		
 	public void Init()
 	{
-		for (int i = 0; i < (int)ETC.GRATEVALUE_GRADE.GRADE_END; i++)
+		for (int i = 0; i < (int)ETC.GRATEVALUE_GRADE.MAX; i++)
 		{
 			GValues[i] = 0;
 		}
@@ -52,10 +52,10 @@ public class StoreGV {
 		
 		// Carrying starts at the lowest slot touched and moves upward, so a carry into the next
 		// slot can carry again; the top slot never carries and may exceed 999.
-		for (int i = EndIndex; i < (int)ETC.GRATEVALUE_GRADE.GRADE_END; i++)
+		for (int i = EndIndex; i < (int)ETC.GRATEVALUE_GRADE.MAX; i++)
 		{
 			int Carry = i + 1;
-			if (GValues[i] >= 1000 && Carry < (int)ETC.GRATEVALUE_GRADE.GRADE_END)
+			if (GValues[i] >= 1000 && Carry < (int)ETC.GRATEVALUE_GRADE.MAX)
 			{
 				int CarryCheck = GValues[i] / 1000;
 				GValues[i] = GValues[i] % 1000;
@@ -90,11 +90,11 @@ public class StoreGV {
 			StartIndex = iManipu - 1;
 		}
 
-		for (int i = StartIndex; i < (int)ETC.GRATEVALUE_GRADE.GRADE_END; i++)
+		for (int i = StartIndex; i < (int)ETC.GRATEVALUE_GRADE.MAX; i++)
 		{
 			
 			int Carry = i + 1;
-			if (GValues[i] < 0 && Carry < (int)ETC.GRATEVALUE_GRADE.GRADE_END)
+			if (GValues[i] < 0 && Carry < (int)ETC.GRATEVALUE_GRADE.MAX)
 			{
 				// A slot between -999 and -1 borrows one from the next slot, and if that slot then
 				// becomes 0 it borrows again from the one above.
@@ -110,7 +110,7 @@ public class StoreGV {
 						if (GValues[Carry] == 0)
 						{
 							int MinCarry = Carry + 1;
-							if (MinCarry < (int)ETC.GRATEVALUE_GRADE.GRADE_END && GValues[MinCarry] >= 1)
+							if (MinCarry < (int)ETC.GRATEVALUE_GRADE.MAX && GValues[MinCarry] >= 1)
 							{
 								GValues[MinCarry] -= 1;
 								GValues[Carry] += 1000;
@@ -142,7 +142,7 @@ public class StoreGV {
 	/// </summary>
 	public void ViewCheck()
 	{
-		for (int i = (int)ETC.GRATEVALUE_GRADE.GRADE_END - 1; i >= 0; i--)
+		for (int i = (int)ETC.GRATEVALUE_GRADE.MAX - 1; i >= 0; i--)
 		{		
 			if (i == 0)
 			{
@@ -195,18 +195,18 @@ public class GreateValue : object
 	}
 	/// <summary>
 	/// Normalises value below 1000 by dividing it and raising the grade; the grade never goes past
-	/// GRADE_END - 1.
+	/// MAX - 1.
 	/// </summary>
 	protected void MakeData()
 	{
-		if (grade >= ETC.GRATEVALUE_GRADE.GRADE_END - 1)
+		if (grade >= ETC.GRATEVALUE_GRADE.MAX - 1)
 			return;
 			
 		while (value >= 1000)
 		{
 			value /= 1000;
 			grade = grade + 1;
-			if (grade >= ETC.GRATEVALUE_GRADE.GRADE_END - 1)
+			if (grade >= ETC.GRATEVALUE_GRADE.MAX - 1)
 				break;
 		}
 	}
@@ -247,7 +247,7 @@ public class GreateValue : object
 		// exactly 1 is also moved down, so 1 becomes 1000 a grade lower.
 		while (rValue >= 1000)
 		{
-			if (rGrade >= ETC.GRATEVALUE_GRADE.GRADE_END)
+			if (rGrade >= ETC.GRATEVALUE_GRADE.MAX)
 				break;
 			rValue /= 1000;
 			rGrade = rGrade + 1;

@@ -133,11 +133,11 @@ public class StoreManager : MonoBehaviour {
         StoreInfo buy_item = StoreItemContainer[item_type];
         switch(item_type) {
             // Ad items are gated by a per-item cooldown time stored in the player record.
-            case STORE_ITEM.AD_JEWEL : if(Static.GetInstance.PlayerC.record.IsTimeCheck(Static.GetInstance.PlayerC.record.CheckTimes[(int)STORE.ITEM_CHECK_TIME.JEWEL])) {
+            case STORE_ITEM.AD_JEWEL : if(Static.GetInstance.PlayerC.record.IsTimeCheck(Static.GetInstance.PlayerC.record.CheckTimes[(int)UI.CHECKTIME.ADS_JEWEL])) {
                     Static.GetInstance.GetUnityAds().ADRun(true, Static.GetInstance.GetUnityAds().OnAdsShowResultStoreItemJewel );
                     bBuy = true;
                 }   break;
-            case STORE_ITEM.AD_GOLD : if(Static.GetInstance.PlayerC.record.IsTimeCheck(Static.GetInstance.PlayerC.record.CheckTimes[(int)STORE.ITEM_CHECK_TIME.GOLD])) {
+            case STORE_ITEM.AD_GOLD : if(Static.GetInstance.PlayerC.record.IsTimeCheck(Static.GetInstance.PlayerC.record.CheckTimes[(int)UI.CHECKTIME.ADS_GOLD])) {
                     // Paying players always go to Unity Ads; others use Admob unless they are
                     // flagged non-Admob or Admob has failed more than four times.
                     if( Static.GetInstance.PlayerC.record.bPayment ) { // 애드몹 보상도 유니티 애즈로 먼저
@@ -154,12 +154,12 @@ public class StoreManager : MonoBehaviour {
                     bBuy = true;
                 }   break;
 
-            case STORE_ITEM.AD_SPEEDBUFF : if(Static.GetInstance.PlayerC.record.IsTimeCheck(Static.GetInstance.PlayerC.record.CheckTimes[(int)STORE.ITEM_CHECK_TIME.SPEED]))
+            case STORE_ITEM.AD_SPEEDBUFF : if(Static.GetInstance.PlayerC.record.IsTimeCheck(Static.GetInstance.PlayerC.record.CheckTimes[(int)UI.CHECKTIME.ADS_SPEED]))
                 {
                     Static.GetInstance.GetUnityAds().ADRun(true, Static.GetInstance.GetUnityAds().OnAdsShowResultStoreItemSpeedBuff );
                     bBuy = true;
                 }   break;
-            case STORE_ITEM.AD_ATTACKBUFF : if(Static.GetInstance.PlayerC.record.IsTimeCheck(Static.GetInstance.PlayerC.record.CheckTimes[(int)STORE.ITEM_CHECK_TIME.ATTACK]))
+            case STORE_ITEM.AD_ATTACKBUFF : if(Static.GetInstance.PlayerC.record.IsTimeCheck(Static.GetInstance.PlayerC.record.CheckTimes[(int)UI.CHECKTIME.ADS_POWER]))
                 {
                     Static.GetInstance.GetUnityAds().ADRun(true, Static.GetInstance.GetUnityAds().OnAdsShowResultStoreItemAttackBuff );
                     bBuy = true;

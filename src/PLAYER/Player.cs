@@ -71,7 +71,7 @@ namespace PLAYER
     }
 
     /// <summary>
-    /// MAX is 15 here; each TRAINING entry's value depends on its position.
+    /// MAX is 16 here; each TRAINING entry's value depends on its position.
     /// </summary>
     public enum GROWTH_TYPE
     {
@@ -90,6 +90,29 @@ namespace PLAYER
         MAGICIAN_TRAINING,
         PRIEST_TRAINING,
         WARLOCK_TRAINING,
+        ETERNAL,
         MAX
     }
+
+    /// <summary>
+    /// Index of record.PlayerBuffs; the priest's random buff picks 1 or 2, never SPEED_BUFF.
+    /// </summary>
+    public enum BUFF { SPEED_BUFF, ATTACK_BUFF, CRITICAL_BUFF }
+
+    /// <summary>
+    /// Index of record.Delays (ticks left before the next shot).
+    /// </summary>
+    public enum DELAY { FIRE, CLICK_FIRE }
+
+    /// <summary>
+    /// The companions in FriendLevels/FriendDelays order; the warlock (4) is run by RegenManager.
+    /// </summary>
+    public enum FRIEND_TYPE { BUTLER, MONK, MAGICIAN, PRIEST, WARLOCK }
+
+    /// <summary>
+    /// The costumes in CostumeLevels order, also the row order of the COSTUME table.
+    /// </summary>
+    public enum COSTUME { NORMAL, FROG, SKELETON, ARCHERY, GENERAL, ELF, RAP, MANSOUR, MARINE, DEVIL, BEE, MAGICIAN }
+
+    public enum DATA { MAX_QUEST_COUNT = 50 }
 }

@@ -8,6 +8,7 @@ namespace UI
 {
     public enum EVENTPANEL
     {
+        NONE = -1,
         CONNECT,
         COUPON,
         MAX
