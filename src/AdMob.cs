@@ -14,7 +14,7 @@ public class AdMob : MonoBehaviour
     // The plugin's events may come from another thread, so the reward is paid in Update.
     bool bReward = false;
 
-    void Start()
+    void Awake()
     {
         //ID 등록
         MobileAds.Initialize("YOUR_ADMOB_APP_ID");

@@ -112,7 +112,7 @@ namespace PLAYER
     /// <summary>
     /// The costumes in CostumeLevels order, also the row order of the COSTUME table.
     /// </summary>
-    public enum COSTUME { NORMAL, FROG, SKELETON, ARCHERY, GENERAL, ELF, RAP, MANSOUR, MARINE, DEVIL, BEE, MAGICIAN }
+    public enum COSTUME { NORMAL, FROG, SKELETON, ARCHERY, GENERAL, ELF, RAP, MANSOUR, MARINE, DEVIL, BEE, MAGICIAN, MAX }
 
     public enum DATA { MAX_QUEST_COUNT = 50 }
 }

@@ -1,7 +1,7 @@
 // Stand-in for the Google Mobile Ads types (GoogleMobileAds.Api) that the game's AdMob wrapper and
-// src/GoogleMobileAds use (the enums AdPosition, Gender, NativeAdType are src's own). An ad loads at once
-// (OnAdLoaded), unless a test sets MobileAds.NoFill, then OnAdFailedToLoad; Show of a loaded ad opens and closes
-// it at once, and a rewarded video also starts and pays its reward (OnAdRewarded) before it closes.
+// src/GoogleMobileAds use (the enums AdPosition, Gender, NativeAdType are src's own). LoadAd loads an ad at once,
+// unless a test sets MobileAds.NoFill (then nothing loads); Show of a loaded ad logs it and closes it at once
+// (OnAdClosed), and a rewarded video pays its reward (OnAdRewarded) before it closes.
 using System;
 using UnityEngine;
 
@@ -9,27 +9,20 @@ namespace GoogleMobileAds.Api
 {
 	public static class MobileAds
 	{
-		/// <summary>Test switch: true makes every LoadAd fail with "No fill".</summary>
+		/// <summary>Test switch: true means no ad loads (no fill).</summary>
 		public static bool NoFill;
 		public static void Initialize(string appId) { }
 	}
 
 	public class AdRequest
 	{
-		public const string TestDeviceSimulator = "SIMULATOR";
-
 		public class Builder
 		{
-			public Builder AddTestDevice(string deviceId) { return this; }
 			public AdRequest Build() { return new AdRequest(); }
 		}
 	}
 
-	public class AdFailedToLoadEventArgs : EventArgs
-	{
-		public string Message { get; set; }
-	}
-
+	public class AdFailedToLoadEventArgs : EventArgs { }
 	public class CustomNativeEventArgs : EventArgs { }
 
 	public class Reward : EventArgs
@@ -38,26 +31,19 @@ namespace GoogleMobileAds.Api
 		public double Amount { get; set; }
 	}
 
-	// What both ad kinds share: loading and the events of a load and a show.
+	// What both ad kinds share: loading, and a show that ends at once.
 	public abstract class Ad
 	{
-		protected bool loaded;
-		public event EventHandler<EventArgs> OnAdLoaded, OnAdOpening, OnAdClosed, OnAdLeavingApplication;
-		public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
+		bool loaded;
+		public event EventHandler<EventArgs> OnAdClosed;
 
-		protected void Load()
-		{
-			loaded = !MobileAds.NoFill;
-			if (loaded) { if (OnAdLoaded != null) OnAdLoaded(this, EventArgs.Empty); }
-			else if (OnAdFailedToLoad != null) OnAdFailedToLoad(this, new AdFailedToLoadEventArgs { Message = "No fill" });
-		}
+		protected void Load() { loaded = !MobileAds.NoFill; }
 
 		protected bool Open(string what)
 		{
 			if (!loaded) return false;
 			loaded = false;
 			Debug.Log("AdMob: " + what + " shown");
-			if (OnAdOpening != null) OnAdOpening(this, EventArgs.Empty);
 			return true;
 		}
 
@@ -77,7 +63,6 @@ namespace GoogleMobileAds.Api
 	public class RewardBasedVideoAd : Ad
 	{
 		public static RewardBasedVideoAd Instance { get; } = new RewardBasedVideoAd();
-		public event EventHandler<EventArgs> OnAdStarted;
 		public event EventHandler<Reward> OnAdRewarded;
 
 		RewardBasedVideoAd() { }
@@ -86,7 +71,6 @@ namespace GoogleMobileAds.Api
 		public void Show()
 		{
 			if (!Open("rewarded video")) return;
-			if (OnAdStarted != null) OnAdStarted(this, EventArgs.Empty);
 			if (OnAdRewarded != null) OnAdRewarded(this, new Reward { Type = "Reward", Amount = 1 });
 			Close();
 		}

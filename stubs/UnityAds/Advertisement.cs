@@ -3,7 +3,7 @@
 // ShowResult.Finished.
 namespace UnityEngine.Advertisements
 {
-	public enum ShowResult { Failed, Skipped, Finished }
+	public enum ShowResult { Skipped, Finished }
 
 	public class ShowOptions
 	{

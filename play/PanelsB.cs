@@ -1,0 +1,170 @@
+// The main scene's skill, stat, ranking (options), costume, event and dungeon panels, built in code:
+// each one holds the named rows and widgets that its UI class finds, in the order it indexes them.
+using UnityEngine;
+using UnityEngine.UI;
+
+public static partial class Scene
+{
+	// Dungeon rows: one per BOSS row of the dungeon table (8, one per treasure).
+	const int DungeonRowsB = 8;
+
+	// A button with a child text: the label its UI class writes or the player reads.
+	static Button ButtonB(string name, Transform parent, string label = "", string textName = "Text")
+	{
+		Button b = Build.Button(name, parent);
+		Build.Text(textName, b.transform, label);
+		return b;
+	}
+
+	// Two tab buttons named PanelButton, each with a text, as the panels with inner tabs index them.
+	static GameObject TabsB(string name, Transform parent)
+	{
+		GameObject obj = Build.Obj(name, parent);
+		ButtonB("PanelButton", obj.transform);
+		ButtonB("PanelButton", obj.transform);
+		return obj;
+	}
+
+	static GameObject SkillPanel(Transform parent)
+	{
+		GameObject panel = Build.Obj("SkillPanel", parent);
+		SkillUI ui = panel.AddComponent<SkillUI>();
+		GameObject list = Build.Obj("List", panel.transform);
+		for (int i = 0; i < (int)SKILL.TYPE.MAX; i++)
+		{
+			Transform row = Build.Image("SkillLine", list.transform).transform;
+			Build.Image("SkillImg", row);
+			foreach (string n in new[] { "SkillName", "SkillAbility", "SkillStat", "SkillLevel", "SkillStage" })
+				Build.Text(n, row);
+			ButtonB("SkillButton", row, "", "UpgradePointText");
+		}
+		ui.SkillPanel = panel;
+		ui.ListRect = list.GetComponent<RectTransform>();
+		return panel;
+	}
+
+	static GameObject StatPanel(Transform parent)
+	{
+		GameObject panel = Build.Obj("StatPanel", parent);
+		StatUI ui = panel.AddComponent<StatUI>();
+		for (int i = 0; i < (int)UI.STAT_TEXT.MAX; i++)
+		{
+			Transform row = Build.Obj("StatLine", panel.transform).transform;
+			Build.Text("StatStaticText", row);
+			Build.Text("DynamicText", row);
+		}
+		ui.StatPanel = panel;
+		return panel;
+	}
+
+	static GameObject RankingPanel(Transform parent)
+	{
+		GameObject panel = Build.Obj("RankingPanel", parent);
+		RankingUI ui = panel.AddComponent<RankingUI>();
+		Transform p = panel.transform;
+		Build.Text("GoogleExplainText", p);
+		Build.Text("DynamicText", p);
+		ButtonB("Login", p);
+		ButtonB("RankButton", p, "Rank");
+		ButtonB("SaveButton", p);
+		ButtonB("LoadButton", p);
+		ButtonB("KoreanButton", p, "한국어");
+		ButtonB("EnglishButton", p, "English");
+		// One sound row per PLAYER.SOUNDOPTION, in that order.
+		for (int i = 0; i < (int)PLAYER.SOUNDOPTION.MAX; i++)
+		{
+			Transform row = Build.Obj(((PLAYER.SOUNDOPTION)i).ToString(), p).transform;
+			ButtonB("MinusButton", row, "-");
+			Transform back = Build.Image("BackBar", row).transform;
+			Build.Image("FrontBar", back).gameObject.AddComponent<CoolTimeButton>();
+			Build.Text("BarText", row);
+			ButtonB("PlusButton", row, "+");
+			Build.Image("MuteImage", Build.Button("MuteButton", row).transform);
+		}
+		ui.RankPanel = panel;
+		return panel;
+	}
+
+	static GameObject CostumePanel(Transform parent)
+	{
+		GameObject panel = Build.Obj("CostumePanel", parent);
+		CostumeUI ui = panel.AddComponent<CostumeUI>();
+		GameObject list = Build.Obj("List", panel.transform);
+		for (int i = 0; i < (int)PLAYER.COSTUME.MAX; i++)
+		{
+			Transform row = Build.Image("CostumeLine", list.transform).transform;
+			Build.Image("CostumeImg", row);
+			foreach (string n in new[] { "CostumeName", "CostumeStage", "CostumeStat" })
+				Build.Text(n, row);
+			Transform buy = ButtonB("CostumeButton", row, "", "UpgradePointText").transform;
+			Build.Image("UpgradePoint", buy);
+			ButtonB("EquipButton", row, "", "EquipText");
+		}
+		ui.CostumePanel = panel;
+		ui.ListRect = list.GetComponent<RectTransform>();
+		return panel;
+	}
+
+	static GameObject EventPanel(Transform parent)
+	{
+		GameObject panel = Build.Obj("EventPanel", parent);
+		EventUI ui = panel.AddComponent<EventUI>();
+		Transform p = panel.transform;
+		ui.EventButtonObj = TabsB("EventButtonObj", p);
+		ui.StaticPlayTime = Build.Text("StaticPlayTime", p);
+		ui.PlayTime = Build.Text("PlayTime", p);
+		// EventPanels in UI.EVENTPANEL order: the connect rewards (one row per ConnectEvents slot), the coupon.
+		GameObject connect = Build.Obj("ConnectPanel", p);
+		for (int i = 0; i < 6; i++)
+		{
+			Transform row = Build.Obj("ConnectEventLine", connect.transform).transform;
+			Build.Image("ConnectEventImg", row);
+			Build.Text("ConnectEventName", row);
+			Build.Text("ConnectEventExplain", row);
+			ButtonB("ConnectEventButton", row);
+			Build.Text("ConnectEventComplete", row, "Complete").gameObject.SetActive(false);
+		}
+		GameObject coupon = Build.Obj("CouponPanel", p, false);
+		Build.Text("CouponText", Build.Image("CouponInput", coupon.transform).transform);
+		ButtonB("OKButton", coupon.transform, "OK");
+		ui.EventPanels = new[] { connect, coupon };
+		ui.EventPanel = panel;
+		return panel;
+	}
+
+	static GameObject DungeonPanel(Transform parent)
+	{
+		GameObject panel = Build.Obj("DungeonPanel", parent);
+		DungeonUI ui = panel.AddComponent<DungeonUI>();
+		Transform p = panel.transform;
+		GameObject top = TabsB("DungeonButtonObj", p);
+		foreach (string n in new[] { "EnterText", "EnterTimeText", "SkullText" })
+			Build.Text(n, top.transform);
+		ScrollRect scroll = Build.Comp<ScrollRect>("Scroll", p);
+		// DungeonPanels in UI.DUNGEONPANEL order: the dungeon list, the treasure list (one row per PLAYER.TREASURE).
+		GameObject dungeons = Build.Obj("DungeonList", scroll.transform);
+		for (int i = 0; i < DungeonRowsB; i++)
+		{
+			Transform row = Build.Obj("DungeonLine", dungeons.transform).transform;
+			Build.Image("DungeonImg", row);
+			foreach (string n in new[] { "DungeonName", "DungeonExplain", "DungeonPoint" })
+				Build.Text(n, row);
+			ButtonB("DungeonButton", row, "", "EnterText");
+			Build.Image("OffImg", row);
+		}
+		GameObject treasures = Build.Obj("TreasureList", scroll.transform, false);
+		for (int i = 0; i < (int)PLAYER.TREASURE.MAX; i++)
+		{
+			Transform row = Build.Obj("TreasureLine", treasures.transform).transform;
+			Build.Image("TreasureImg", row);
+			foreach (string n in new[] { "TreasureName", "TreasureExplain", "TreasureLevel", "TreasureValue", "TreasureNeed" })
+				Build.Text(n, row);
+			ButtonB("TreasureButton", row, "", "UpgradeSkullText");
+			Build.Image("OffImg", row);
+		}
+		ui.DungeonButtonObj = top;
+		ui.DungeonPanels = new[] { dungeons, treasures };
+		ui.scroll_rect = scroll;
+		return panel;
+	}
+}

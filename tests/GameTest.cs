@@ -1,0 +1,71 @@
+// What every test shares: a new save folder, the main scene built as the start builds it, typed commands.
+using System;
+using System.Diagnostics;
+using System.Globalization;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public abstract class GameTest : IDisposable
+{
+	protected readonly string SaveDir = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+	Process timeServer;
+
+	protected GameTest() : this("ko-KR") { }
+
+	protected GameTest(string culture)
+	{
+		Directory.CreateDirectory(SaveDir);
+		Environment.SetEnvironmentVariable("GAME_SAVE_DIR", SaveDir);
+		Environment.SetEnvironmentVariable("SERVER_TIME_URL", null);
+		CultureInfo.DefaultThreadCurrentUICulture = CultureInfo.CurrentUICulture = new CultureInfo(culture);
+	}
+
+	// A start as `dotnet run --project play` makes it: the scene, a few frames, the start screen.
+	protected static void Launch()
+	{
+		Scene.Load();
+		for (int i = 0; i < 5; i++) Engine.Frame();
+	}
+
+	// A start that goes past the start screen.
+	protected static void Play()
+	{
+		Launch();
+		Do("click StartButton");
+	}
+
+	protected static string Do(string command) => Commands.Run(command);
+
+	protected static Static Game => Static.GetInstance;
+	protected static PlayerController Player => Static.GetInstance.PlayerC;
+
+	// A web server on this machine whose answers carry a real Date header, named by SERVER_TIME_URL.
+	protected void StartTimeServer()
+	{
+		var l = new TcpListener(IPAddress.Loopback, 0);
+		l.Start();
+		int port = ((IPEndPoint)l.LocalEndpoint).Port;
+		l.Stop();
+		timeServer = Process.Start(new ProcessStartInfo("python3", $"-m http.server --bind 127.0.0.1 {port}")
+			{ WorkingDirectory = SaveDir, RedirectStandardError = true, RedirectStandardOutput = true });
+		string url = $"http://127.0.0.1:{port}/";
+		for (int i = 0; i < 100; i++)
+		{
+			try { using var c = new TcpClient("127.0.0.1", port); break; }
+			catch (SocketException) { System.Threading.Thread.Sleep(50); }
+		}
+		Environment.SetEnvironmentVariable("SERVER_TIME_URL", url);
+	}
+
+	public void Dispose()
+	{
+		Environment.SetEnvironmentVariable("SERVER_TIME_URL", null);
+		if (timeServer != null) { timeServer.Kill(); timeServer.Dispose(); }
+		try { Directory.Delete(SaveDir, true); } catch (IOException) { }
+	}
+}
