@@ -87,7 +87,7 @@ public static class Commands
 		string path = arg;
 		if (a.Length > 1 && int.TryParse(a[^1], out int m)) { n = m; path = string.Join(" ", a, 0, a.Length - 1); }
 		if (path == "") return "usage: click PATH [N]";
-		var hits = All<Transform>().Where(t => t.gameObject.activeInHierarchy && EndsWith(t, path)
+		var hits = All<Transform>().Where(t => t.gameObject.activeInHierarchy && EndsWith(t, path) && !Covered(t)
 			&& (t.GetComponent<Button>() is Button b ? b.interactable : Handlers(t).Any())).ToList();
 		if (hits.Count < n || n < 1) return $"no button {path}";
 		Transform hit = hits[n - 1];
@@ -101,6 +101,20 @@ public static class Commands
 		}
 		Engine.Frame();
 		return $"clicked {PathOf(hit)}";
+	}
+
+	// A row's lock image (OffImg), drawn over the row after the button, takes the touch first.
+	static bool Covered(Transform t)
+	{
+		Transform p = t.parent;
+		bool after = false;
+		for (int i = 0; p != null && i < p.childCount; i++)
+		{
+			Transform c = p.GetChild(i);
+			if (after && c.name == "OffImg" && c.gameObject.activeSelf) return true;
+			after |= c == t;
+		}
+		return false;
 	}
 
 	static IEnumerable<MonoBehaviour> Handlers(Transform t) =>

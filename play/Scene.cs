@@ -132,7 +132,7 @@ public static partial class Scene
 		PlayerController p = Build.Comp<PlayerController>(name, parent);
 		p.transform.position = new Vector3(-2f, -1f, 0f);
 		p.bCopy = copy;
-		p.info.BaseFireDelay = 100;
+		p.info.BaseFireDelay = 99;	// odd: the copy shares the fire delay with the archer and fires on the other parity
 		p.info.MinFireDelay = 20;
 		p.info.BaseCriticalPer = 50;
 		p.info.AttackRange = 3f;
@@ -153,7 +153,7 @@ public static partial class Scene
 		FriendManager fm = Service<FriendManager>(root);
 		// The figures stand in the world and the cooldown bars on the screen, whatever panel is open.
 		FriendUI fu = UIMgr.Panels[(int)UI.PANEL.FRIEND].GetComponentInChildren<FriendUI>(true);
-		if (fu.FriendBar != null) fu.FriendBar.transform.SetParent(UIMgr.transform, false);
+		if (fu.FriendBar != null) fu.FriendBar.transform.SetParent(UIMgr.UpperObj.transform, false);
 		if (fu.FriendObj == null) fu.FriendObj = Build.Obj("FriendObj", world);
 		Transform figs = fu.FriendObj.transform;
 		figs.SetParent(world, false);

@@ -58,7 +58,6 @@ public class EnemyController : MonoBehaviour
 
     void Start()
     {
-        StartCoroutine(AiProcess());
     }
 
     void OnEnable()

@@ -14,6 +14,8 @@ public abstract class GameTest : IDisposable
 {
 	protected readonly string SaveDir = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
 	Process timeServer;
+	// Without a time server the game asks web sites that this machine can't reach; the tests ask a closed local port.
+	const string NoTimeServer = "http://127.0.0.1:1/";
 
 	protected GameTest() : this("ko-KR") { }
 
@@ -21,7 +23,7 @@ public abstract class GameTest : IDisposable
 	{
 		Directory.CreateDirectory(SaveDir);
 		Environment.SetEnvironmentVariable("GAME_SAVE_DIR", SaveDir);
-		Environment.SetEnvironmentVariable("SERVER_TIME_URL", null);
+		Environment.SetEnvironmentVariable("SERVER_TIME_URL", NoTimeServer);
 		CultureInfo.DefaultThreadCurrentUICulture = CultureInfo.CurrentUICulture = new CultureInfo(culture);
 	}
 
@@ -64,7 +66,7 @@ public abstract class GameTest : IDisposable
 
 	public void Dispose()
 	{
-		Environment.SetEnvironmentVariable("SERVER_TIME_URL", null);
+		Environment.SetEnvironmentVariable("SERVER_TIME_URL", NoTimeServer);
 		if (timeServer != null) { timeServer.Kill(); timeServer.Dispose(); }
 		try { Directory.Delete(SaveDir, true); } catch (IOException) { }
 	}

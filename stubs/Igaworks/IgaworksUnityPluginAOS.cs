@@ -1,5 +1,5 @@
-// Stand-in for the IGAWorks Android plugin (IgaworksUnityAOS: sessions, user id, Adpopcorn offer-wall): opening the
-// offer-wall logs it and closes it at once with nothing earned, then calls OnClosedOfferwallPage (once the
+// Stand-in for the IGAWorks Android plugin (IgaworksUnityAOS: sessions, user id, Adpopcorn offer-wall): session starts
+// and ends are logged; opening the offer-wall logs it and closes it at once with nothing earned, then calls OnClosedOfferwallPage (once the
 // offer-wall listener is set). Rewards are only those a test queues with AddPendingRewardForTest:
 // getClientPendingRewardItems hands each to OnGetRewardInfo (once the reward listener is set), and
 // didGiveRewardItem answers OnDidGiveRewardItemRequestResult with true once per queued reward key, false otherwise.
@@ -29,8 +29,8 @@ namespace IgaworksUnityAOS
 
 		public static class Common
 		{
-			public static void startSession() { }
-			public static void endSession() { }
+			public static void startSession() { Debug.Log("Igaworks: session started"); }
+			public static void endSession() { Debug.Log("Igaworks: session ended"); }
 			public static void setUserId(string id) { userId = id; }
 		}
 
