@@ -43,8 +43,6 @@ public class BattleTests : GameTest
 	}
 
 	// A field of the record that the game keeps internal.
-	static T Rec<T>(string field) => (T)typeof(PlayerController.RecordInfo)
-		.GetField(field, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(Player.record);
 
 	static string HpText => Enemy.UIInfo.GetComponentInChildren<Text>().text;
 	static float HpBar => Enemy.UIInfo.GetComponentInChildren<CoolTimeButton>().GetComponent<Image>().fillAmount;
@@ -57,8 +55,8 @@ public class BattleTests : GameTest
 		Assert.Equal("11", Line("UpperObj/GoldText"));
 		Assert.Equal("50000", Line("UpperObj/PointText"));
 		Assert.Equal("1000", Line("UpperObj/JewelText"));
-		Assert.Equal(Rec<StoreGV>("Attack").ToString(), Line("UpperObj/AttackText"));
-		Assert.Equal(1, Rec<int[]>("WeaponLevels")[0]);
+		Assert.Equal(Player.record.Attack.ToString(), Line("UpperObj/AttackText"));
+		Assert.Equal(1, Player.record.WeaponLevels[0]);
 		Assert.True(Until(() => Line("UpperObj/StageText") != null, 5));
 		Assert.Equal("스테이지 1 | (1/4)", Line("UpperObj/StageText"));
 	}
@@ -91,7 +89,7 @@ public class BattleTests : GameTest
 			Assert.Equal((Regen.GetStageEnemyInfo(stage).Hp * times).ToString(), HpText);
 			long p = Player.record.Point;
 			int j = Player.record.Jewel;
-			Rec<StoreGV>("Attack").Add(Regen.GetStageEnemyInfo(stage).Hp * 100f);
+			Player.record.Attack.Add(Regen.GetStageEnemyInfo(stage).Hp * 100f);
 			Assert.True(Until(() => Player.record.CurrentStage == stage + 1, 20));
 			Assert.Equal(p + point, Player.record.Point);
 			Assert.Equal(j + jewel, Player.record.Jewel);
@@ -134,7 +132,7 @@ public class BattleTests : GameTest
 	}
 
 	// An attack that kills any enemy of the first 200 stages with one arrow.
-	static void Strong() => Rec<StoreGV>("Attack").Add(Regen.GetStageEnemyInfo(200).Hp * 100f);
+	static void Strong() => Player.record.Attack.Add(Regen.GetStageEnemyInfo(200).Hp * 100f);
 
 	[Fact]
 	public void FirstClearsOfListedStagesPayShowTipsGiveSpeedAndACompanionOnce()
@@ -159,7 +157,7 @@ public class BattleTests : GameTest
 		Player.record.CurrentStage = 9;
 		Assert.True(Until(() => Player.record.CurrentStage == 10, 30));
 		CloseMsgBoxes();
-		Assert.Equal(1, Rec<int[]>("FriendLevels")[(int)PLAYER.FRIEND_TYPE.BUTLER]);
+		Assert.Equal(1, Player.record.FriendLevels[(int)PLAYER.FRIEND_TYPE.BUTLER]);
 		Assert.Equal(10, Player.record.RewardStage);
 
 		// Stages at or below the last paid one pay nothing and show no tip.
@@ -182,13 +180,13 @@ public class BattleTests : GameTest
 		Assert.Equal(5, most);
 		Assert.Equal("5", Line("GoldBoxButton/GoldBoxCountText"));
 		GoldBox oldest = Regen.RegenBoxList[0];
-		string gold = Rec<StoreGV>("Gold").ToString();
+		string gold = Player.record.Gold.ToString();
 		int jewel = Player.record.Jewel;
 		Do("click GoldBoxButton");
 		Assert.Equal(4, Regen.RegenBoxList.Count);
 		Assert.DoesNotContain(oldest, Regen.RegenBoxList);
 		Assert.False(oldest.GetEnable());
-		Assert.True(Player.record.Jewel > jewel || Rec<StoreGV>("Gold").ToString() != gold);
+		Assert.True(Player.record.Jewel > jewel || Player.record.Gold.ToString() != gold);
 		Do("wait 1");
 		Assert.False(oldest.gameObject.activeSelf);
 		while (Regen.RegenBoxList.Count > 0) Do("click GoldBoxButton");

@@ -5,6 +5,7 @@ using System.Globalization;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -30,6 +31,8 @@ public abstract class GameTest : IDisposable
 	// A start as `dotnet run --project play` makes it: the scene, a few frames, the start screen.
 	protected static void Launch()
 	{
+		// A start is a new process: nothing is loaded yet (the game keeps that in a static).
+		typeof(Save).GetField("bLoad", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
 		Scene.Load();
 		for (int i = 0; i < 5; i++) Engine.Frame();
 	}

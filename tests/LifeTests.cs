@@ -4,7 +4,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Text.RegularExpressions;
 using SimpleJSON;
 using UnityEngine;
@@ -14,19 +13,12 @@ using Xunit;
 
 public class LifeTests : GameTest
 {
-	public LifeTests() => NewProcess();
-
-	// A start is a new process: nothing is loaded yet (the game keeps that in a static).
-	static void NewProcess() => typeof(Save).GetField("bLoad", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
-
-	static void Restart() { NewProcess(); Play(); }
+	static void Restart() => Play();
 
 	static JSONNode Saved => JSON.Parse(PlayerPrefs.GetString(Save.SaveKey, "{}"));
 
 	// The record's arrays, which the game keeps internal.
-	static T[] Arr<T>(string name) => (T[])typeof(PlayerController.RecordInfo).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(Player.record);
-	static int[] Ints(string name) => Arr<int>(name);
-	static DateTime[] Times => Arr<DateTime>("CheckTimes");
+	static DateTime[] Times => Player.record.CheckTimes;
 	static string GoldText => Do("screen").Split('\n').First(l => l.StartsWith("UpperObj/GoldText"));
 
 	static NetworkManager Net => Game.GetNetworkManager();
@@ -82,9 +74,9 @@ public class LifeTests : GameTest
 
 		var r = Player.record;
 		r.CurrentStage = 7; r.Skull = 9; r.Language = (int)ETC.LANGUAGE.ENGLISH;
-		foreach (string f in new[] { "QuestLevels", "WeaponLevels", "GrowthLevels", "SkillLevels", "CostumeLevels", "TreasureLevels", "FriendLevels", "PlayerBuffs", "SoundValue", "DailyDatas" })
-			Ints(f)[1] = 3;
-		Arr<bool>("SoundMute")[1] = true;
+		foreach (int[] a in new[] { r.QuestLevels, r.WeaponLevels, r.GrowthLevels, r.SkillLevels, r.CostumeLevels, r.TreasureLevels, r.FriendLevels, r.PlayerBuffs, r.SoundValue, r.DailyDatas })
+			a[1] = 3;
+		Player.record.SoundMute[1] = true;
 		Times[1] = new DateTime(2030, 5, 6, 7, 8, 9);
 		r.BugReward = 79;
 		Do("quit");
@@ -96,7 +88,7 @@ public class LifeTests : GameTest
 		string ticking = @"""(PlayerBuffs|FriendDelays)"":\[[^\]]*\]";			// buffs and companions count down as it plays
 		string after = System.Text.Encoding.UTF8.GetString(Save.GetDataBinary(Player));
 		Assert.Equal(Regex.Replace(before, ticking, ""), Regex.Replace(after, ticking, ""));
-		Assert.InRange(Ints("PlayerBuffs")[1], 2, 3);
+		Assert.InRange(Player.record.PlayerBuffs[1], 2, 3);
 		Assert.Contains(top, Do("screen"));
 		Assert.Equal(ETC.LANGUAGE.ENGLISH, Game.GetLanguageManager().CurrentLaguage);
 		Do("wait 10");
@@ -269,7 +261,7 @@ public class LifeTests : GameTest
 		Assert.Equal(jewel, Player.record.Jewel);
 
 		// Booster: a fresh run from stage 1 jumps ahead, up to the best stage minus 1500.
-		Ints("RecordDatas")[(int)PLAYER.RECORD.MAX_STAGE] = 1700;
+		Player.record.RecordDatas[(int)PLAYER.RECORD.MAX_STAGE] = 1700;
 		Player.record.CurrentStage = 1;
 		Player.BoosterStageClear(300);
 		Assert.Equal(200, Player.record.CurrentStage);
@@ -287,7 +279,7 @@ public class LifeTests : GameTest
 		Play();
 		Messages();
 		Assert.True(Net.IsServerTimeOn());
-		Player.record.WeaponAcquireCount = 6; Ints("WeaponLevels")[6] = 5;	// a bow that one-shots the first stages
+		Player.record.WeaponAcquireCount = 6; Player.record.WeaponLevels[6] = 5;	// a bow that one-shots the first stages
 		Player.record.Language = (int)ETC.LANGUAGE.ENGLISH;
 		int stage = Player.record.CurrentStage;
 		Player.record.LastConnectTime = Net.GetServerTime().AddHours(-2);
@@ -305,7 +297,7 @@ public class LifeTests : GameTest
 		StartTimeServer();
 		Play();
 		Messages();
-		Ints("DailyDatas")[0] = 5;											// free ads watched that day
+		Player.record.DailyDatas[0] = 5;											// free ads watched that day
 		Player.record.LastConnectTime = Net.GetServerTime().AddDays(-1);
 		Player.record.Language = (int)ETC.LANGUAGE.ENGLISH;
 		Do("quit");
@@ -314,7 +306,7 @@ public class LifeTests : GameTest
 		var shown = Messages();
 		DateTime now = Net.GetServerTime();
 		Assert.Contains($"[Daily data reset]\n{now.Month}/{now.Day} Data has been initialized.", shown);
-		Assert.Equal(0, Ints("DailyDatas")[0]);
+		Assert.Equal(0, Player.record.DailyDatas[0]);
 		Assert.Equal(now.Day, Player.record.CurrentDay);
 	}
 
@@ -336,10 +328,10 @@ public class LifeTests : GameTest
 
 		Do("click QUEST/PanelButton");
 		Do("click QuestButton");
-		DateTime due = Arr<DateTime>("QuestDateTimes")[0];
+		DateTime due = Player.record.QuestDateTimes[0];
 		Assert.Equal(Net.GetServerTime().Year, due.Year);
 		Do("wait 4.5");																// paid and set again 3 s on
-		Assert.InRange((Arr<DateTime>("QuestDateTimes")[0] - due).TotalSeconds, 3, 4.1);
+		Assert.InRange((Player.record.QuestDateTimes[0] - due).TotalSeconds, 3, 4.1);
 
 		Do("click DUNGEON/PanelButton");
 		Do("click DungeonButton");

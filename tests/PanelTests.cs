@@ -1,16 +1,11 @@
 // Revive, stats, ranking and options, events, dungeon and treasures, played through the start's typed commands.
 using System;
 using System.Linq;
-using System.Reflection;
 using Xunit;
 
 public class PanelTests : GameTest
 {
-	// A record array the game keeps internal (set up as a long play would leave it).
-	static T Field<T>(string name) =>
-		(T)Player.record.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(Player.record);
-	static T[] Rec<T>(string name) => Field<T[]>(name);
-	static GreateValue Attack => Field<StoreGV>("Attack").CurrentGValue;
+	static GreateValue Attack => Player.record.Attack.CurrentGValue;
 
 	static string Box() => Do("screen").Split('\n').FirstOrDefault(l => l.StartsWith("MsgBox/MsgBoxText: "))?.Substring(19);
 
@@ -53,9 +48,9 @@ public class PanelTests : GameTest
 
 		Player.record.CurrentStage = 100;
 		Player.record.WeaponAcquireCount = 3;
-		Rec<int>("WeaponLevels")[3] = 7;
-		Rec<int>("GrowthLevels")[(int)PLAYER.GROWTH_TYPE.ETERNAL] = 1;
-		Rec<int>("GrowthLevels")[(int)PLAYER.GROWTH_TYPE.POWER_UP] = 4;
+		Player.record.WeaponLevels[3] = 7;
+		Player.record.GrowthLevels[(int)PLAYER.GROWTH_TYPE.ETERNAL] = 1;
+		Player.record.GrowthLevels[(int)PLAYER.GROWTH_TYPE.POWER_UP] = 4;
 		long points = Player.record.Point;
 		Do("click QUEST/PanelButton");
 		Do("click REVIVE/PanelButton");
@@ -66,9 +61,9 @@ public class PanelTests : GameTest
 		Assert.Equal(points + 100, Player.record.Point);
 		Assert.Equal(1, Player.record.CurrentStage);
 		Assert.Equal(0, Player.record.WeaponAcquireCount);
-		Assert.Equal(0, Rec<int>("WeaponLevels")[3]);
-		Assert.Equal(4, Rec<int>("GrowthLevels")[(int)PLAYER.GROWTH_TYPE.POWER_UP]);
-		Assert.Equal(new[] { 5, 5, 0 }, Rec<int>("QuestLevels").Take(3));
+		Assert.Equal(0, Player.record.WeaponLevels[3]);
+		Assert.Equal(4, Player.record.GrowthLevels[(int)PLAYER.GROWTH_TYPE.POWER_UP]);
+		Assert.Equal(new[] { 5, 5, 0 }, Player.record.QuestLevels.Take(3));
 		Assert.Equal(1, Player.record.GetRecordData(PLAYER.RECORD.REVIVE_COUNT));
 
 		// Within 20 minutes of a revive: refused, with the time left.
@@ -117,7 +112,7 @@ public class PanelTests : GameTest
 		Assert.Matches(@"^00:01:0\d$", V(0));
 		Assert.Equal(Player.record.GetRecordData(PLAYER.RECORD.MAX_STAGE).ToString(), V(1));
 		Assert.Equal("0", V(3));
-		Assert.Equal(Field<StoreGV>("RecordGold").ToString(), V(6));
+		Assert.Equal(Player.record.RecordGold.ToString(), V(6));
 		Assert.Equal("5.0%", V(8));
 		Assert.Equal((Attack * 2.5f).ToString(), V(9).Replace(".0", ""));
 		Assert.StartsWith(Attack.ToString(), V(10));
@@ -163,14 +158,14 @@ public class PanelTests : GameTest
 		Do("click BGM/MinusButton");
 		Assert.Contains("BGM/BarText: 80/100", Do("screen"));
 		for (int i = 0; i < 5; i++) Do("click BGM/PlusButton");
-		Assert.Equal(10, Rec<int>("SoundValue")[(int)PLAYER.SOUNDOPTION.BGM]);
+		Assert.Equal(10, Player.record.SoundValue[(int)PLAYER.SOUNDOPTION.BGM]);
 		for (int i = 0; i < 12; i++) Do("click OTHER/MinusButton");
 		Assert.Contains("OTHER/BarText: 0/100", Do("screen"));
-		Assert.Equal(0, Rec<int>("SoundValue")[(int)PLAYER.SOUNDOPTION.OTHER]);
+		Assert.Equal(0, Player.record.SoundValue[(int)PLAYER.SOUNDOPTION.OTHER]);
 		var bars = Scene.UIMgr.GetRankingUI().RankPanel.GetComponentsInChildren<CoolTimeButton>(true);
 		Assert.Equal(new[] { 1f, 0f }, bars.Select(b => b.GetComponent<UnityEngine.UI.Image>().fillAmount));
 		Do("click OTHER/MuteButton");
-		Assert.True(Rec<bool>("SoundMute")[(int)PLAYER.SOUNDOPTION.OTHER]);
+		Assert.True(Player.record.SoundMute[(int)PLAYER.SOUNDOPTION.OTHER]);
 		Assert.False(Scene.UIMgr.GetRankingUI().RankPanel.GetComponentsInChildren<UnityEngine.UI.Image>(true).Where(i => i.name == "MuteImage").Last().gameObject.activeSelf);
 	}
 
@@ -180,7 +175,7 @@ public class PanelTests : GameTest
 		Play();
 		Do("click EVENT/PanelButton");
 		Do("click ConnectEventButton");
-		Assert.False(Rec<bool>("ConnectEvents")[0]);
+		Assert.False(Player.record.ConnectEvents[0]);
 		Do("wait 901");
 		Do("click EVENT/PanelButton");
 		Assert.Matches("PlayTime: 00:15:0", Do("screen"));
@@ -192,7 +187,7 @@ public class PanelTests : GameTest
 		Assert.Null(Answer("15분 보상"));
 		Assert.Equal(jewels + 10, Player.record.Jewel);
 		Do("click ConnectEventButton 2");
-		Assert.False(Rec<bool>("ConnectEvents")[1]);
+		Assert.False(Player.record.ConnectEvents[1]);
 
 		Do("click EventButtonObj/PanelButton 2");
 		Do("type CouponText cafe_0807");
@@ -214,13 +209,13 @@ public class PanelTests : GameTest
 		StartTimeServer();
 		Play();
 		Do("wait 2");
-		Rec<bool>("ConnectEvents")[0] = true;
-		Rec<int>("DailyDatas")[1] = 1000;
+		Player.record.ConnectEvents[0] = true;
+		Player.record.DailyDatas[1] = 1000;
 		Player.record.LastConnectTime = Game.GetNetworkManager().GetServerTime().AddDays(-1);
 		Do("wait 61");
 		Assert.NotNull(Answer("데이터가 초기화되었습니다"));
-		Assert.False(Rec<bool>("ConnectEvents")[0]);
-		Assert.True(Rec<int>("DailyDatas")[1] < 100);
+		Assert.False(Player.record.ConnectEvents[0]);
+		Assert.True(Player.record.DailyDatas[1] < 100);
 	}
 
 	[Fact]
@@ -242,7 +237,7 @@ public class PanelTests : GameTest
 		Assert.False(Game.GetRegenManager().GetDungeonFlag());
 
 		// 15 minutes of server time later one entry comes back.
-		Rec<DateTime>("CheckTimes")[(int)UI.CHECKTIME.DUNGEON_ENTER] = Game.GetNetworkManager().GetServerTime().AddSeconds(-1);
+		Player.record.CheckTimes[(int)UI.CHECKTIME.DUNGEON_ENTER] = Game.GetNetworkManager().GetServerTime().AddSeconds(-1);
 		Do("wait 1.5");
 		Assert.Equal(3, Player.record.DungeonECount);
 
@@ -265,26 +260,26 @@ public class PanelTests : GameTest
 		Do("click DUNGEON/PanelButton");
 		Do("click DungeonButtonObj/PanelButton 2");
 		Do("click TreasureButton");
-		Assert.Equal(1, Rec<int>("TreasureLevels")[0]);
+		Assert.Equal(1, Player.record.TreasureLevels[0]);
 		Assert.Equal(2, Player.record.Skull);
 		Assert.Contains("TreasureLevel: Lv 1", Do("screen"));
 		Do("click TreasureButton");
-		Assert.Equal(1, Rec<int>("TreasureLevels")[0]);
-		Rec<int>("TreasureLevels")[0] = 10;
+		Assert.Equal(1, Player.record.TreasureLevels[0]);
+		Player.record.TreasureLevels[0] = 10;
 		Player.AddSkull(1000);
 		Do("click TreasureButton");
-		Assert.Equal(10, Rec<int>("TreasureLevels")[0]);
+		Assert.Equal(10, Player.record.TreasureLevels[0]);
 
 		// Effects: goggles 100% + gloves 10% + gold clock 1% per 10 minutes played add to the critical multiplier.
 		float crit = Player.GetCriticalSkillAdd();
-		Rec<int>("TreasureLevels")[(int)PLAYER.TREASURE.GLOVE] = 1;
+		Player.record.TreasureLevels[(int)PLAYER.TREASURE.GLOVE] = 1;
 		Assert.Equal(crit + 0.1f, Player.GetCriticalSkillAdd(), 3);
 		float monk = Game.GetFriendManager().GetMonkAttackPer(false);
-		Rec<int>("TreasureLevels")[(int)PLAYER.TREASURE.RING] = 2;
+		Player.record.TreasureLevels[(int)PLAYER.TREASURE.RING] = 2;
 		Assert.Equal(monk * 1.2f, Game.GetFriendManager().GetMonkAttackPer(false), 2);
 		Player.record.AddRecordData(PLAYER.RECORD.PLAYTIME, 1200);
-		Rec<int>("TreasureLevels")[(int)PLAYER.TREASURE.RED_CLOCK] = 3;
-		Rec<int>("TreasureLevels")[(int)PLAYER.TREASURE.GOLD_CLOCK] = 1;
+		Player.record.TreasureLevels[(int)PLAYER.TREASURE.RED_CLOCK] = 3;
+		Player.record.TreasureLevels[(int)PLAYER.TREASURE.GOLD_CLOCK] = 1;
 		Assert.Equal(6, Game.GetDungeonManger().GetClockData(PLAYER.TREASURE.RED_CLOCK));
 		Assert.Equal(crit + 0.1f + 0.02f, Player.GetCriticalSkillAdd(), 3);
 	}

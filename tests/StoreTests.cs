@@ -36,12 +36,10 @@ public class StoreTests : GameTest
 	}
 
 	// The record's fields that the game keeps internal.
-	static object F(string name) => typeof(PlayerController.RecordInfo).GetField(name,
-		System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(Player.record);
-	static int[] Buffs => (int[])F("PlayerBuffs");
-	static int[] Daily => (int[])F("DailyDatas");
-	static bool Ready(UI.CHECKTIME t) => Player.record.IsTimeCheck(((System.DateTime[])F("CheckTimes"))[(int)t]);
-	static GreateValue Gold => ((StoreGV)F("Gold")).CurrentGValue;
+	static int[] Buffs => Player.record.PlayerBuffs;
+	static int[] Daily => Player.record.DailyDatas;
+	static bool Ready(UI.CHECKTIME t) => Player.record.IsTimeCheck(Player.record.CheckTimes[(int)t]);
+	static GreateValue Gold => Player.record.Gold.CurrentGValue;
 
 	// The price label of a row of the item tab.
 	static string Price(int row) =>
