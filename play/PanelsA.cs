@@ -5,22 +5,10 @@ using UnityEngine.UI;
 
 public static partial class Scene
 {
-	static void TextsA(Transform parent, params string[] names)
-	{
-		foreach (string n in names) Build.Text(n, parent);
-	}
-
 	// A bar image whose CoolTimeButton fills it.
 	static void CoolBarA(string name, Transform parent)
 	{
 		Build.Image(name, parent).gameObject.AddComponent<CoolTimeButton>();
-	}
-
-	static Transform ButtonA(string name, Transform parent, params string[] texts)
-	{
-		Transform b = Build.Button(name, parent).transform;
-		TextsA(b, texts);
-		return b;
 	}
 
 	// The scrolled list that the panel's ListRect moves.
@@ -41,9 +29,9 @@ public static partial class Scene
 		{
 			Transform row = Build.Image("QuestLine", list).transform;
 			Build.Image("QuestImg", row);
-			TextsA(row, "QuestName", "QuestLevel", "QuestNeed", "TimeText", "GetGoldText");
+			Build.Texts(row, "QuestName", "QuestLevel", "QuestNeed", "TimeText", "GetGoldText");
 			CoolBarA("FrontBar", row);
-			ButtonA("QuestButton", row, "PlusGoldText", "UpgradeGoldText");
+			Build.Button("QuestButton", row, "PlusGoldText", "UpgradeGoldText");
 			Build.Image("OffImg", row);
 		}
 		return panel;
@@ -61,9 +49,9 @@ public static partial class Scene
 			Transform equip = Build.Button("EquipButton", row).transform;
 			Build.Image("WeaponImg", equip);
 			Build.Text("EquipText", equip, "Equipped");
-			TextsA(row, "WeaponName", "WeaponLevel", "Attack", "PlusAttackText");
-			ButtonA("WeaponButton", row, "UpgradeGoldText");
-			ButtonA("WeaponMaxButton", row, "MaxUpgradeText", "MaxUpgradeGoldText");
+			Build.Texts(row, "WeaponName", "WeaponLevel", "Attack", "PlusAttackText");
+			Build.Button("WeaponButton", row, "UpgradeGoldText");
+			Build.Button("WeaponMaxButton", row, "MaxUpgradeText", "MaxUpgradeGoldText");
 			Build.Image("OffImg", row);
 		}
 		return panel;
@@ -81,8 +69,8 @@ public static partial class Scene
 		{
 			Transform row = Build.Obj("FriendLine", list).transform;
 			Build.Image("FriendImg", row);
-			TextsA(row, "FriendName", "FriendLevel", "FriendAbility", "FriendTime", "FriendAttack", "FreeText");
-			ButtonA("FriendButton", row, "UpgradeJewelText");
+			Build.Texts(row, "FriendName", "FriendLevel", "FriendAbility", "FriendTime", "FriendAttack", "FreeText");
+			Build.Button("FriendButton", row, "UpgradeJewelText");
 		}
 		// The companions in play and their cooldown bars, in FRIEND_TYPE order.
 		ui.FriendObj = Build.Obj("FriendObj", panel.transform);
@@ -107,9 +95,9 @@ public static partial class Scene
 		{
 			Transform row = Build.Image("GrowthLine", list).transform;
 			Build.Image("GrowthImg", row);
-			TextsA(row, "GrowthName", "GrowthLevel", "GrowthAbility", "GrowthStat", "GrowthStage");
-			Build.Image("UpgradePoint", ButtonA("GrowthButton", row, "UpgradePointText"));
-			ButtonA("10GrowthButton", row, "10LevelUpCount", "10UpgradePointText");
+			Build.Texts(row, "GrowthName", "GrowthLevel", "GrowthAbility", "GrowthStat", "GrowthStage");
+			Build.Image("UpgradePoint", Build.Button("GrowthButton", row, "UpgradePointText").transform);
+			Build.Button("10GrowthButton", row, "10LevelUpCount", "10UpgradePointText");
 		}
 		return panel;
 	}
@@ -121,7 +109,7 @@ public static partial class Scene
 		// Tab buttons in UI.STOREPANEL order; the offer-wall tab has no panel of its own.
 		ui.StoreButtonObj = Build.Obj("StoreButtonObj", panel.transform);
 		for (int i = 0; i < (int)UI.STOREPANEL.MAX; i++)
-			ButtonA("PanelButton", ui.StoreButtonObj.transform, "PanelButtonText");
+			Build.Button("PanelButton", ui.StoreButtonObj.transform, "PanelButtonText");
 		int[] counts = { (int)PLAYER.STORE_ITEM.MAX, (int)PLAYER.STORE_JEWEL.MAX, (int)PLAYER.STORE_PACKAGE.MAX };
 		string[] names = { "ItemPanel", "JewelPanel", "PackagePanel" };
 		ui.StorePanels = new GameObject[counts.Length];
@@ -132,8 +120,8 @@ public static partial class Scene
 			{
 				Transform row = Build.Obj("StoreLine", ui.StorePanels[p].transform).transform;
 				Build.Image("StoreImg", row);
-				TextsA(row, "StoreName", "StoreScript");
-				Build.Image("PointType", ButtonA("StoreButton", row, "PointText"));
+				Build.Texts(row, "StoreName", "StoreScript");
+				Build.Image("PointType", Build.Button("StoreButton", row, "PointText").transform);
 			}
 		}
 		return panel;
@@ -144,9 +132,9 @@ public static partial class Scene
 		GameObject panel = Build.Obj("RevivePanel", parent);
 		ReviveUI ui = panel.AddComponent<ReviveUI>();
 		ui.RevivePanel = panel;
-		TextsA(panel.transform, "Explain", "CompleteStateText", "RevivePointText");
-		ButtonA("ReviveButton", panel.transform, "ReviveButtonText");
-		ButtonA("ReviveButtonJewel", panel.transform, "ReviveButtonJewelText");
+		Build.Texts(panel.transform, "Explain", "CompleteStateText", "RevivePointText");
+		Build.Button("ReviveButton", panel.transform, "ReviveButtonText");
+		Build.Button("ReviveButtonJewel", panel.transform, "ReviveButtonJewelText");
 		return panel;
 	}
 }

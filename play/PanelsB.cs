@@ -8,20 +8,15 @@ public static partial class Scene
 	// Dungeon rows: one per BOSS row of the dungeon table (8, one per treasure).
 	const int DungeonRowsB = 8;
 
-	// A button with a child text: the label its UI class writes or the player reads.
-	static Button ButtonB(string name, Transform parent, string label = "", string textName = "Text")
-	{
-		Button b = Build.Button(name, parent);
-		Build.Text(textName, b.transform, label);
-		return b;
-	}
+	// A button whose text shows a fixed label.
+	static void LabelButton(string name, Transform parent, string label) => Build.Button(name, parent, "Text").GetComponentInChildren<Text>(true).text = label;
 
 	// Two tab buttons named PanelButton, each with a text, as the panels with inner tabs index them.
 	static GameObject TabsB(string name, Transform parent)
 	{
 		GameObject obj = Build.Obj(name, parent);
-		ButtonB("PanelButton", obj.transform);
-		ButtonB("PanelButton", obj.transform);
+		Build.Button("PanelButton", obj.transform, "Text");
+		Build.Button("PanelButton", obj.transform, "Text");
 		return obj;
 	}
 
@@ -34,9 +29,8 @@ public static partial class Scene
 		{
 			Transform row = Build.Image("SkillLine", list.transform).transform;
 			Build.Image("SkillImg", row);
-			foreach (string n in new[] { "SkillName", "SkillAbility", "SkillStat", "SkillLevel", "SkillStage" })
-				Build.Text(n, row);
-			ButtonB("SkillButton", row, "", "UpgradePointText");
+			Build.Texts(row, "SkillName", "SkillAbility", "SkillStat", "SkillLevel", "SkillStage");
+			Build.Button("SkillButton", row, "UpgradePointText");
 		}
 		ui.SkillPanel = panel;
 		ui.ListRect = list.GetComponent<RectTransform>();
@@ -64,21 +58,21 @@ public static partial class Scene
 		Transform p = panel.transform;
 		Build.Text("GoogleExplainText", p);
 		Build.Text("DynamicText", p);
-		ButtonB("Login", p);
-		ButtonB("RankButton", p, "Rank");
-		ButtonB("SaveButton", p);
-		ButtonB("LoadButton", p);
-		ButtonB("KoreanButton", p, "한국어");
-		ButtonB("EnglishButton", p, "English");
+		Build.Button("Login", p, "Text");
+		LabelButton("RankButton", p, "Rank");
+		Build.Button("SaveButton", p, "Text");
+		Build.Button("LoadButton", p, "Text");
+		LabelButton("KoreanButton", p, "한국어");
+		LabelButton("EnglishButton", p, "English");
 		// One sound row per PLAYER.SOUNDOPTION, in that order.
 		for (int i = 0; i < (int)PLAYER.SOUNDOPTION.MAX; i++)
 		{
 			Transform row = Build.Obj(((PLAYER.SOUNDOPTION)i).ToString(), p).transform;
-			ButtonB("MinusButton", row, "-");
+			LabelButton("MinusButton", row, "-");
 			Transform back = Build.Image("BackBar", row).transform;
 			Build.Image("FrontBar", back).gameObject.AddComponent<CoolTimeButton>();
 			Build.Text("BarText", row);
-			ButtonB("PlusButton", row, "+");
+			LabelButton("PlusButton", row, "+");
 			Build.Image("MuteImage", Build.Button("MuteButton", row).transform);
 		}
 		ui.RankPanel = panel;
@@ -94,11 +88,10 @@ public static partial class Scene
 		{
 			Transform row = Build.Image("CostumeLine", list.transform).transform;
 			Build.Image("CostumeImg", row);
-			foreach (string n in new[] { "CostumeName", "CostumeStage", "CostumeStat" })
-				Build.Text(n, row);
-			Transform buy = ButtonB("CostumeButton", row, "", "UpgradePointText").transform;
+			Build.Texts(row, "CostumeName", "CostumeStage", "CostumeStat");
+			Transform buy = Build.Button("CostumeButton", row, "UpgradePointText").transform;
 			Build.Image("UpgradePoint", buy);
-			ButtonB("EquipButton", row, "", "EquipText");
+			Build.Button("EquipButton", row, "EquipText");
 		}
 		ui.CostumePanel = panel;
 		ui.ListRect = list.GetComponent<RectTransform>();
@@ -121,12 +114,12 @@ public static partial class Scene
 			Build.Image("ConnectEventImg", row);
 			Build.Text("ConnectEventName", row);
 			Build.Text("ConnectEventExplain", row);
-			ButtonB("ConnectEventButton", row);
+			Build.Button("ConnectEventButton", row, "Text");
 			Build.Text("ConnectEventComplete", row, "Complete").gameObject.SetActive(false);
 		}
 		GameObject coupon = Build.Obj("CouponPanel", p, false);
 		Build.Text("CouponText", Build.Image("CouponInput", coupon.transform).transform);
-		ButtonB("OKButton", coupon.transform, "OK");
+		LabelButton("OKButton", coupon.transform, "OK");
 		ui.EventPanels = new[] { connect, coupon };
 		ui.EventPanel = panel;
 		return panel;
@@ -138,8 +131,7 @@ public static partial class Scene
 		DungeonUI ui = panel.AddComponent<DungeonUI>();
 		Transform p = panel.transform;
 		GameObject top = TabsB("DungeonButtonObj", p);
-		foreach (string n in new[] { "EnterText", "EnterTimeText", "SkullText" })
-			Build.Text(n, top.transform);
+		Build.Texts(top.transform, "EnterText", "EnterTimeText", "SkullText");
 		ScrollRect scroll = Build.Comp<ScrollRect>("Scroll", p);
 		// DungeonPanels in UI.DUNGEONPANEL order: the dungeon list, the treasure list (one row per PLAYER.TREASURE).
 		GameObject dungeons = Build.Obj("DungeonList", scroll.transform);
@@ -147,9 +139,8 @@ public static partial class Scene
 		{
 			Transform row = Build.Obj("DungeonLine", dungeons.transform).transform;
 			Build.Image("DungeonImg", row);
-			foreach (string n in new[] { "DungeonName", "DungeonExplain", "DungeonPoint" })
-				Build.Text(n, row);
-			ButtonB("DungeonButton", row, "", "EnterText");
+			Build.Texts(row, "DungeonName", "DungeonExplain", "DungeonPoint");
+			Build.Button("DungeonButton", row, "EnterText");
 			Build.Image("OffImg", row);
 		}
 		GameObject treasures = Build.Obj("TreasureList", scroll.transform, false);
@@ -157,9 +148,8 @@ public static partial class Scene
 		{
 			Transform row = Build.Obj("TreasureLine", treasures.transform).transform;
 			Build.Image("TreasureImg", row);
-			foreach (string n in new[] { "TreasureName", "TreasureExplain", "TreasureLevel", "TreasureValue", "TreasureNeed" })
-				Build.Text(n, row);
-			ButtonB("TreasureButton", row, "", "UpgradeSkullText");
+			Build.Texts(row, "TreasureName", "TreasureExplain", "TreasureLevel", "TreasureValue", "TreasureNeed");
+			Build.Button("TreasureButton", row, "UpgradeSkullText");
 			Build.Image("OffImg", row);
 		}
 		ui.DungeonButtonObj = top;

@@ -32,8 +32,7 @@ public class AdMob : MonoBehaviour
         if (bReward)
         {
             bReward = false;
-            Static.GetInstance.GetUnityAds().AdsAddGold();
-            Static.GetInstance.PlayerC.record.CheckTimes[(int)UI.CHECKTIME.ADS_GOLD] = Static.GetInstance.GetNetworkManager().GetServerTime().AddMinutes(4);
+            Static.GetInstance.GetUnityAds().OnAdsShowResultStoreItemGold(UnityEngine.Advertisements.ShowResult.Finished);
         }
     }
 
