@@ -255,9 +255,11 @@ public class PanelTests : GameTest
 	public void TreasureUpgradesForSkullsUpTo10AndItsEffectsReachTheirReaders()
 	{
 		Play();
-		Player.record.DungeonAcquireCount = 1;
 		Player.AddSkull(7);
 		Do("click DUNGEON/PanelButton");
+		Do("click DungeonButtonObj/PanelButton 2");
+		Assert.StartsWith("no button", Do("click TreasureButton"));	// its lock covers it until its dungeon is cleared
+		Player.record.DungeonAcquireCount = 1;
 		Do("click DungeonButtonObj/PanelButton 2");
 		Do("click TreasureButton");
 		Assert.Equal(1, Player.record.TreasureLevels[0]);
