@@ -42,8 +42,6 @@ public class BattleTests : GameTest
 		Assert.True(Until(() => Regen.GetInnerIndex() == 5 && Enemy != null && Enemy.gameObject.activeSelf, 30));
 	}
 
-	// A field of the record that the game keeps internal.
-
 	static string HpText => Enemy.UIInfo.GetComponentInChildren<Text>().text;
 	static float HpBar => Enemy.UIInfo.GetComponentInChildren<CoolTimeButton>().GetComponent<Image>().fillAmount;
 
