@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.Application, RuntimePlatform, SystemLanguage and SystemInfo (the Unity engine): an Android player whose
-// language follows the machine's culture; Quit asks the driver to stop, OpenURL is logged. persistentDataPath is the
+// language follows the machine's culture; Quit sends OnApplicationQuit and ends the run, OpenURL is logged. persistentDataPath is the
 // one place GAME_SAVE_DIR is read. The device id is this machine's name.
 using System;
 using System.Globalization;
@@ -27,7 +27,7 @@ namespace UnityEngine
         public static string persistentDataPath =>
             Environment.GetEnvironmentVariable("GAME_SAVE_DIR") is string d && d != "" ? d : Directory.GetCurrentDirectory();
 
-        public static void Quit() => Engine.QuitRequested = true;
+        public static void Quit() => Engine.Quit();
 
         public static void OpenURL(string url) => Debug.Log("OpenURL " + url);
     }
