@@ -119,13 +119,6 @@ public static partial class Scene
 
 	static T Service<T>(Transform root) where T : Component => Build.Comp<T>(typeof(T).Name, root);
 
-	static Transform Find(Transform parent, string name)
-	{
-		for (int i = 0; i < parent.childCount; i++)
-			if (parent.GetChild(i).name == name) return parent.GetChild(i);
-		return null;
-	}
-
 	// The archer: the four body sprites, the hand and leg animators, fire and view points.
 	static PlayerController Player(string name, Transform parent, bool copy)
 	{
@@ -146,42 +139,37 @@ public static partial class Scene
 		return p;
 	}
 
-	// The companions' fire and view points and animators, on the companion figures of the friend panel
-	// when it holds them (FriendUI.FriendObj), else on figures of their own.
+	// The companions' figures (from the friend panel) stand in the world behind the archer, with the
+	// animators and fire and view points that FriendManager uses; their cooldown bars go to the top bar,
+	// so both show whatever panel is open.
 	static void Friends(Transform root, Transform world)
 	{
 		FriendManager fm = Service<FriendManager>(root);
-		// The figures stand in the world and the cooldown bars on the screen, whatever panel is open.
 		FriendUI fu = UIMgr.Panels[(int)UI.PANEL.FRIEND].GetComponentInChildren<FriendUI>(true);
-		if (fu.FriendBar != null) fu.FriendBar.transform.SetParent(UIMgr.UpperObj.transform, false);
-		if (fu.FriendObj == null) fu.FriendObj = Build.Obj("FriendObj", world);
+		fu.FriendBar.transform.SetParent(UIMgr.UpperObj.transform, false);
 		Transform figs = fu.FriendObj.transform;
 		figs.SetParent(world, false);
-		string[] names = { "Burtler", "Monk", "Magician", "Priest", "Warlock" };
-		fm.FriendAnimators = new Animator[names.Length];
-		for (int i = 0; i < names.Length; i++)
+		fm.FriendAnimators = new Animator[figs.childCount];
+		for (int i = 0; i < figs.childCount; i++)
 		{
-			Transform f = Find(figs, names[i]);
-			if (f == null) { f = Build.Obj(names[i], figs, false).transform; f.localPosition = new Vector3(-3.5f + 0.4f * i, -1f, 0f); }
-			fm.FriendAnimators[i] = f.GetComponent<Animator>();
-			if (fm.FriendAnimators[i] == null) fm.FriendAnimators[i] = f.gameObject.AddComponent<Animator>();
+			Transform f = figs.GetChild(i);
+			f.localPosition = new Vector3(-3.5f + 0.4f * i, -1f, 0f);
+			fm.FriendAnimators[i] = f.gameObject.AddComponent<Animator>();
 			Transform view = Child(f, "ViewPos", new Vector3(0f, 1f, 0f));
-			switch (i)
+			switch ((PLAYER.FRIEND_TYPE)i)
 			{
-				case 0: fm.BurtlerViewPos = view; break;
-				case 1: fm.MonkViewPos = view; fm.MonkFirePos = Child(f, "FirePos", new Vector3(0.4f, 0.3f, 0f)); break;
-				case 2: fm.MagicianViewPos = view; fm.MagicianFirePos = Child(f, "FirePos", new Vector3(0.4f, 0.3f, 0f)); break;
-				case 3: fm.PriestViewPos = view; break;
-				case 4: fm.WarlockViewPos = view; break;
+				case PLAYER.FRIEND_TYPE.BUTLER: fm.BurtlerViewPos = view; break;
+				case PLAYER.FRIEND_TYPE.MONK: fm.MonkViewPos = view; fm.MonkFirePos = Child(f, "FirePos", new Vector3(0.4f, 0.3f, 0f)); break;
+				case PLAYER.FRIEND_TYPE.MAGICIAN: fm.MagicianViewPos = view; fm.MagicianFirePos = Child(f, "FirePos", new Vector3(0.4f, 0.3f, 0f)); break;
+				case PLAYER.FRIEND_TYPE.PRIEST: fm.PriestViewPos = view; break;
+				case PLAYER.FRIEND_TYPE.WARLOCK: fm.WarlockViewPos = view; break;
 			}
 		}
 	}
 
 	static Transform Child(Transform parent, string name, Vector3 local)
 	{
-		Transform t = Find(parent, name);
-		if (t != null) return t;
-		t = Build.Obj(name, parent).transform;
+		Transform t = Build.Obj(name, parent).transform;
 		t.localPosition = local;
 		return t;
 	}
