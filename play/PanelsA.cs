@@ -5,32 +5,18 @@ using UnityEngine.UI;
 
 public static partial class Scene
 {
-	// A bar image whose CoolTimeButton fills it.
-	static void CoolBarA(string name, Transform parent)
-	{
-		Build.Image(name, parent).gameObject.AddComponent<CoolTimeButton>();
-	}
-
-	// The scrolled list that the panel's ListRect moves.
-	static Transform ListA(GameObject panel, out RectTransform rect)
-	{
-		GameObject list = Build.Obj("List", panel.transform);
-		rect = list.GetComponent<RectTransform>();
-		return list.transform;
-	}
-
 	static GameObject QuestPanel(Transform parent)
 	{
 		GameObject panel = Build.Obj("QuestPanel", parent);
 		QuestUI ui = panel.AddComponent<QuestUI>();
 		ui.QuestPanel = panel;
-		Transform list = ListA(panel, out ui.ListRect);
+		Transform list = Build.List(panel, out ui.ListRect);
 		for (int i = 0; i < (int)PLAYER.DATA.MAX_QUEST_COUNT; i++)
 		{
 			Transform row = Build.Image("QuestLine", list).transform;
 			Build.Image("QuestImg", row);
 			Build.Texts(row, "QuestName", "QuestLevel", "QuestNeed", "TimeText", "GetGoldText");
-			CoolBarA("FrontBar", row);
+			Build.Bar("FrontBar", row);
 			Build.Button("QuestButton", row, "PlusGoldText", "UpgradeGoldText");
 			Build.Image("OffImg", row);
 		}
@@ -42,7 +28,7 @@ public static partial class Scene
 		GameObject panel = Build.Obj("WeaponPanel", parent);
 		WeaponUI ui = panel.AddComponent<WeaponUI>();
 		ui.WeaponPanel = panel;
-		Transform list = ListA(panel, out ui.ListRect);
+		Transform list = Build.List(panel, out ui.ListRect);
 		for (int i = 0; i < 65; i++)
 		{
 			Transform row = Build.Image("WeaponLine", list).transform;
@@ -79,7 +65,7 @@ public static partial class Scene
 		{
 			Build.Obj(f, ui.FriendObj.transform);
 			Transform bar = Build.Obj(f + "Bar", ui.FriendBar.transform).transform;
-			CoolBarA("Front", bar);
+			Build.Bar("Front", bar);
 			Build.Text("BarText", bar);
 		}
 		return panel;
@@ -90,7 +76,7 @@ public static partial class Scene
 		GameObject panel = Build.Obj("GrowthPanel", parent);
 		GrowthUI ui = panel.AddComponent<GrowthUI>();
 		ui.GrowthPanel = panel;
-		Transform list = ListA(panel, out ui.ListRect);
+		Transform list = Build.List(panel, out ui.ListRect);
 		for (int i = 0; i < (int)PLAYER.GROWTH_TYPE.MAX; i++)
 		{
 			Transform row = Build.Image("GrowthLine", list).transform;

@@ -24,16 +24,15 @@ public static partial class Scene
 	{
 		GameObject panel = Build.Obj("SkillPanel", parent);
 		SkillUI ui = panel.AddComponent<SkillUI>();
-		GameObject list = Build.Obj("List", panel.transform);
+		Transform list = Build.List(panel, out ui.ListRect);
 		for (int i = 0; i < (int)SKILL.TYPE.MAX; i++)
 		{
-			Transform row = Build.Image("SkillLine", list.transform).transform;
+			Transform row = Build.Image("SkillLine", list).transform;
 			Build.Image("SkillImg", row);
 			Build.Texts(row, "SkillName", "SkillAbility", "SkillStat", "SkillLevel", "SkillStage");
 			Build.Button("SkillButton", row, "UpgradePointText");
 		}
 		ui.SkillPanel = panel;
-		ui.ListRect = list.GetComponent<RectTransform>();
 		return panel;
 	}
 
@@ -70,7 +69,7 @@ public static partial class Scene
 			Transform row = Build.Obj(((PLAYER.SOUNDOPTION)i).ToString(), p).transform;
 			LabelButton("MinusButton", row, "-");
 			Transform back = Build.Image("BackBar", row).transform;
-			Build.Image("FrontBar", back).gameObject.AddComponent<CoolTimeButton>();
+			Build.Bar("FrontBar", back);
 			Build.Text("BarText", row);
 			LabelButton("PlusButton", row, "+");
 			Build.Image("MuteImage", Build.Button("MuteButton", row).transform);
@@ -83,10 +82,10 @@ public static partial class Scene
 	{
 		GameObject panel = Build.Obj("CostumePanel", parent);
 		CostumeUI ui = panel.AddComponent<CostumeUI>();
-		GameObject list = Build.Obj("List", panel.transform);
+		Transform list = Build.List(panel, out ui.ListRect);
 		for (int i = 0; i < (int)PLAYER.COSTUME.MAX; i++)
 		{
-			Transform row = Build.Image("CostumeLine", list.transform).transform;
+			Transform row = Build.Image("CostumeLine", list).transform;
 			Build.Image("CostumeImg", row);
 			Build.Texts(row, "CostumeName", "CostumeStage", "CostumeStat");
 			Transform buy = Build.Button("CostumeButton", row, "UpgradePointText").transform;
@@ -94,7 +93,6 @@ public static partial class Scene
 			Build.Button("EquipButton", row, "EquipText");
 		}
 		ui.CostumePanel = panel;
-		ui.ListRect = list.GetComponent<RectTransform>();
 		return panel;
 	}
 

@@ -16,7 +16,6 @@ public static class Program
 			if (line.Trim().Length == 0) continue;
 			Console.WriteLine("> " + line.Trim());
 			Console.WriteLine(Commands.Run(line));
-			if (line.Trim() == "quit") return;
 		}
 		if (Engine.QuitRequested) Console.WriteLine("the game quit");
 	}

@@ -193,28 +193,21 @@ public static partial class Scene
 		d.CostumeImgs = Build.Blanks("Costume", 12);
 		d.TreasureImgs = Build.Blanks("Treasure", (int)PLAYER.TREASURE.MAX);
 		d.DungeonImgs = Build.Blanks("Dungeon", 8);
-		d.EnemyAnim = Anims("Enemy", 5);
-		d.BossEnemyAnim = Anims("Boss", 3);
-		d.DungeonAnims = Anims("DungeonEnemy", 8);
+		d.EnemyAnim = Build.Blanks<RuntimeAnimatorController>("Enemy", 5);
+		d.BossEnemyAnim = Build.Blanks<RuntimeAnimatorController>("Boss", 3);
+		d.DungeonAnims = Build.Blanks<RuntimeAnimatorController>("DungeonEnemy", 8);
 		d.PlayerBuffs = Build.Blanks("Buff", 3);
 		d.CostumeDatas = new PlayerCostumeInfo[12];
 		for (int i = 0; i < 12; i++)
 			d.CostumeDatas[i] = new PlayerCostumeInfo { HeadSprite = Build.Blank("Head" + i), BodySprite = Build.Blank("Body" + i),
-				LeftHand = Build.Blank("LeftHand" + i), Cope = Build.Blank("Cape" + i), RightHandAnim = Anims("RightHand" + i, 1)[0],
-				RegAnim = Anims("Leg" + i, 1)[0] };
+				LeftHand = Build.Blank("LeftHand" + i), Cope = Build.Blank("Cape" + i), RightHandAnim = Build.Blanks<RuntimeAnimatorController>("RightHand" + i, 1)[0],
+				RegAnim = Build.Blanks<RuntimeAnimatorController>("Leg" + i, 1)[0] };
 		d.EnableSelectButton = Build.Blank("EnableSelect");
 		d.NoneSelectButton = Build.Blank("NoneSelect");
 		d.EnableLineButton = Build.Blank("EnableLine");
 		d.NoneLineButton = Build.Blank("NoneLine");
 		d.White = Color.white;
 		d.AlphaWhite = new Color(1f, 1f, 1f, 0.5f);
-	}
-
-	static RuntimeAnimatorController[] Anims(string prefix, int count)
-	{
-		var a = new RuntimeAnimatorController[count];
-		for (int i = 0; i < count; i++) a[i] = new RuntimeAnimatorController { name = prefix + i };
-		return a;
 	}
 
 	// The pool prefabs, kept under the inactive holder.
@@ -294,7 +287,7 @@ public static partial class Scene
 		e.MoveSpeed = 0.3f;
 		e.UIInfo = Build.Obj("UIInfo", go.transform);
 		Build.Text("HpText", e.UIInfo.transform);
-		Build.Image("HpFrontBar", e.UIInfo.transform).gameObject.AddComponent<CoolTimeButton>();
+		Build.Bar("HpFrontBar", e.UIInfo.transform);
 		e.Sturn = Build.Obj("Sturn", go.transform, false);
 		e.DmgViewPos = Child(go.transform, "DmgViewPos", new Vector3(0f, 1.3f, 0f));
 		e.EffectPos = Child(go.transform, "EffectPos", new Vector3(-0.2f, 0.2f, 0f));

@@ -88,7 +88,7 @@ public class CommonLogic : MonoBehaviour {
 
     /// <summary>
     /// scale is the effect's size (localScale); with bPush the effect goes back to its pool when
-    /// it ends, otherwise it is only hidden.
+    /// it ends, otherwise it is only hidden (by its own Run).
     /// </summary>
     public static void EffectPrint(OBJ.EFFECT_TYPE type, Vector3 pos, float scale, bool bPush)
     {
@@ -106,14 +106,13 @@ public class CommonLogic : MonoBehaviour {
         pool_obj.Run();
         // CommonLogic gives the object back itself rather than through Run's callback: an Effect's
         // Start hides a fresh copy on its first run, which would stop that callback.
-        Static.GetInstance.GetCommonLogic().StartCoroutine(PushProcess(pool, obj, pool_obj.AliveTime, bPush));
+        if (bPush)
+            Static.GetInstance.GetCommonLogic().StartCoroutine(PushProcess(pool, obj, pool_obj.AliveTime));
     }
 
-    static IEnumerator PushProcess(GameObjectPool<GameObject> pool, GameObject obj, float time, bool bPush)
+    static IEnumerator PushProcess(GameObjectPool<GameObject> pool, GameObject obj, float time)
     {
         yield return new WaitForSeconds(time);
-        obj.SetActive(false);
-        if (bPush)
-            pool.push(obj);
+        pool.push(obj);
     }
 }

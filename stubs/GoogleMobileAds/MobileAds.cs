@@ -25,11 +25,7 @@ namespace GoogleMobileAds.Api
 	public class AdFailedToLoadEventArgs : EventArgs { }
 	public class CustomNativeEventArgs : EventArgs { }
 
-	public class Reward : EventArgs
-	{
-		public string Type { get; set; }
-		public double Amount { get; set; }
-	}
+	public class Reward : EventArgs { }
 
 	// What both ad kinds share: loading, and a show that ends at once.
 	public abstract class Ad
@@ -71,7 +67,7 @@ namespace GoogleMobileAds.Api
 		public void Show()
 		{
 			if (!Open("rewarded video")) return;
-			if (OnAdRewarded != null) OnAdRewarded(this, new Reward { Type = "Reward", Amount = 1 });
+			if (OnAdRewarded != null) OnAdRewarded(this, new Reward());
 			Close();
 		}
 	}

@@ -1,8 +1,8 @@
 // Stand-in for Google Play Games (GooglePlayGames, GooglePlayGames.BasicApi): Authenticate signs in a local player
-// at once (id = the machine's user name); scores (best per leaderboard) and achievements are kept in memory for
+// at once (id = the machine's user name); scores (best per leaderboard) are kept in memory for
 // the run; the leaderboard and achievement screens are written to the log. Each InitializeInstance (each start of
-// the game) begins signed out. Achievements exist only once defined with DefineAchievements (the stand-in's Play
-// Console); reporting progress of an unknown one fails. Saved games: see SavedGame.cs.
+// the game) begins signed out. No achievement is set up for this game here (its ids are placeholders), so none
+// loads and reporting progress fails. Saved games: see SavedGame.cs.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -32,13 +32,6 @@ namespace GooglePlayGames
 {
 	public class PlayGamesPlatform : ISocialPlatform
 	{
-		class Achievement : IAchievement
-		{
-			public string id { get; set; }
-			public double percentCompleted;
-			public bool completed { get { return percentCompleted >= 100; } }
-		}
-
 		class LocalUser : ILocalUser
 		{
 			public bool authenticated { get; set; }
@@ -52,7 +45,6 @@ namespace GooglePlayGames
 		}
 
 		static readonly Dictionary<string, long> scores = new Dictionary<string, long>();
-		static readonly Dictionary<string, Achievement> achievements = new Dictionary<string, Achievement>();
 		static PlayGamesPlatform instance;
 
 		readonly LocalUser user = new LocalUser();
@@ -66,12 +58,6 @@ namespace GooglePlayGames
 		public static void InitializeInstance(PlayGamesClientConfiguration config) { instance = new PlayGamesPlatform(config); }
 		public static PlayGamesPlatform Activate() { Social.Active = Instance; return Instance; }
 
-		/// <summary>Sets up the achievements the game has (as the Play Console would), not yet unlocked.</summary>
-		public static void DefineAchievements(params string[] ids)
-		{
-			foreach (string id in ids) if (!achievements.ContainsKey(id)) achievements[id] = new Achievement { id = id };
-		}
-
 		public ILocalUser localUser { get { return user; } }
 		public bool IsAuthenticated() { return user.authenticated; }
 		public void SignOut() { user.authenticated = false; }
@@ -83,18 +69,9 @@ namespace GooglePlayGames
 			callback(user.authenticated);
 		}
 
-		public void ReportProgress(string achievementID, double progress, Action<bool> callback)
-		{
-			Achievement a = null;
-			bool ok = user.authenticated && achievements.TryGetValue(achievementID, out a);
-			if (ok && progress > a.percentCompleted) a.percentCompleted = progress;
-			callback(ok);
-		}
+		public void ReportProgress(string achievementID, double progress, Action<bool> callback) { callback(false); }
 
-		public void LoadAchievements(Action<IAchievement[]> callback)
-		{
-			callback(user.authenticated ? achievements.Values.Select(a => new Achievement { id = a.id, percentCompleted = a.percentCompleted }).ToArray() : new IAchievement[0]);
-		}
+		public void LoadAchievements(Action<IAchievement[]> callback) { callback(new IAchievement[0]); }
 
 		public void ShowLeaderboardUI()
 		{
@@ -110,8 +87,7 @@ namespace GooglePlayGames
 
 		public void ShowAchievementsUI()
 		{
-			if (achievements.Count == 0) Debug.Log("Achievements: none");
-			foreach (var a in achievements.Values) Debug.Log("Achievement " + a.id + ": " + (a.completed ? "unlocked" : "locked"));
+			Debug.Log("Achievements: none");
 		}
 	}
 }

@@ -6,7 +6,6 @@
 // signed it); other requests with CommandError. Only a test's call, AndroidJavaObject.CompletePaymentForTest(),
 // sends a successful PaymentResponse (code "0000") for the last payment request.
 using System;
-using System.Reflection;
 
 namespace UnityEngine
 {
@@ -52,18 +51,17 @@ namespace UnityEngine
 				+ "\",\"receipt\":\"test-receipt-" + lastPaymentProduct + "\"}}");
 		}
 
-		// UnitySendMessage: the method of the first active object named args[0] that has it.
+		// UnitySendMessage: SendMessage(method, json) to the first active object named args[0], i.e. to each of its scripts.
 		void Send(string method, string json)
 		{
 			foreach (GameObject root in Engine.Roots)
-				foreach (MonoBehaviour mb in root.GetComponentsInChildren<MonoBehaviour>(false))
-				{
-					MethodInfo m = mb.gameObject.name == (string)args[0] ? mb.GetType().GetMethod(method, new[] { typeof(string) }) : null;
-					if (m == null) continue;
-					try { m.Invoke(mb, new object[] { json }); }
-					catch (TargetInvocationException e) { Debug.Log("Exception: " + e.InnerException); }
-					return;
-				}
+				foreach (Transform t in root.GetComponentsInChildren<Transform>(false))
+					if (t.name == (string)args[0])
+					{
+						foreach (MonoBehaviour mb in t.GetComponentsInChildren<MonoBehaviour>(false))
+							if (mb.transform == t) Engine.Send(mb, method, json);
+						return;
+					}
 		}
 	}
 

@@ -6,7 +6,7 @@ namespace UnityEngine.Analytics
 {
     public enum AnalyticsResult { Ok }
 
-    public enum Gender { Male, Female, Unknown }
+    public enum Gender { Unknown }
 
     public static class Analytics
     {

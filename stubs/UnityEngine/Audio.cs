@@ -9,8 +9,7 @@ namespace UnityEngine
         public AudioClip clip;
         public bool mute;
         public float volume = 1f;
-        public bool isPlaying { get; private set; }
-        public void Play() => isPlaying = clip != null;
+        public void Play() { }
         public void PlayOneShot(AudioClip clip) { }
     }
 }

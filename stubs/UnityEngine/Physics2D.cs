@@ -28,7 +28,6 @@ namespace UnityEngine
     {
         [NonSerialized] internal int id;
         public bool isTrigger;
-        public Vector2 offset;
         internal abstract Vector2 Half(Vector3 scale, float cos, float sin);
 
         internal Rigidbody2D Body()
@@ -43,8 +42,7 @@ namespace UnityEngine
             Vector3 s = transform.lossyScale;
             double a = transform.rotation.zAngle * Math.PI / 180;
             float cos = (float)Math.Cos(a), sin = (float)Math.Sin(a);
-            Vector2 o = new Vector2(offset.x * s.x, offset.y * s.y);
-            Vector2 c = (Vector2)transform.position + new Vector2(o.x * cos - o.y * sin, o.x * sin + o.y * cos);
+            Vector2 c = transform.position;
             Vector2 h = Half(s, Math.Abs(cos), Math.Abs(sin));
             min = c - h; max = c + h;
         }

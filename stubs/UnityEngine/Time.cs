@@ -8,7 +8,6 @@ namespace UnityEngine
     {
         internal static double now, dt;
         public static float time => (float)now;
-        public static float deltaTime => (float)dt;
         public static float fixedDeltaTime => 0.02f;
         public static float timeScale { get; set; } = 1;
     }
