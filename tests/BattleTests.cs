@@ -152,15 +152,15 @@ public class BattleTests : GameTest
 		Assert.Equal(2.2f, Time.timeScale);
 		CloseMsgBoxes();
 
-		Player.record.CurrentStage = 9;
-		Assert.True(Until(() => Player.record.CurrentStage == 10, 30));
+		Player.record.CurrentStage = 99;
+		Assert.True(Until(() => Player.record.CurrentStage == 100, 30));
 		CloseMsgBoxes();
 		Assert.Equal(1, Player.record.FriendLevels[(int)PLAYER.FRIEND_TYPE.BUTLER]);
-		Assert.Equal(10, Player.record.RewardStage);
+		Assert.Equal(100, Player.record.RewardStage);
 
 		// Stages at or below the last paid one pay nothing and show no tip.
 		p = Player.record.Point;
-		Game.GetRewardManager().StageRewardCheck(10);
+		Game.GetRewardManager().StageRewardCheck(100);
 		Game.GetRewardManager().StageRewardCheck(5);
 		Assert.False(Until(() => Scene.MsgBox.activeSelf, 0.5f));
 		Assert.Equal(p, Player.record.Point);
