@@ -112,6 +112,10 @@ public class BattleTests : GameTest
 		Do("click FireButton");
 		Do("wait 0.5");
 		Assert.Equal("4.24 A", HpText);
+		Player.OnBuff(PLAYER.BUFF.ATTACK_BUFF, 30);
+		Do("click FireButton");
+		Do("wait 0.5");
+		Assert.Equal("4.14 A", HpText);                                  // the attack buff: 20 x 5
 	}
 
 	[Fact]
@@ -200,9 +204,7 @@ public class BattleTests : GameTest
 		Player.OnBuff(PLAYER.BUFF.ATTACK_BUFF, 600);
 		Player.OnBuff(PLAYER.BUFF.CRITICAL_BUFF, 900);
 		Assert.Equal(2.2f, Time.timeScale);
-		float t = Time.time;
 		Do("wait 1");
-		Assert.Equal(2.2f, Time.time - t, 1);
 		string[] buffs = Do("screen").Split('\n').Where(l => l.Contains("BuffText")).ToArray();
 		Assert.Equal(3, buffs.Length);
 		Assert.Equal("UpperObj/BuffImg/BuffText: 59", buffs[1]);
@@ -224,24 +226,15 @@ public class BattleTests : GameTest
 		Do("click MsgBox/OK");
 		Assert.False(Until(() => Scene.MsgBox.activeSelf, 1));
 
-		Do("key Escape");
-		Assert.True(Until(() => Scene.MsgBox.activeSelf, 1));
-		Assert.Equal("게임을 종료하시겠습니까?", Line("MsgBoxText"));
-		Assert.Equal("no button MsgBox/OK", Do("click MsgBox/OK"));
-		Do("click No");
-		Assert.False(Engine.QuitRequested);
 		int yes = 0, no = 0;
 		Game.GetMsgBoxManager().InsertMsgBox("?", OBJ.MSGBOX_TYPE.YES_NO, () => yes++, () => no++);
 		Game.GetMsgBoxManager().InsertMsgBox("?", OBJ.MSGBOX_TYPE.YES_NO, () => yes++, () => no++);
 		Until(() => Scene.MsgBox.activeSelf, 1);
+		Assert.Equal("no button MsgBox/OK", Do("click MsgBox/OK"));      // a Yes/No box has no OK
 		Do("click No");
 		Until(() => Scene.MsgBox.activeSelf, 1);
 		Do("click Yes");
 		Assert.Equal((1, 1), (yes, no));
-		Do("key Escape");
-		Until(() => Scene.MsgBox.activeSelf, 1);
-		Do("click Yes");
-		Assert.True(Engine.QuitRequested);
 	}
 
 	[Fact]

@@ -31,9 +31,11 @@ public abstract class GameTest : IDisposable
 	// A start as `dotnet run --project play` makes it: the scene, a few frames, the start screen.
 	protected static void Launch()
 	{
-		// A start is a new process: nothing is loaded yet (the game keeps that in a static).
-		typeof(Save).GetField("bLoad", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
+		// A start is a new process: nothing is loaded yet and the store is not set up (the game keeps both in statics).
+		foreach ((Type type, string field) in new[] { (typeof(Save), "bLoad"), (typeof(PurchaserManager), "storeController"), (typeof(PurchaserManager), "extensionProvider") })
+			type.GetField(field, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
 		Scene.Load();
+		UnityEngine.Random.InitState(1);	// the same rolls every run (Static.Awake seeds from the clock)
 		for (int i = 0; i < 5; i++) Engine.Frame();
 	}
 
@@ -45,6 +47,16 @@ public abstract class GameTest : IDisposable
 	}
 
 	protected static string Do(string command) => Commands.Run(command);
+
+	// What the game logged while act ran.
+	protected static string Logged(Action act)
+	{
+		var was = Console.Out;
+		var sw = new StringWriter();
+		Console.SetOut(sw);
+		try { act(); } finally { Console.SetOut(was); }
+		return sw.ToString();
+	}
 
 	protected static Static Game => Static.GetInstance;
 	protected static PlayerController Player => Static.GetInstance.PlayerC;
@@ -58,13 +70,14 @@ public abstract class GameTest : IDisposable
 		l.Stop();
 		timeServer = Process.Start(new ProcessStartInfo("python3", $"-m http.server --bind 127.0.0.1 {port}")
 			{ WorkingDirectory = SaveDir, RedirectStandardError = true, RedirectStandardOutput = true });
-		string url = $"http://127.0.0.1:{port}/";
-		for (int i = 0; i < 100; i++)
+		timeServer.BeginOutputReadLine();	// its request log is read and dropped, so it never blocks
+		timeServer.BeginErrorReadLine();
+		for (int i = 0; ; i++)
 		{
 			try { using var c = new TcpClient("127.0.0.1", port); break; }
-			catch (SocketException) { System.Threading.Thread.Sleep(50); }
+			catch (SocketException) when (i < 100) { System.Threading.Thread.Sleep(50); }
 		}
-		Environment.SetEnvironmentVariable("SERVER_TIME_URL", url);
+		Environment.SetEnvironmentVariable("SERVER_TIME_URL", $"http://127.0.0.1:{port}/");
 	}
 
 	public void Dispose()

@@ -37,14 +37,6 @@ public class LifeTests : GameTest
 		return seen;
 	}
 
-	static string Logged(Action act)
-	{
-		var was = Console.Out;
-		var sw = new StringWriter();
-		Console.SetOut(sw);
-		try { act(); } finally { Console.SetOut(was); }
-		return sw.ToString();
-	}
 
 	// ---- issue 12 ----
 
@@ -353,6 +345,6 @@ public class LifeTests : GameTest
 		Assert.False(Net.IsServerTimeOn());
 		Assert.True(Player.record.CurrentStage > 1);
 		Do("click STORE/PanelButton");
-		Assert.DoesNotContain("rewarded video", Logged(() => Do("click StoreButton 2")));	// the free gold ad waits on server time
+		Assert.DoesNotContain("rewarded video", Logged(() => Assert.StartsWith("clicked", Do("click StoreButton 2"))));	// the free gold ad waits on server time
 	}
 }

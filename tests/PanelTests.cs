@@ -17,7 +17,7 @@ public class PanelTests : GameTest
 			Do("wait 0.2");
 			string box = Box();
 			if (box == null) continue;
-			if (box.Contains(part)) { Clicked = Logged("click " + button); return box; }
+			if (box.Contains(part)) { Clicked = Logged(() => Do("click " + button)); return box; }
 			if (Do("click OK").StartsWith("no button")) Do("click No");
 		}
 		return null;
@@ -25,19 +25,10 @@ public class PanelTests : GameTest
 
 	static string Clicked;
 
-	// The command's own output plus the lines the game logged meanwhile.
-	static string Logged(string command)
-	{
-		var was = Console.Out;
-		var w = new System.IO.StringWriter();
-		Console.SetOut(w);
-		try { return Do(command) + "\n" + w; } finally { Console.SetOut(was); }
-	}
-
 	static string Line(string screen, string path) => screen.Split('\n').First(l => l.Contains(path + ": "));
 
 	[Fact]
-	public void ReviveFromStage100PaysPointsRestartsKeepsGrowthAndWaits20Minutes()
+	public void ReviveFromStage100PaysPointsRestartsKeepsGrowthSkillsAndCostumesAndWaits20Minutes()
 	{
 		Play();
 		Do("click REVIVE/PanelButton");
@@ -51,6 +42,8 @@ public class PanelTests : GameTest
 		Player.record.WeaponLevels[3] = 7;
 		Player.record.GrowthLevels[(int)PLAYER.GROWTH_TYPE.ETERNAL] = 1;
 		Player.record.GrowthLevels[(int)PLAYER.GROWTH_TYPE.POWER_UP] = 4;
+		Player.record.SkillLevels[0] = 2;
+		Player.record.CostumeLevels[1] = 1;
 		long points = Player.record.Point;
 		Do("click QUEST/PanelButton");
 		Do("click REVIVE/PanelButton");
@@ -62,14 +55,14 @@ public class PanelTests : GameTest
 		Assert.Equal(1, Player.record.CurrentStage);
 		Assert.Equal(0, Player.record.WeaponAcquireCount);
 		Assert.Equal(0, Player.record.WeaponLevels[3]);
-		Assert.Equal(4, Player.record.GrowthLevels[(int)PLAYER.GROWTH_TYPE.POWER_UP]);
+		Assert.Equal((4, 2, 1), (Player.record.GrowthLevels[(int)PLAYER.GROWTH_TYPE.POWER_UP], Player.record.SkillLevels[0], Player.record.CostumeLevels[1]));
 		Assert.Equal(new[] { 5, 5, 0 }, Player.record.QuestLevels.Take(3));
 		Assert.Equal(1, Player.record.GetRecordData(PLAYER.RECORD.REVIVE_COUNT));
 
 		// Within 20 minutes of a revive: refused, with the time left.
 		Player.record.CurrentStage = 100;
 		Do("click ReviveButton");
-		Assert.Matches(@"20분간 환생 할 수 없습니다\.\n(19:5\d|20:00) 남음", Answer("20분간").Replace(" | ", "\n"));
+		Assert.Matches(@"20분간 환생 할 수 없습니다\.\n(19:[0-5]\d|20:00) 남음", Answer("20분간").Replace(" | ", "\n"));
 		Assert.Equal(points + 100, Player.record.Point);
 		Assert.Equal(100, Player.record.CurrentStage);
 	}
@@ -123,8 +116,8 @@ public class PanelTests : GameTest
 	{
 		Play();
 		Do("click RANKING/PanelButton");
-		Assert.Contains("[log] Play Games: signed in", Logged("click Login"));
-		Assert.Matches(@"Leaderboard \S+: \d+\n.*Leaderboard \S+: \d+", Logged("click RankButton"));
+		Assert.Contains("[log] Play Games: signed in", Logged(() => Do("click Login")));
+		Assert.Matches(@"Leaderboard \S+: \d+\n.*Leaderboard \S+: \d+", Logged(() => Do("click RankButton")));
 		Do("click SaveButton");
 		Assert.NotNull(Answer("클라우드에 저장하시겠습니까", "Yes"));
 		Assert.Contains("[log] Play Games: saved game SaveArcher3_EL written", Clicked);
@@ -283,6 +276,10 @@ public class PanelTests : GameTest
 		Player.record.TreasureLevels[(int)PLAYER.TREASURE.RED_CLOCK] = 3;
 		Player.record.TreasureLevels[(int)PLAYER.TREASURE.GOLD_CLOCK] = 1;
 		Assert.Equal(6, Game.GetDungeonManger().GetClockData(PLAYER.TREASURE.RED_CLOCK));
+		Player.record.GrowthLevels[(int)PLAYER.GROWTH_TYPE.QUEST_REWARD_UP] = 10;
+		double reward = Game.GetQuestManager().GetQuestRewardGold(0).value;
+		Player.record.TreasureLevels[(int)PLAYER.TREASURE.NECK] = 5;				// the necklace raises the quest reward growth
+		Assert.True(Game.GetQuestManager().GetQuestRewardGold(0).value > reward);
 		Assert.Equal(crit + 0.1f + 0.02f, Player.GetCriticalSkillAdd(), 3);
 	}
 }

@@ -182,7 +182,7 @@ public class StoreTests : GameTest
 		var r = Player.record;
 		int jewel = r.Jewel; long point = r.Point;
 		var onestore = Game.GetComponentInChildren<OneStoreInAppManager>();
-		onestore.RequestPaymenet(5);
+		Assert.Contains("PaymentError", Logged(() => onestore.RequestPaymenet(5)));
 		Assert.Equal(jewel, r.Jewel);
 		Assert.False(r.bPayment);
 		AndroidJavaObject.CompletePaymentForTest();

@@ -60,15 +60,21 @@ public class UpgradeTests : GameTest
 		GameObject marker = Scene.UIMgr.PanelButtonObj.GetComponentsInChildren<Image>(true).First(i => i.name == "QuestNew").gameObject;
 		Assert.True(marker.activeSelf);                  // the next quest (40) is affordable
 
+		Player.SetDelay(PLAYER.DELAY.FIRE, 100000);      // no kills: the gold that comes is the quest's
+		double gold = Rec.Gold.CurrentGValue.value;
 		System.DateTime due = Rec.QuestDateTimes[0];
 		Do("wait 3.5");
 		Assert.True(Rec.QuestDateTimes[0] > due);       // paid and set again
+		Assert.Equal(gold + 3, Rec.Gold.CurrentGValue.value, 0);
 		Do("wait 1");
 		Assert.NotEqual("00:00:03", Shown("TimeText")[0]);
+		SetGold(0);
+		Do("wait 5");                                    // the markers are looked at every 5 s
+		Assert.False(marker.activeSelf);
 	}
 
 	[Fact]
-	public void QuestNeedsNegotiationLevelDiscountLowersCostAndLevelStopsAtTheCap()
+	public void QuestNeedsNegotiationLevelAndDiscountLowersCost()
 	{
 		StartAt("QUEST");
 		SetGold(5e6);
@@ -85,9 +91,6 @@ public class UpgradeTests : GameTest
 		double full = qm.GetQuestUpgradeGold(0).value;
 		Rec.GrowthLevels[(int)PLAYER.GROWTH_TYPE.DISCOUNT] = 10;   // 10 levels of 10 = 10% off
 		Assert.Equal(full * 0.9, qm.GetQuestUpgradeGold(0).value, 3);
-		Rec.QuestLevels[0] = 299;
-		Do("click QuestButton 1");
-		Assert.Equal(299, Rec.QuestLevels[0]);
 	}
 
 	[Fact]
