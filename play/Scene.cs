@@ -17,6 +17,9 @@ public static partial class Scene
 	{
 		Engine.Reset();
 		Engine.LoadScene(BuildAll);
+		// The copy archer wakes with the scene (its Awake finds the sprites that StartUI dresses), then
+		// hides until StartUI or the skill shows it, so its back-key check does not run twice with the archer's.
+		Static.GetInstance.PlayerCopy.gameObject.SetActive(false);
 	}
 
 	static void BuildAll()
@@ -125,7 +128,7 @@ public static partial class Scene
 		PlayerController p = Build.Comp<PlayerController>(name, parent);
 		p.transform.position = new Vector3(-2f, -1f, 0f);
 		p.bCopy = copy;
-		p.info.BaseFireDelay = 99;	// odd: the copy shares the fire delay with the archer and fires on the other parity
+		p.info.BaseFireDelay = 100;	// as SetFireDelay tells; the copy shares the delay, and its two coroutines (Start, StartThread) take turns with the archer
 		p.info.MinFireDelay = 20;
 		p.info.BaseCriticalPer = 50;
 		p.info.AttackRange = 3f;

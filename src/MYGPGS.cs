@@ -534,6 +534,8 @@ public class MYGPGS : MonoBehaviour
 
                         Static.GetInstance.PlayerC.record.Gold.ViewCheck();
                         Static.GetInstance.PlayerC.record.Attack.ViewCheck();
+                        Static.GetInstance.PlayerC.record.RecordGold.ViewCheck();
+                        Static.GetInstance.PlayerC.record.BestAttack.ViewCheck();
                         Static.GetInstance.GetUIManager().AllUpperUI();
                         Static.GetInstance.GetQuestManager().MakeEnemyGold();
                         Static.GetInstance.PlayerC.MakeStat();

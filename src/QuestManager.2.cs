@@ -119,6 +119,8 @@ public class QuestManager : MonoBehaviour
             return false;
 
         GreateValue quest_limit_up_gold = GetQuestUpgradeGold(index);
+        if (quest_limit_up_gold == null)
+            return false;
 
         if (TempQuestGold.Delete(quest_limit_up_gold))
             return true;

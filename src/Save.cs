@@ -230,11 +230,13 @@ public class Save : object {
 			p.Init();
 		}
 
-		// Gold and Attack display values are rebuilt from their digit groups, because loading
-		// fills GValues only.
+		// Gold, Attack, RecordGold and BestAttack display values are rebuilt from their digit
+		// groups, because loading fills GValues only.
 		p.record.Gold.ViewCheck();
 
 		p.record.Attack.ViewCheck();
+		p.record.RecordGold.ViewCheck();
+		p.record.BestAttack.ViewCheck();
 
 		Static.GetInstance.GetUIManager().AllUpperUI();
 		Static.GetInstance.GetQuestManager().MakeEnemyGold();

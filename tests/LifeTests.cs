@@ -71,6 +71,8 @@ public class LifeTests : GameTest
 		Player.record.SoundMute[1] = true;
 		Times[1] = new DateTime(2030, 5, 6, 7, 8, 9);
 		r.BugReward = 79;
+		r.BestAttack.Add(new GreateValue(ETC.GRATEVALUE_GRADE.B, 3));					// from before a revive
+		string best = r.BestAttack.ToString(), total = r.RecordGold.ToString();
 		Do("quit");
 		string before = PlayerPrefs.GetString(Save.SaveKey);
 		Assert.Equal("79", Saved["BugReward"].Value);
@@ -83,6 +85,7 @@ public class LifeTests : GameTest
 		Assert.InRange(Player.record.PlayerBuffs[1], 2, 3);
 		Assert.Contains(top, Do("screen"));
 		Assert.Equal(ETC.LANGUAGE.ENGLISH, Game.GetLanguageManager().CurrentLaguage);
+		Assert.Equal((best, total), (Player.record.BestAttack.ToString(), Player.record.RecordGold.ToString()));
 		Do("wait 10");
 		Assert.True(Player.record.CurrentStage >= 7);								// goes on where it stopped
 	}
@@ -90,6 +93,10 @@ public class LifeTests : GameTest
 	[Fact]
 	public void BackKeySavesAndAsksThenNoStaysAndYesSavesAndQuits()
 	{
+		Launch();
+		Do("key Escape"); Do("wait 0.2"); Do("click No"); Do("wait 0.2");
+		Assert.False(Scene.MsgBox.activeSelf);										// one box on the start screen too
+
 		Play();
 		Messages();
 		Player.record.BugReward = 5;

@@ -91,6 +91,11 @@ public class UpgradeTests : GameTest
 		double full = qm.GetQuestUpgradeGold(0).value;
 		Rec.GrowthLevels[(int)PLAYER.GROWTH_TYPE.DISCOUNT] = 10;   // 10 levels of 10 = 10% off
 		Assert.Equal(full * 0.9, qm.GetQuestUpgradeGold(0).value, 3);
+
+		Rec.QuestLevels[0] = 45;                         // the price table ends at level 46
+		SetGold(1e17);
+		Assert.DoesNotContain("Exception", Logged(() => { Do("click QuestButton 1"); Do("click QuestButton 1"); Do("wait 1"); }));
+		Assert.Equal(46, Rec.QuestLevels[0]);
 	}
 
 	[Fact]
@@ -210,7 +215,7 @@ public class UpgradeTests : GameTest
 		Play();
 		int G(PLAYER.GROWTH_TYPE t, int level) { Rec.GrowthLevels[(int)t] = level; Player.MakeStat(); return 0; }
 		G(PLAYER.GROWTH_TYPE.ATTACKSPEED_UP, 10);
-		Assert.Equal(99 - 20, Player.info.FireDelay);
+		Assert.Equal(100 - 20, Player.info.FireDelay);
 		G(PLAYER.GROWTH_TYPE.CRITICAL_UP, 10);
 		Assert.Equal(50 + 50, Player.info.CriticalPer);
 		G(PLAYER.GROWTH_TYPE.QUEST_TIME, 25);             // 25% shorter
@@ -246,18 +251,25 @@ public class UpgradeTests : GameTest
 		Assert.Equal(50000 - 30, Rec.Point);
 		Assert.Equal("Lv 1", Shown("SkillLevel")[0]);
 
-		PlayerController copy = Game.PlayerCopy;
-		Assert.False(copy.gameObject.activeSelf);
+		Assert.False(Game.PlayerCopy.gameObject.activeSelf);
 		Do("click SkillButton 6");
 		Assert.Equal(1, Rec.SkillLevels[(int)SKILL.TYPE.COPY_CHAR]);
-		Assert.True(copy.gameObject.activeSelf);
-		EnemyController big = null;
-		for (int i = 0; i < 40 && !copy.PlayerHandAnim.GetBool("Fire"); i++)
+		void CopyFires()
 		{
-			Do("wait 0.5");
-			if (Enemy != big && Player.RangeCheck()) (big = Enemy).SetHpInfo(new GreateValue(ETC.GRATEVALUE_GRADE.A, 5));
+			PlayerController copy = Game.PlayerCopy;
+			Assert.True(copy.gameObject.activeSelf);
+			EnemyController big = null;
+			for (int i = 0; i < 40 && !copy.PlayerHandAnim.GetBool("Fire"); i++)
+			{
+				Do("wait 0.5");
+				if (Enemy != big && Player.RangeCheck()) (big = Enemy).SetHpInfo(new GreateValue(ETC.GRATEVALUE_GRADE.A, 5));
+			}
+			Assert.True(copy.PlayerHandAnim.GetBool("Fire"));
 		}
-		Assert.True(copy.PlayerHandAnim.GetBool("Fire"));
+		CopyFires();
+		Do("quit");
+		Play();                                          // a start that loads the skill
+		CopyFires();
 	}
 
 	[Fact]
