@@ -7,6 +7,9 @@ public static class Program
 	public static void Main()
 	{
 		Console.OutputEncoding = System.Text.Encoding.UTF8;
+		// Server time comes from the time sites' stand-in, unless the setting names another server.
+		if (Environment.GetEnvironmentVariable("SERVER_TIME_URL") == null)
+			Environment.SetEnvironmentVariable("SERVER_TIME_URL", new TimeServer().Url);
 		Scene.Load();
 		for (int i = 0; i < 5; i++) Engine.Frame();
 		Console.WriteLine(Commands.Run("screen"));

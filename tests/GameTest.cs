@@ -1,10 +1,7 @@
 // What every test shares: a new save folder, the main scene built as the start builds it, typed commands.
 using System;
-using System.Diagnostics;
 using System.Globalization;
 using System.IO;
-using System.Net;
-using System.Net.Sockets;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
@@ -14,7 +11,7 @@ using Xunit;
 public abstract class GameTest : IDisposable
 {
 	protected readonly string SaveDir = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
-	Process timeServer;
+	TimeServer timeServer;
 	// Without a time server the game asks web sites that this machine can't reach; the tests ask a closed local port.
 	const string NoTimeServer = "http://127.0.0.1:1/";
 
@@ -61,29 +58,17 @@ public abstract class GameTest : IDisposable
 	protected static Static Game => Static.GetInstance;
 	protected static PlayerController Player => Static.GetInstance.PlayerC;
 
-	// A web server on this machine whose answers carry a real Date header, named by SERVER_TIME_URL.
+	// The time sites' stand-in, as the start has it, named by SERVER_TIME_URL.
 	protected void StartTimeServer()
 	{
-		var l = new TcpListener(IPAddress.Loopback, 0);
-		l.Start();
-		int port = ((IPEndPoint)l.LocalEndpoint).Port;
-		l.Stop();
-		timeServer = Process.Start(new ProcessStartInfo("python3", $"-m http.server --bind 127.0.0.1 {port}")
-			{ WorkingDirectory = SaveDir, RedirectStandardError = true, RedirectStandardOutput = true });
-		timeServer.BeginOutputReadLine();	// its request log is read and dropped, so it never blocks
-		timeServer.BeginErrorReadLine();
-		for (int i = 0; ; i++)
-		{
-			try { using var c = new TcpClient("127.0.0.1", port); break; }
-			catch (SocketException) when (i < 100) { System.Threading.Thread.Sleep(50); }
-		}
-		Environment.SetEnvironmentVariable("SERVER_TIME_URL", $"http://127.0.0.1:{port}/");
+		timeServer = new TimeServer();
+		Environment.SetEnvironmentVariable("SERVER_TIME_URL", timeServer.Url);
 	}
 
 	public void Dispose()
 	{
 		Environment.SetEnvironmentVariable("SERVER_TIME_URL", NoTimeServer);
-		if (timeServer != null) { timeServer.Kill(); timeServer.Dispose(); }
+		timeServer?.Dispose();
 		try { Directory.Delete(SaveDir, true); } catch (IOException) { }
 	}
 }

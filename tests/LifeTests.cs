@@ -125,11 +125,14 @@ public class LifeTests : GameTest
 		DateTime mark = Player.record.LastConnectTime.AddMinutes(-1);
 		Player.record.LastConnectTime = mark;
 		Assert.Contains("session ended", Logged(() => Do("pause")));
+		string shown = Do("screen");
+		Do("wait 30");																// in the background nothing plays,
+		Assert.Equal(shown, Do("screen"));
 		Assert.Contains("session started", Logged(() => Do("resume")));
 		Do("wait 2.5");
 		Assert.Equal(mark, Player.record.LastConnectTime);
 		Do("wait 1");
-		Assert.True(Player.record.LastConnectTime > mark);
+		Assert.True(Player.record.LastConnectTime > mark.AddSeconds(90));			// but the server's time goes on
 	}
 
 	[Fact]
@@ -336,6 +339,7 @@ public class LifeTests : GameTest
 		Do("click DungeonButton");
 		Do("wait 60");
 		Messages();
+		Assert.InRange((Player.record.QuestDateTimes[0] - Net.GetServerTime()).TotalSeconds, 0, 3);	// server time runs with the game's
 		Do("click DUNGEON/PanelButton");
 		Assert.Contains("EnterText: 입장 가능 : 2", Do("screen"));
 		Times[(int)UI.CHECKTIME.DUNGEON_ENTER] = Times[(int)UI.CHECKTIME.DUNGEON_ENTER].AddMinutes(-16);

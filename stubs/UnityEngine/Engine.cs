@@ -20,11 +20,15 @@ namespace UnityEngine
         internal static List<Coroutine> coroutines = new List<Coroutine>();
         internal static List<Object> destroyQueue = new List<Object>();
         internal static bool Loading;
+        static bool paused;
         internal static int frame, ids;
         static double fixedLeft;
         static HashSet<KeyCode> keys = new HashSet<KeyCode>();
 
         public static bool QuitRequested { get; internal set; }
+        // The world's time: seconds of real time that have passed in this process (each frame's 1/60 s, whatever
+        // the time scale, and the frames a paused app does not play); a new scene does not set it back.
+        public static double WorldSeconds { get; private set; }
         public static IEnumerable<GameObject> Roots => objects.Where(g => !g.destroyed && g.transform.parentT == null).ToArray();
 
         public static void Reset()
@@ -33,7 +37,7 @@ namespace UnityEngine
             foreach (var co in coroutines) co.done = true;
             objects.Clear(); scripts.Clear(); starting.Clear(); updaters.Clear(); fixers.Clear(); bodies.Clear(); colliders.Clear(); coroutines.Clear(); destroyQueue.Clear();
             Physics2D.touching.Clear();
-            Loading = QuitRequested = false;
+            Loading = QuitRequested = paused = false;
             frame = 0; fixedLeft = 0;
             Time.now = Time.dt = 0; Time.timeScale = 1;
             keys.Clear(); Input.held.Clear();
@@ -51,9 +55,11 @@ namespace UnityEngine
         }
 
         // One frame of 1/60 s real time: pending Starts, fixed steps (FixedUpdate, physics, triggers), Update,
-        // coroutines, then the deferred Destroys.
+        // coroutines, then the deferred Destroys. A paused app plays nothing; only the world's time goes on.
         public static void Frame()
         {
+            WorldSeconds += 1 / 60.0;
+            if (paused) return;
             frame++;
             Input.held = keys; keys = new HashSet<KeyCode>();
             Time.dt = Time.timeScale / 60.0;
@@ -92,7 +98,11 @@ namespace UnityEngine
             for (int n = (int)Math.Round(seconds * 60); n > 0; n--) Frame();
         }
 
-        public static void Pause(bool paused) => Broadcast("OnApplicationPause", paused);
+        public static void Pause(bool pause)
+        {
+            Broadcast("OnApplicationPause", pause);
+            paused = pause;
+        }
 
         public static void Quit()
         {
