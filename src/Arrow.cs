@@ -53,6 +53,7 @@ public class Arrow : MonoBehaviour
     /// </summary>
     void OnEnable()
     {        
+        TrrigerCount = 0;
         StartCoroutine(SecProcess());
     }
     
@@ -144,8 +145,7 @@ public class Arrow : MonoBehaviour
 
         ArrowDamageEffect(EffectType);
 
-        // A piercing arrow survives only its first trigger; TrrigerCount is never reset here, so
-        // after reuse from the pool the arrow returns on its first hit.
+        // A piercing arrow survives only its first trigger; OnEnable resets TrrigerCount for each flight.
         if (TrrigerCount == 0 && bEnemyPierce) //관통형이고 처음부딪히는놈이면
         {
         }

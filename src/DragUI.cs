@@ -20,7 +20,15 @@ public class DragUI : MonoBehaviour, IDragHandler , IPointerUpHandler , IPointer
     void Awake()
     {
         BaseRect = transform.GetComponent<RectTransform>();
-        UIImg    = GetComponentInChildren<Image>();
+        // The first Image below this object; an Image on the drag area itself is its background.
+        foreach (Image img in GetComponentsInChildren<Image>())
+        {
+            if (img.gameObject != gameObject)
+            {
+                UIImg = img;
+                break;
+            }
+        }
     }
 
     public virtual void OnDrag(PointerEventData ped)

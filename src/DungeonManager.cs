@@ -12,6 +12,8 @@ public class DungeonInfo
 {
 	public string name;
 	public string name_en;
+	public string script;
+	public string script_en;
 	public GreateValue Hp;
 	public int point;
 
@@ -111,6 +113,8 @@ public class DungeonManager : MonoBehaviour
 			int index = jlist[i]["INDEX"].AsInt;
 			info.name = jlist[i]["NAME"].Value;
 			info.name_en = jlist[i]["NAME_EN"].Value;
+			info.script = jlist[i]["SCRIPT"].Value;
+			info.script_en = jlist[i]["SCRIPT_EN"].Value;
 			
 			float hp = jlist[i]["HP"].AsFloat;
 			info.Hp.SetData((GRATEVALUE_GRADE)jlist[i]["HP_GRADE"].AsInt, hp);
@@ -128,6 +132,17 @@ public class DungeonManager : MonoBehaviour
 		if(DungeonInfo.ContainsKey(index) == true)
 		{
 			return DungeonInfo[index].GetName();
+		}
+
+		return string.Empty;
+	}
+
+	public string GetDungeonScript(int index)
+	{
+		if(DungeonInfo.ContainsKey(index) == true)
+		{
+			// English, else Korean, as GetName.
+			return Static.GetInstance.GetLanguageManager().IsLang(LANGUAGE.ENGLISH) ? DungeonInfo[index].script_en : DungeonInfo[index].script;
 		}
 
 		return string.Empty;
@@ -339,7 +354,7 @@ public class DungeonManager : MonoBehaviour
 
 		// The current level is also the index of the next cost in points.
 		int level = Static.GetInstance.PlayerC.record.TreasureLevels[index];
-		if(level >= TREASURE_MAXLEVEL)
+		if(level >= TREASURE_MAXLEVEL || (TreasureInfo.ContainsKey(index) && level >= TreasureInfo[index].level_max))
 		{
 			return false;
 		}

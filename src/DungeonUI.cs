@@ -77,6 +77,11 @@ public class DungeonUI : MonoBehaviour
         {
             DungeonInfoCon.dungeon_names[i].text = Static.GetInstance.GetDungeonManger().GetDungeonName(i);
             
+            if (i < DungeonInfoCon.dungeon_scripts.Count)
+            {
+                DungeonInfoCon.dungeon_scripts[i].text = Static.GetInstance.GetDungeonManger().GetDungeonScript(i);
+            }
+
             if (i < DungeonInfoCon.dungeon_points.Count)
             {
                 DungeonInfoCon.dungeon_points[i].text = Static.GetInstance.GetDungeonManger().GetStrDungeonPoint(i);

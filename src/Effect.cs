@@ -50,8 +50,8 @@ public class Effect : PoolObject {
 
     public void Run(Vector3 pos, bool bcri, PopFunc pf = null)
     {
-        transform.position = pos;
         Run(bcri ,pf);
+        transform.position = pos;
     }
 
     IEnumerator MoveProcess()

@@ -64,6 +64,7 @@ public class EnemyController : MonoBehaviour
     {
         StartCoroutine(AiProcess());
         bDead = false;
+        DeBuffs[(int)ENEMY.DEBUFF.STURN] = 0;
         Sturn.SetActive(false);
 
         bDungeon = false;

@@ -270,12 +270,11 @@ public class FriendManager: MonoBehaviour
         });
 
         // Fires only when bWarlock has been set elsewhere, and it clears the flag so each arm
-        // triggers one hit. This delegate skips the range check and uses the enemy without a null
-        // check.
+        // triggers one hit. This delegate skips the range check; with no enemy it does nothing.
         Static.GetInstance.PlayerC.info.FriendFun[(int)PLAYER.FRIEND_TYPE.WARLOCK] = new PlayerController.FriendFun( () =>{
 
             EnemyController enemy = Static.GetInstance.GetRegenManager().GetRegenEnemy();
-            if(bWarlock == true)
+            if(bWarlock == true && enemy != null)
             {
                 bWarlock = false;
                 CommonLogic.EffectPrint(OBJ.EFFECT_TYPE.BLACKBALL, enemy.EffectPos.position, 0.6f, true);

@@ -50,10 +50,10 @@ public class GameObjectPool<T> where T : class {
 
     public T pop()
     {
-        // Refill when empty so Dequeue never throws.
+        // Refill when empty so Dequeue never throws; the refill keeps what it creates.
         if (Container.Count <= 0)
         {
-            allocate(bCreatePop);
+            allocate(false);
         }
 
         return Container.Dequeue();

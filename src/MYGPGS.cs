@@ -444,7 +444,7 @@ public class MYGPGS : MonoBehaviour
             byte[] SaveData = Save.GetDataBinary(Static.GetInstance.PlayerC);
             // If the serializer returns null, nothing is written and no message is shown.
             if (SaveData != null)
-                SaveGame(game, SaveData, DateTime.Now.TimeOfDay);
+                SaveGame(game, SaveData, TimeSpan.FromSeconds(Static.GetInstance.PlayerC.record.GetRecordData(PLAYER.RECORD.PLAYTIME)));
         }
         else
         {

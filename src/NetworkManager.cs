@@ -98,7 +98,8 @@ public class NetworkManager : MonoBehaviour {
                 Static.GetInstance.PlayerC.record.LastConnectTime.Year != CurrentTime.Year)
             {
                 Static.GetInstance.PlayerC.record.CurrentDay = CurrentTime.Day;
-                bool bChangeMonth = Static.GetInstance.PlayerC.record.LastConnectTime.Month != CurrentTime.Month;
+                bool bChangeMonth = Static.GetInstance.PlayerC.record.LastConnectTime.Month != CurrentTime.Month ||
+                    Static.GetInstance.PlayerC.record.LastConnectTime.Year != CurrentTime.Year;
                 Static.GetInstance.PlayerC.PlayerDailyInit(bChangeMonth);//매일 초기화 필요한 정보 초기화
 
 

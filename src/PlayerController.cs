@@ -261,10 +261,10 @@ public class PlayerController : MonoBehaviour
     void Update()
     {
         // Saves before asking and again on confirm, so a cancelled quit still keeps the latest
-        // state.
+        // state. Only the frame the key goes down asks, so a held key asks once.
         if (Application.platform == RuntimePlatform.Android)
         {
-            if (Input.GetKey(KeyCode.Escape))
+            if (Input.GetKeyDown(KeyCode.Escape))
             {
                 Save.SaveInfo(Static.GetInstance.PlayerC);
                 Static.GetInstance.GetMsgBoxManager().InsertMsgBox(Static.GetInstance.GetTextManager().GetText(64), OBJ.MSGBOX_TYPE.YES_NO,

@@ -57,8 +57,7 @@ public class PoolManager : MonoBehaviour {
     }
     void InitPool(ref UnityEngine.GameObject obj, ref GameObjectPool<UnityEngine.GameObject> ObjPool, short NewCount)
     {
-        // The pool size is always 30, whatever NewCount is passed.
-        ObjPool = new GameObjectPool<UnityEngine.GameObject>(30, obj, (original) => {
+        ObjPool = new GameObjectPool<UnityEngine.GameObject>(NewCount, obj, (original) => {
             UnityEngine.GameObject go = Instantiate(original) as UnityEngine.GameObject;
             go.SetActive( false );
             return go;

@@ -155,9 +155,8 @@ public class QuestManager : MonoBehaviour
                 Static.GetInstance.PlayerC.record.QuestLevels[index]++;
             }
 
-            // This clamp only catches levels above 300, so a quest can sit at exactly 300; with
-            // the skill active, 296 + 5 = 301 is pulled back to 299.
-            if(Static.GetInstance.PlayerC.record.QuestLevels[index] > 300)
+            // The level-up skill can step past the 299 cap; 296 + 5 = 301 is pulled back to 299.
+            if(Static.GetInstance.PlayerC.record.QuestLevels[index] > 299)
             {
                 Static.GetInstance.PlayerC.record.QuestLevels[index] = 299;
             }
@@ -247,9 +246,8 @@ public class QuestManager : MonoBehaviour
         {
             TimeSpan resultTime = Static.GetInstance.PlayerC.record.QuestDateTimes[index] - Static.GetInstance.GetNetworkManager().GetServerTime();            
             
-            // Only the hour component of the TimeSpan is shown, so cycles of a day or more lose
-            // their day count.
-            return string.Format("{0:00}:{1:00}:{2:00}", resultTime.Hours, resultTime.Minutes, resultTime.Seconds);
+            // Whole hours, so a cycle of a day or more shows 24 hours or more.
+            return string.Format("{0:00}:{1:00}:{2:00}", (int)resultTime.TotalHours, resultTime.Minutes, resultTime.Seconds);
         }
         else
         {

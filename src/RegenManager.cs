@@ -404,6 +404,7 @@ public class RegenManager : MonoBehaviour
         if(GetDungeonFlag())
         {
             SetDungeonFlag(false, 0);
+            bBeforeDungeonFlag = false;
         } else
         {
             // On death the player drops back one stage. The index is set to the boss so SetEndFlag

@@ -120,11 +120,11 @@ public class StoreGV {
 						
 				} else {
 					// For slots at -1000 or below, the borrow count comes from integer division;
-					// for example, -1500 gives -2.
+					// for example, -1500 gives -2, so two are taken from the next slot.
 					int iManipuT = (GValues[i] / 1000) - 1;
-					if (GValues[Carry] >= iManipuT)
+					if (GValues[Carry] >= -iManipuT)
 					{
-						GValues[Carry] -= iManipuT;
+						GValues[Carry] += iManipuT;
 						GValues[i] += 1000 * (-iManipuT);
 					}
 				}
@@ -247,7 +247,7 @@ public class GreateValue : object
 		// exactly 1 is also moved down, so 1 becomes 1000 a grade lower.
 		while (rValue >= 1000)
 		{
-			if (rGrade >= ETC.GRATEVALUE_GRADE.MAX)
+			if (rGrade >= ETC.GRATEVALUE_GRADE.MAX - 1)
 				break;
 			rValue /= 1000;
 			rGrade = rGrade + 1;

@@ -33,7 +33,7 @@ public class StringParser
             {
                 if (IntDatas.Length > i)
                 {
-                    int.TryParse(tempArr[i], out IntDatas[i]);
+                    if (!int.TryParse(tempArr[i], out IntDatas[i])) IntDatas[i] = default_value;
                 }
             }
         }

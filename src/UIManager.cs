@@ -588,10 +588,10 @@ public class UIManager : MonoBehaviour
 			if (Static.GetInstance.PlayerC.record.CurrentStage < Static.GetInstance.GetGrowthManager().GetGrowthValue(PLAYER.GROWTH_TYPE.BOOST_FLOOR))
 			{
 				// Below the boost floor, two inner indices are taken off both the progress and its
-				// maximum. A negative result is shown as 1, not 0.
+				// maximum. A negative result is shown as 0.
 				int index = Static.GetInstance.GetRegenManager().GetInnerIndex() - 2;
 				if (index < 0)
-					index = 1;
+					index = 0;
 
 				StageText.text = string.Format("스테이지 {0}\n({1}/{2})", Static.GetInstance.PlayerC.record.CurrentStage, index, RegenManager.INNER_MAX_INDEX - 2);
 			}

@@ -108,6 +108,12 @@ public class LifeTests : GameTest
 		Assert.False(Engine.QuitRequested);
 		Assert.False(Scene.MsgBox.activeSelf);
 
+		for (int i = 0; i < 3; i++) { Engine.HoldKey(KeyCode.Escape); Engine.Frame(); }	// held: one box
+		Do("wait 0.2");
+		Do("click No");
+		Do("wait 0.2");
+		Assert.False(Scene.MsgBox.activeSelf);
+
 		Do("key Escape"); Do("wait 0.2");
 		Player.record.BugReward = 6;
 		Do("click Yes");
@@ -146,7 +152,16 @@ public class LifeTests : GameTest
 		Assert.Equal("1,2,3", StringParser.MakeIntsToSting(new[] { 1, 2, 3 }));
 		int[] ints = new int[3];
 		StringParser.MakeStringToInts("4,x", ref ints, 9);
-		Assert.Equal(new[] { 4, 0, 9 }, ints);
+		Assert.Equal(new[] { 4, 9, 9 }, ints);
+
+		// Gold and HP: a slot left at -1200 borrows two from the next; a product at the top grade stays there.
+		var gv = new StoreGV();
+		gv.Add(new GreateValue(ETC.GRATEVALUE_GRADE.B, 1));
+		gv.Delete(new GreateValue(ETC.GRATEVALUE_GRADE.A, 0.5));
+		gv.Delete(new GreateValue(ETC.GRATEVALUE_GRADE.A, 0.7));
+		Assert.Equal("998.8 A", gv.ToString());
+		gv.Add(new GreateValue(ETC.GRATEVALUE_GRADE.AN, 500) * 3f);
+		Assert.Equal(ETC.GRATEVALUE_GRADE.AN, gv.CurrentGValue.grade);
 
 		Assert.Equal(new[] { 5, 6 }, SerializeClass.DeserializeObject<int[]>(SerializeClass.SerializeObject(new[] { 5, 6 })));
 
@@ -192,6 +207,7 @@ public class LifeTests : GameTest
 		Assert.False(joy.IsDrag() || joy.GetAngle(ref angle));
 
 		DragUI drag = Build.Comp<DragUI>("Drag", null, false);
+		drag.gameObject.AddComponent<Image>();										// the drag area's background
 		Image dragged = Build.Image("Img", drag.transform);
 		drag.gameObject.SetActive(true);
 		string got = "";

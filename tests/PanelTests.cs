@@ -1,6 +1,7 @@
 // Revive, stats, ranking and options, events, dungeon and treasures, played through the start's typed commands.
 using System;
 using System.Linq;
+using UnityEngine;
 using Xunit;
 
 public class PanelTests : GameTest
@@ -219,6 +220,7 @@ public class PanelTests : GameTest
 		Do("wait 2");
 		Do("click DUNGEON/PanelButton");
 		Assert.Contains("EnterText: 입장 가능 : 3", Do("screen"));
+		Assert.Contains("DungeonExplain: 보스를 쓰러뜨리면", Do("screen"));
 		Do("click DungeonButton 2");
 		Assert.False(Game.GetRegenManager().GetDungeonFlag());
 		Do("click DungeonButton");
@@ -239,9 +241,19 @@ public class PanelTests : GameTest
 		Do("click DUNGEON/PanelButton");
 		Do("click DungeonButton 8");
 		Assert.True(Game.GetRegenManager().GetDungeonFlag());
-		Do("wait 40");
+		for (int i = 0; i < 2400 && Game.GetRegenManager().GetDungeonFlag(); i++) Engine.Frame();
 		Assert.False(Game.GetRegenManager().GetDungeonFlag());
 		Assert.Equal(5, Player.record.Skull);
+		// The fall restarts the stage (the first fade); its clear (the second) goes on a stage before the third.
+		int stage = Player.record.CurrentStage;
+		Player.record.Attack.Add(Game.GetRegenManager().GetStageEnemyInfo(200).Hp * 100f);
+		for (int fades = 0, i = 0; fades < 3 && i < 3600; i++)
+		{
+			bool dark = Game.GetRegenManager().CamOff.color.a >= 1f;
+			Engine.Frame();
+			if (!dark && Game.GetRegenManager().CamOff.color.a >= 1f) fades++;
+		}
+		Assert.Equal(stage + 1, Player.record.CurrentStage);
 	}
 
 	[Fact]

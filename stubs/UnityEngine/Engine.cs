@@ -40,7 +40,7 @@ namespace UnityEngine
             Loading = QuitRequested = paused = false;
             frame = 0; fixedLeft = 0;
             Time.now = Time.dt = 0; Time.timeScale = 1;
-            keys.Clear(); Input.held.Clear();
+            keys.Clear(); Input.held.Clear(); Input.was.Clear();
             PlayerPrefs.Reload();
         }
 
@@ -61,7 +61,7 @@ namespace UnityEngine
             WorldSeconds += 1 / 60.0;
             if (paused) return;
             frame++;
-            Input.held = keys; keys = new HashSet<KeyCode>();
+            Input.was = Input.held; Input.held = keys; keys = new HashSet<KeyCode>();
             Time.dt = Time.timeScale / 60.0;
             Time.now += Time.dt;
             foreach (var mb in starting.ToArray())
@@ -90,7 +90,6 @@ namespace UnityEngine
                 updaters.RemoveAll(o => o.destroyed); fixers.RemoveAll(o => o.destroyed);
                 bodies.RemoveAll(o => o.destroyed); colliders.RemoveAll(o => o.destroyed);
             }
-            Input.held.Clear();
         }
 
         public static void Run(float seconds)

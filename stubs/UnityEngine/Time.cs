@@ -1,5 +1,6 @@
 // Stand-in for UnityEngine.Time, Input, KeyCode, Screen and SleepTimeout (the Unity engine): a simulated clock
-// advanced by Engine.Frame (1/60 s real time per frame, scaled by timeScale) and keys held by Engine.HoldKey.
+// advanced by Engine.Frame (1/60 s real time per frame, scaled by timeScale) and keys held by Engine.HoldKey, each
+// down in the first frame that holds it.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -16,8 +17,8 @@ namespace UnityEngine
 
     public static class Input
     {
-        internal static HashSet<KeyCode> held = new HashSet<KeyCode>();
-        public static bool GetKey(KeyCode key) => held.Contains(key);
+        internal static HashSet<KeyCode> held = new HashSet<KeyCode>(), was = new HashSet<KeyCode>();
+        public static bool GetKeyDown(KeyCode key) => held.Contains(key) && !was.Contains(key);
     }
 
     public static class Screen
