@@ -16,17 +16,6 @@ public class BattleTests : GameTest
 	static string Line(string path) =>
 		Do("screen").Split('\n').Where(l => l.Split(": ")[0].EndsWith(path)).Select(l => l.Substring(l.IndexOf(": ") + 2)).FirstOrDefault();
 
-	// Plays frames until cond holds; false if it never did within `seconds` of real time.
-	static bool Until(Func<bool> cond, float seconds)
-	{
-		for (int n = (int)(seconds * 60); n > 0; n--)
-		{
-			if (cond()) return true;
-			Engine.Frame();
-		}
-		return cond();
-	}
-
 	static void CloseMsgBoxes()
 	{
 		while (Until(() => Scene.MsgBox.activeSelf, 0.3f)) Do("click MsgBox/OK");

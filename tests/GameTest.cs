@@ -45,6 +45,17 @@ public abstract class GameTest : IDisposable
 
 	protected static string Do(string command) => Commands.Run(command);
 
+	// Plays frames until cond holds; false if it never did within `seconds` of real time.
+	protected static bool Until(Func<bool> cond, float seconds)
+	{
+		for (int n = (int)(seconds * 60); n > 0; n--)
+		{
+			if (cond()) return true;
+			Engine.Frame();
+		}
+		return cond();
+	}
+
 	// What the game logged while act ran.
 	protected static string Logged(Action act)
 	{

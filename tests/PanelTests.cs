@@ -241,7 +241,7 @@ public class PanelTests : GameTest
 		Do("click DUNGEON/PanelButton");
 		Do("click DungeonButton 8");
 		Assert.True(Game.GetRegenManager().GetDungeonFlag());
-		for (int i = 0; i < 2400 && Game.GetRegenManager().GetDungeonFlag(); i++) Engine.Frame();
+		Until(() => !Game.GetRegenManager().GetDungeonFlag(), 40);
 		Assert.False(Game.GetRegenManager().GetDungeonFlag());
 		Assert.Equal(5, Player.record.Skull);
 		// The fall restarts the stage (the first fade); its clear (the second) goes on a stage before the third.

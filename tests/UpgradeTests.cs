@@ -179,7 +179,7 @@ public class UpgradeTests : GameTest
 		StartAt("FRIEND");
 		Do("click FriendButton 5");
 		EnemyController first = Enemy;
-		for (int i = 0; i < 600 && (Enemy == first || Enemy == null); i++) Engine.Frame();
+		Until(() => Enemy != first && Enemy != null, 10);
 		Enemy.SetHpInfo(new GreateValue(ETC.GRATEVALUE_GRADE.A, 5));   // 1..3% of a small HP rounds to 0
 		Do("wait 0.6");
 		Assert.False(Player.RangeCheck());               // out of the archer's reach
@@ -229,7 +229,7 @@ public class UpgradeTests : GameTest
 		Assert.True(Game.GetReviveManager().GetRevivePoint() > points);
 		Rec.CurrentStage = 1;
 		G(PLAYER.GROWTH_TYPE.BOOST_FLOOR, 1);            // floors below 10 skip two enemies
-		for (int i = 0; i < 3000 && Rec.CurrentStage == 1; i++) Engine.Frame();
+		Until(() => Rec.CurrentStage != 1, 50);
 		Assert.Equal(2, Rec.CurrentStage);
 		Assert.True(Game.GetRegenManager().GetInnerIndex() >= 3);
 	}
