@@ -1,5 +1,5 @@
-// Saving and loading, the app's life and the helpers the code offers (issue 12); server time from a time server
-// on this machine: offline progress, the daily reset, timers that count server minutes (issue 7).
+// Saving and loading, the app's life and the helpers the code offers; server time from a time server
+// on this machine: offline progress, the daily reset, timers that count server minutes.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -37,8 +37,6 @@ public class LifeTests : GameTest
 		return seen;
 	}
 
-
-	// ---- issue 12 ----
 
 	[Fact]
 	public void SavesEvery30sOnPauseQuitAndJewelChangeAndASecondStartLoadsItWhole()
@@ -288,7 +286,7 @@ public class LifeTests : GameTest
 		Assert.Equal(200, Player.record.CurrentStage);								// only from stage 1
 	}
 
-	// ---- issue 7 ----
+	// ---- server time ----
 
 	[Fact]
 	public void RecordSavedHoursEarlierAdvancesStagesOffline()
