@@ -55,7 +55,7 @@ public class FriendManager: MonoBehaviour
         // The ring treasure value is a percentage bonus. A value of 20 gives 1.2x.
         float ring_value        = 1.0f +  Static.GetInstance.GetDungeonManger().GetTreasureValue(PLAYER.TREASURE.RING) * 0.01f;
 
-        float result = (float)GetFriendAttack(PLAYER.FRIEND_TYPE.MONK) * 0.01f * buff_value * ring_value * critical;
+        float result = GetFriendAttack(PLAYER.FRIEND_TYPE.MONK) * 0.01f * buff_value * ring_value * critical;
 
         if(result < 1.0f)
         {
@@ -92,7 +92,7 @@ public class FriendManager: MonoBehaviour
 
 
 
-        float result = (float)GetFriendAttack(PLAYER.FRIEND_TYPE.MAGICIAN) * 0.01f * buff_value * ring_value * critical;
+        float result = GetFriendAttack(PLAYER.FRIEND_TYPE.MAGICIAN) * 0.01f * buff_value * ring_value * critical;
 
         if(result < 1.0f)
         {

@@ -280,7 +280,7 @@ public class MYGPGS : MonoBehaviour
         {
             return;
         }
-        Social.ReportScore((long)Value, LeaderBoardIdList[iBoard], (bool success) =>
+        Social.ReportScore(Value, LeaderBoardIdList[iBoard], (bool success) =>
         {
         });
         

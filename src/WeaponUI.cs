@@ -45,11 +45,10 @@ public class WeaponUI : MonoBehaviour
 		}
 		// Passing true includes inactive rows, so locked weapons still get a slot at the right
 		// index.
-		Image[] componentsInChildren = this.WeaponPanel.GetComponentsInChildren<Image>(true);
-		Image[] array = componentsInChildren;
-		for (int j = 0; j < array.Length; j++)
+		Image[] images = this.WeaponPanel.GetComponentsInChildren<Image>(true);
+		for (int i = 0; i < images.Length; i++)
 		{
-			Image image = array[j];
+			Image image = images[i];
 			string imageName = image.name;
 			if (imageName != null)
 			{
@@ -87,11 +86,10 @@ public class WeaponUI : MonoBehaviour
 				}
 			}
 		}
-		Text[] componentsInChildren2 = this.WeaponPanel.GetComponentsInChildren<Text>(true);
-		Text[] array2 = componentsInChildren2;
-		for (int k = 0; k < array2.Length; k++)
+		Text[] texts = this.WeaponPanel.GetComponentsInChildren<Text>(true);
+		for (int i = 0; i < texts.Length; i++)
 		{
-			Text text = array2[k];
+			Text text = texts[i];
 			string textName = text.name;
 			if (textName != null)
 			{
@@ -150,14 +148,13 @@ public class WeaponUI : MonoBehaviour
 				}
 			}
 		}
-		Button[] componentsInChildren3 = this.WeaponPanel.GetComponentsInChildren<Button>(true);
-		Button[] array3 = componentsInChildren3;
+		Button[] buttons = this.WeaponPanel.GetComponentsInChildren<Button>(true);
 		int upgradeIndex = 0;
 		int maxUpgradeIndex = 0;
 		int equipIndex = 0;
-		for (int l = 0; l < array3.Length; l++)
+		for (int i = 0; i < buttons.Length; i++)
 		{
-			Button button = array3[l];
+			Button button = buttons[i];
 			string buttonName = button.name;
 			if (buttonName != null)
 			{
@@ -275,7 +272,7 @@ public class WeaponUI : MonoBehaviour
 		{
 			index = 0;
 		}
-		float posY = WeaponUI.START_Y_POS + WeaponUI.DIFF_Y_POS * (float)index;
+		float posY = WeaponUI.START_Y_POS + WeaponUI.DIFF_Y_POS * index;
 		if (WeaponUI.END_Y_POS < posY)
 		{
 			posY = WeaponUI.END_Y_POS;
