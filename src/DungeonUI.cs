@@ -59,7 +59,7 @@ public class DungeonUI : MonoBehaviour
     /// Slot 0 is the dungeon panel and slot 1 the treasure panel, matching DungeonPanels and the
     /// DUNGEONPANEL cast.
     /// </summary>
-    private RectTransform[] PanelRects = new RectTransform[2];
+    private RectTransform[] PanelRects = new RectTransform[(int)UI.DUNGEONPANEL.MAX];
 
     public UnityEngine.UI.ScrollRect scroll_rect;
 

@@ -31,7 +31,7 @@ public class WeaponUI : MonoBehaviour
 	/// Level last drawn for each row; -1 forces a redraw. ShowData indexes this array by weapon
 	/// index, so its size of 65 must cover WeaponInfoList.Count.
 	/// </summary>
-	private int[] BeforeWeaponLevel = new int[65];
+	private int[] BeforeWeaponLevel = new int[(int)WEAPON.WEAPON_TYPE.MAX];
 
 	/// <summary>
 	/// Run once before ShowData. A second call appends duplicate widgets and click listeners to the
@@ -39,7 +39,7 @@ public class WeaponUI : MonoBehaviour
 	/// </summary>
 	public void SetUI()
 	{
-		for (int i = 0; i < 65; i++)
+		for (int i = 0; i < (int)WEAPON.WEAPON_TYPE.MAX; i++)
 		{
 			this.BeforeWeaponLevel[i] = -1;
 		}
@@ -264,7 +264,7 @@ public class WeaponUI : MonoBehaviour
 	public void SetListPos()
 	{
 		int index = Static.GetInstance.PlayerC.record.WeaponAcquireCount;
-		if (index < Static.GetInstance.PlayerC.record.WeaponLevels.Length && Static.GetInstance.PlayerC.record.WeaponLevels[index] == 10)
+		if (index < Static.GetInstance.PlayerC.record.WeaponLevels.Length && Static.GetInstance.PlayerC.record.WeaponLevels[index] == WeaponManager.WEAPON_MAX_LEVEL)
 		{
 			index++;
 		}
@@ -309,7 +309,7 @@ public class WeaponUI : MonoBehaviour
 		int nowLevel = Static.GetInstance.PlayerC.record.WeaponLevels[weaponAcquireCount];
 		string goldText = string.Empty;
 		int resultMaxLevel = nowLevel;
-		if (nowLevel == 10)
+		if (nowLevel == WeaponManager.WEAPON_MAX_LEVEL)
 		{
 			int nextIndex = weaponAcquireCount + 1;
 			Static.GetInstance.GetDataManager().SetSpriteLine(true, this.WeaponInfoCon.weapon_UpgradeButtonImgs[weaponAcquireCount]);
@@ -361,7 +361,7 @@ public class WeaponUI : MonoBehaviour
 		bool result = false;
 		string goldText = string.Empty;
 		int resultMaxLevel = nowLevel;
-		if (nowLevel == 10)
+		if (nowLevel == WeaponManager.WEAPON_MAX_LEVEL)
 		{
 			int nextIndex = weaponAcquireCount + 1;
 			if (Static.GetInstance.GetWeaponManager().GetMaxUpgradeWeapon(nextIndex, ref goldText, ref resultMaxLevel))
@@ -440,7 +440,7 @@ public class WeaponUI : MonoBehaviour
 					if (i > 0)
 					{
 						int previousLevel = Static.GetInstance.PlayerC.record.WeaponLevels[i - 1];
-						if (previousLevel == 10 && this.WeaponInfoCon.weapon_offobj[i].activeSelf)
+						if (previousLevel == WeaponManager.WEAPON_MAX_LEVEL && this.WeaponInfoCon.weapon_offobj[i].activeSelf)
 						{
 							this.WeaponInfoCon.weapon_offobj[i].SetActive(false);
 						}
