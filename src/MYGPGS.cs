@@ -358,11 +358,11 @@ public class MYGPGS : MonoBehaviour
     {
         int iCurStage = Static.GetInstance.PlayerC.record.GetRecordData(PLAYER.RECORD.MAX_STAGE);
 
-        for (int stage = 0; stage < AchieveStage.Length; stage++)
+        for (int index = 0; index < AchieveStage.Length; index++)
         {
-            if (iCurStage >= AchieveStage[stage])
+            if (iCurStage >= AchieveStage[index])
             {
-                SendAchieve((EGPGS.ACHIEVE)stage);
+                SendAchieve((EGPGS.ACHIEVE)index);
             }
         }
     }
@@ -378,14 +378,14 @@ public class MYGPGS : MonoBehaviour
         // CloudLoadTime is the earliest time a load is allowed, and a load sets it 30 minutes
         // ahead. For example, CloudLoadTime 12:30 and server time 12:10 leave 1200.0 seconds, so
         // the wait message is shown. A result of zero or less allows the load.
-        TimeSpan TFLast = Static.GetInstance.PlayerC.record.CloudLoadTime - Static.GetInstance.GetNetworkManager().GetServerTime();
-        if (TFLast.TotalSeconds <= 0)
+        TimeSpan TimeLeft = Static.GetInstance.PlayerC.record.CloudLoadTime - Static.GetInstance.GetNetworkManager().GetServerTime();
+        if (TimeLeft.TotalSeconds <= 0)
         {
             Static.GetInstance.GetMsgBoxManager().InsertMsgBox(Static.GetInstance.GetTextManager().GetText(55), OBJ.MSGBOX_TYPE.YES_NO, LoadToCloud, null);
         }
         else
         {
-            Static.GetInstance.GetMsgBoxManager().InsertMsgBox(string.Format("데이터를 로드하시려면 {0:F1}초 남았습니다.\n1회 로드시 딜레이 30분이 부여됩니다.", TFLast.TotalSeconds) );
+            Static.GetInstance.GetMsgBoxManager().InsertMsgBox(string.Format("데이터를 로드하시려면 {0:F1}초 남았습니다.\n1회 로드시 딜레이 30분이 부여됩니다.", TimeLeft.TotalSeconds) );
         }
 
     }
@@ -515,7 +515,7 @@ public class MYGPGS : MonoBehaviour
             {
                 JSONNode jJson = JSON.Parse(str);
                 string savedeviceuniqid = jJson["UniqueDeviceId"].Value;
-                int SaveInt = jJson["RecordDatas"][0].AsInt;
+                int SaveMaxStage = jJson["RecordDatas"][0].AsInt;
 
             // Data saved from this same device is not loaded, and text 57 is shown instead. Only a
             // save from another device can replace the current progress.
@@ -526,7 +526,7 @@ public class MYGPGS : MonoBehaviour
                 context = Static.GetInstance.GetTextManager().GetText(60);
 
                 // {1} is the title, {0} the saved max stage and {2} the body text.
-                Static.GetInstance.GetMsgBoxManager().InsertMsgBox(string.Format("[{1}]\n{0} Max Stage\n{2}", SaveInt, title, context) , OBJ.MSGBOX_TYPE.YES_NO, () =>
+                Static.GetInstance.GetMsgBoxManager().InsertMsgBox(string.Format("[{1}]\n{0} Max Stage\n{2}", SaveMaxStage, title, context) , OBJ.MSGBOX_TYPE.YES_NO, () =>
                     {
                         // After the player data is replaced, views, stats, buffs and friend timers
                         // are rebuilt from the loaded record.

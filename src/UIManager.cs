@@ -388,13 +388,13 @@ public class UIManager : MonoBehaviour
 	public void PanelButtonUI()
 	{
 		// Button i opens panel (UI.PANEL)i, so the child order under PanelButtonObj must match the
-		// enum order. Tempi copies i so each lambda keeps its own value.
+		// enum order. PanelIndex copies i so each lambda keeps its own value.
 		Button[] buttons = PanelButtonObj.GetComponentsInChildren<Button>(true);
 		for (int i = 0; i < buttons.Length; i++)
 		{
 			PanelButtons.Add(buttons[i]);
-			int Tempi = i;
-			buttons[i].onClick.AddListener(() => { ShowPanel((UI.PANEL)Tempi); });
+			int PanelIndex = i;
+			buttons[i].onClick.AddListener(() => { ShowPanel((UI.PANEL)PanelIndex); });
 		}
 
 		// PanelButtonImgs and PanelButtonTexts are filled in hierarchy order. ShowPanel indexes

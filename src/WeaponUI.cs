@@ -166,7 +166,7 @@ public class WeaponUI : MonoBehaviour
 						{
 							// Copy the counter into a local so each click handler keeps its own
 							// weapon index instead of the shared counter's final value.
-							int tempi = equipIndex;
+							int weaponIndex = equipIndex;
 							this.WeaponInfoCon.weapon_equip_button.Add(button);
 							button.onClick.AddListener(delegate
 							{
@@ -174,15 +174,15 @@ public class WeaponUI : MonoBehaviour
 								// is repeated inside the YES handler because state can change
 								// while the box is open. Equipping changes only the arrow look;
 								// attack stays as it is.
-								if (tempi <= Static.GetInstance.PlayerC.record.WeaponAcquireCount)
+								if (weaponIndex <= Static.GetInstance.PlayerC.record.WeaponAcquireCount)
 								{
-									string weaponName = Static.GetInstance.GetWeaponManager().GetWeaponName(tempi);
+									string weaponName = Static.GetInstance.GetWeaponManager().GetWeaponName(weaponIndex);
 									string msg = string.Format("[{0} 착용]\n화살의 외형이 변경되고 공격력은 유지됩니다.", weaponName);
 									Static.GetInstance.GetMsgBoxManager().InsertMsgBox(msg, OBJ.MSGBOX_TYPE.YES_NO, delegate
 									{
-										if (tempi <= Static.GetInstance.PlayerC.record.WeaponAcquireCount)
+										if (weaponIndex <= Static.GetInstance.PlayerC.record.WeaponAcquireCount)
 										{
-											Static.GetInstance.PlayerC.record.WeaponEquipIndex = tempi;
+											Static.GetInstance.PlayerC.record.WeaponEquipIndex = weaponIndex;
 											this.ShowData();
 											Static.GetInstance.GetUIManager().SetAttackUI();
 										}
@@ -194,13 +194,13 @@ public class WeaponUI : MonoBehaviour
 					}
 					else
 					{
-						int tempi2 = maxUpgradeIndex;
+						int weaponIndex = maxUpgradeIndex;
 						this.WeaponInfoCon.weapon_max_button.Add(button);
 						button.onClick.AddListener(delegate
 						{
 							// Sound, redraw and save happen only when the manager reports the
 							// upgrade was made.
-							if (Static.GetInstance.GetWeaponManager().MaxUpgradeWeapon(tempi2))
+							if (Static.GetInstance.GetWeaponManager().MaxUpgradeWeapon(weaponIndex))
 							{
 								Static.GetInstance.GetSoundManager().OneShotOtherSound(SOUND.OTHER.UPGRADE);
 								this.ShowData();
@@ -213,13 +213,13 @@ public class WeaponUI : MonoBehaviour
 				}
 				else
 				{
-					int tempi3 = upgradeIndex;
+					int weaponIndex = upgradeIndex;
 					this.WeaponInfoCon.weapon_button.Add(button);
 					button.onClick.AddListener(delegate
 					{
 						// Same rule as the max button: nothing is redrawn or saved on a failed
 						// upgrade.
-						if (Static.GetInstance.GetWeaponManager().UpgradeWeapon(tempi3))
+						if (Static.GetInstance.GetWeaponManager().UpgradeWeapon(weaponIndex))
 						{
 							Static.GetInstance.GetSoundManager().OneShotOtherSound(SOUND.OTHER.UPGRADE);
 							this.ShowData();
