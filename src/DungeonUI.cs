@@ -140,7 +140,7 @@ public class DungeonUI : MonoBehaviour
 
         
         
-        // TempI is the index in the full button array, not the count of PanelButtons, so panel
+        // PanelIndex is the index in the full button array, not the count of PanelButtons, so panel
         // tabs have to come first in the hierarchy for the enum cast to line up.
         for (int i = 0; i < Buttons.Length; i++)
         {
@@ -151,8 +151,8 @@ public class DungeonUI : MonoBehaviour
                 case "PanelButton":
                 {
                     DungeonButtons.Add(Buttons[i]);
-                    int TempI = i;
-                    Buttons[i].onClick.AddListener(() => ShowPanel((UI.DUNGEONPANEL)TempI));
+                    int PanelIndex = i;
+                    Buttons[i].onClick.AddListener(() => ShowPanel((UI.DUNGEONPANEL)PanelIndex));
                     break;
                 }
                 default: break;
@@ -205,11 +205,11 @@ public class DungeonUI : MonoBehaviour
 
     public void DungeonPanelDungeonUI()
     {
-        GameObject TempPanel = DungeonPanels[0];
+        GameObject DungeonPanel = DungeonPanels[0];
 
-        PanelRects[0] = TempPanel.GetComponent<RectTransform>();
+        PanelRects[0] = DungeonPanel.GetComponent<RectTransform>();
 
-        Text[] Texts = TempPanel.GetComponentsInChildren<Text>(true);
+        Text[] Texts = DungeonPanel.GetComponentsInChildren<Text>(true);
 
        
         
@@ -240,11 +240,11 @@ public class DungeonUI : MonoBehaviour
             }
         }
 
-        Button[] Buttons = TempPanel.GetComponentsInChildren<Button>(true);
+        Button[] Buttons = DungeonPanel.GetComponentsInChildren<Button>(true);
 
         // Counts only DungeonButtons, so each button's dungeon index follows its order among
         // buttons with that name.
-        int TempI = 0;
+        int DungeonCount = 0;
 
         foreach (Button button in Buttons)
         {
@@ -252,7 +252,7 @@ public class DungeonUI : MonoBehaviour
             {
                 case "DungeonButton":
                 {
-                    int val = TempI;
+                    int DungeonIndex = DungeonCount;
                     DungeonInfoCon.dungeon_buttons.Add(button);
                     button.onClick.AddListener(() => {
                         // Entry is refused while a dungeon is already running, while the camera is
@@ -266,27 +266,27 @@ public class DungeonUI : MonoBehaviour
                             return;
                         }
 
-                        if (Static.GetInstance.PlayerC.record.DungeonAcquireCount < val)
+                        if (Static.GetInstance.PlayerC.record.DungeonAcquireCount < DungeonIndex)
                         {
                             return;
                         }
 
-                        if (Static.GetInstance.GetDungeonManger().IsEnterDungeon(val))
+                        if (Static.GetInstance.GetDungeonManger().IsEnterDungeon(DungeonIndex))
                         {
                             // The current run is ended before the dungeon flag is set.
                             Static.GetInstance.GetRegenManager().SetEndFlag();
-                            Static.GetInstance.GetRegenManager().SetDungeonFlag(true, val);
+                            Static.GetInstance.GetRegenManager().SetDungeonFlag(true, DungeonIndex);
                             ShowInnerPanelSet();
                         }
                     });
-                    TempI++;
+                    DungeonCount++;
                     break;
                 }
                 default: break;
             }
         }
 
-        Image[] Imgs = TempPanel.GetComponentsInChildren<Image>(true);
+        Image[] Imgs = DungeonPanel.GetComponentsInChildren<Image>(true);
                 
         foreach (Image img in Imgs)
         {
@@ -308,10 +308,10 @@ public class DungeonUI : MonoBehaviour
 
     public void DungeonPanelTreasurePanel()
     {
-        GameObject TempPanel = DungeonPanels[1];
-        PanelRects[1] = TempPanel.GetComponent<RectTransform>();
+        GameObject TreasurePanel = DungeonPanels[1];
+        PanelRects[1] = TreasurePanel.GetComponent<RectTransform>();
 
-        Text[] Texts = TempPanel.GetComponentsInChildren<Text>(true);
+        Text[] Texts = TreasurePanel.GetComponentsInChildren<Text>(true);
         
         foreach (Text text in Texts)
         {
@@ -350,7 +350,7 @@ public class DungeonUI : MonoBehaviour
             }
         }
 
-        Image[] Imgs = TempPanel.GetComponentsInChildren<Image>(true);
+        Image[] Imgs = TreasurePanel.GetComponentsInChildren<Image>(true);
 
         foreach (Image img in Imgs)
         {
@@ -370,10 +370,10 @@ public class DungeonUI : MonoBehaviour
         }
 
         // 익명함수 이벤트 추가(커스텀방식으로는 발동이 안됨)
-        Button[] Buttons = TempPanel.GetComponentsInChildren<Button>(true);
+        Button[] Buttons = TreasurePanel.GetComponentsInChildren<Button>(true);
         
         // Counts only TreasureButtons, so button k upgrades treasure k.
-        int TempI = 0;
+        int TreasureCount = 0;
 
         foreach (Button button in Buttons)
         {
@@ -381,15 +381,15 @@ public class DungeonUI : MonoBehaviour
             {
                 case "TreasureButton":
                 {
-                    int val = TempI;
+                    int TreasureIndex = TreasureCount;
                     TreasureInfoCon.treasure_buttons.Add(button);
                     button.onClick.AddListener(() => {
-                        if (Static.GetInstance.GetDungeonManger().UpgreadeTreasure(val))
+                        if (Static.GetInstance.GetDungeonManger().UpgreadeTreasure(TreasureIndex))
                         {
                             ShowInnerPanelSet();
                         }
                     });
-                    TempI++;
+                    TreasureCount++;
                     break;
                 }
                 default: break;
@@ -433,16 +433,16 @@ public class DungeonUI : MonoBehaviour
     public void ShowTime()
     {
         Static.GetInstance.GetDungeonManger().CheckDungeonEnter();
-        System.DateTime Temp  = Static.GetInstance.PlayerC.record.CheckTimes[(int)UI.CHECKTIME.DUNGEON_ENTER];
+        System.DateTime EnterTime  = Static.GetInstance.PlayerC.record.CheckTimes[(int)UI.CHECKTIME.DUNGEON_ENTER];
 
         // When IsTimeCheck passes, a fixed text shows in place of the time left.
-        if (Static.GetInstance.PlayerC.record.IsTimeCheck(Temp))
+        if (Static.GetInstance.PlayerC.record.IsTimeCheck(EnterTime))
         {
             EnterTimeText.text = Static.GetInstance.GetTextManager().GetText(53);    
         }
         else
         {
-            EnterTimeText.text = Static.GetInstance.PlayerC.record.GetStrTimeCheck(Temp);    
+            EnterTimeText.text = Static.GetInstance.PlayerC.record.GetStrTimeCheck(EnterTime);    
         }
 
     }
@@ -501,18 +501,18 @@ public class DungeonUI : MonoBehaviour
     {
         for (int i =0; i < TreasureInfoCon.treasure_names.Count; i++)
         {
-            int val = Static.GetInstance.PlayerC.record.TreasureLevels[i];
+            int level = Static.GetInstance.PlayerC.record.TreasureLevels[i];
 
             if (i < TreasureInfoCon.treasure_levels.Count)
             {
-                if (val >= DungeonManager.TREASURE_MAXLEVEL )
+                if (level >= DungeonManager.TREASURE_MAXLEVEL )
                 {
                     TreasureInfoCon.treasure_levels[i].text = "Lv MAX";    
                     
                 }
                 else
                 {
-                    TreasureInfoCon.treasure_levels[i].text = string.Format("Lv {0}", val);
+                    TreasureInfoCon.treasure_levels[i].text = string.Format("Lv {0}", level);
                        
                 }
             }
@@ -520,25 +520,25 @@ public class DungeonUI : MonoBehaviour
             if (i < TreasureInfoCon.treasure_values.Count)
             {
                 // Level zero shows no value text instead of a value for zero.
-                if (val <= 0) //0일때 0으로 표시되는걸 숨김
+                if (level <= 0) //0일때 0으로 표시되는걸 숨김
                 {
                     TreasureInfoCon.treasure_values[i].text = string.Empty;
                 }
                 else
                 {
-                    TreasureInfoCon.treasure_values[i].text = Static.GetInstance.GetDungeonManger().GetStrTreasureValue(i, val);
+                    TreasureInfoCon.treasure_values[i].text = Static.GetInstance.GetDungeonManger().GetStrTreasureValue(i, level);
                 }
             }
             
             if (i < TreasureInfoCon.treasure_points.Count)
             {
-                TreasureInfoCon.treasure_points[i].text = Static.GetInstance.GetDungeonManger().GetStrTreasurePoint(i, val);
+                TreasureInfoCon.treasure_points[i].text = Static.GetInstance.GetDungeonManger().GetStrTreasurePoint(i, level);
             }
             
-            int TempAcCount = Static.GetInstance.GetDungeonManger().GetTreasureNeed(i);
+            int TreasureNeed = Static.GetInstance.GetDungeonManger().GetTreasureNeed(i);
             // A strictly greater test: a treasure needing 3 stays locked until DungeonAcquireCount
             // reaches 4.
-            if (Static.GetInstance.PlayerC.record.DungeonAcquireCount > TempAcCount)
+            if (Static.GetInstance.PlayerC.record.DungeonAcquireCount > TreasureNeed)
             {
                 // treasure_offobj is indexed without a count check, so every treasure needs an
                 // OffImg.

@@ -280,31 +280,31 @@ public class FriendManager: MonoBehaviour
                 CommonLogic.EffectPrint(OBJ.EFFECT_TYPE.BLACKBALL, enemy.EffectPos.position, 0.6f, true);
                 
                 int warlock_attack = GetFriendAttack(PLAYER.FRIEND_TYPE.WARLOCK);
-                int my_attack      = FriendContainer[PLAYER.FRIEND_TYPE.WARLOCK].attack;
+                int base_attack    = FriendContainer[PLAYER.FRIEND_TYPE.WARLOCK].attack;
 
                 // Damage is a random percentage of max HP between (levelled attack minus base
                 // attack) and the levelled attack, never below 1. For example, base 5 with
                 // levelled 9 rolls 4 to 9 inclusive.
-                int min_sum        = warlock_attack - my_attack;
-                if(min_sum < 1)
+                int min_damage_per = warlock_attack - base_attack;
+                if(min_damage_per < 1)
                 {
-                    min_sum = 1;
+                    min_damage_per = 1;
                 }
 
                 // The +1 is needed because the integer Random.Range excludes its maximum.
-                int sum = Random.Range(min_sum, warlock_attack + 1);
+                int damage_per = Random.Range(min_damage_per, warlock_attack + 1);
                 
                 int warlock_critical_prob = Static.GetInstance.GetGrowthManager().GetGrowthValue(PLAYER.GROWTH_TYPE.WARLOCK_TRAINING);
                 if(Rand.RandCheck(warlock_critical_prob) == true)
                 {
                     // A critical pins the roll to the top of the range.
-                    sum = warlock_attack;
+                    damage_per = warlock_attack;
                     Static.GetInstance.GetCommonLogic().AddViewInfo(OBJ.VIEW_TYPE.DAMAGE, "스킬발동", WarlockViewPos.position, Color.red);
                 }
 
                 // The skull treasure adds flat percentage points on top of the roll.
-                sum += Static.GetInstance.GetDungeonManger().GetTreasureValue(PLAYER.TREASURE.SKULL);
-                enemy.SetDamage(enemy.MaxHp * (0.01f * sum), true,false);
+                damage_per += Static.GetInstance.GetDungeonManger().GetTreasureValue(PLAYER.TREASURE.SKULL);
+                enemy.SetDamage(enemy.MaxHp * (0.01f * damage_per), true,false);
             }
 
             return true;
@@ -352,12 +352,12 @@ public class FriendManager: MonoBehaviour
         if(true == FriendContainer.ContainsKey(type))
         {
             int needjewel       = FriendContainer[type].jewel;
-            int updownJewel     = FriendContainer[type].level_jewel;
+            int updatejewel     = FriendContainer[type].level_jewel;
 
             int Level           = Static.GetInstance.PlayerC.record.FriendLevels[(int)type];
             if(Level >= 2)
             {
-                needjewel +=  (updownJewel * (Level-1) );
+                needjewel +=  (updatejewel * (Level-1) );
             }
 
             return needjewel;
