@@ -454,8 +454,7 @@ public class DungeonManager : MonoBehaviour
 		// Integer division counts whole PLAYTIME blocks of 600; 1850 gives 3, so a value of 2
 		// yields 6.
 		int timeSummary = (Static.GetInstance.PlayerC.record.GetRecordData(RECORD.PLAYTIME) / 600);
-		int retVal = GetTreasureValue(TType) * timeSummary;
-		return retVal;
+		return GetTreasureValue(TType) * timeSummary;
 	}
 
 	public double GetTreasureCriticalAddValue()

@@ -323,7 +323,7 @@ public class FriendUI : MonoBehaviour {
 			
 			// Fill goes from 0 at the start of a delay to 1 when ready. A maxtime of 0 makes the
 			// float division give NaN or infinity.
-			float tempcool =1f- (float)tiem/(float)maxtime;
+			float tempcool =1f- (float)tiem/maxtime;
 			
 			FriendCoolTimeButton[i].ShowCoolTime(tempcool);
 			

@@ -26,9 +26,9 @@ public class QuestManager : MonoBehaviour
             info.name = dataArray[i]["NAME"].Value;
             info.name_en = dataArray[i]["NAME_EN"].Value;
             info.time = dataArray[i]["TIME"].AsInt;
-            info.level_gold = new GreateValue((ETC.GRATEVALUE_GRADE)dataArray[i]["LEVELGOLD_GRADE"].AsInt, (double)(dataArray[i]["LEVELGOLD"].AsFloat));
-            info.buy_gold = new GreateValue((ETC.GRATEVALUE_GRADE)dataArray[i]["BUYGOLD_GRADE"].AsInt, (double)(dataArray[i]["BUYGOLD"].AsFloat));
-            info.reward_gold = new GreateValue((ETC.GRATEVALUE_GRADE)dataArray[i]["REWARDGOLD_GRADE"].AsInt, (double)(dataArray[i]["REWARDGOLD"].AsFloat));
+            info.level_gold = new GreateValue((ETC.GRATEVALUE_GRADE)dataArray[i]["LEVELGOLD_GRADE"].AsInt, dataArray[i]["LEVELGOLD"].AsFloat);
+            info.buy_gold = new GreateValue((ETC.GRATEVALUE_GRADE)dataArray[i]["BUYGOLD_GRADE"].AsInt, dataArray[i]["BUYGOLD"].AsFloat);
+            info.reward_gold = new GreateValue((ETC.GRATEVALUE_GRADE)dataArray[i]["REWARDGOLD_GRADE"].AsInt, dataArray[i]["REWARDGOLD"].AsFloat);
             info.need_level = dataArray[i]["NEED_QUESTLEVEL"].AsInt;
             QuestList.Add(info);
         }
@@ -228,7 +228,7 @@ public class QuestManager : MonoBehaviour
             else
                 total_milli = QuestList[index].time * 1000;
 
-            return ((float)total_milli - (float)resultTime.TotalMilliseconds) / total_milli;
+            return (total_milli - (float)resultTime.TotalMilliseconds) / total_milli;
         }
         
         return 0;
@@ -307,8 +307,7 @@ public class QuestManager : MonoBehaviour
         {
             // DISCOUNT growth is in tenths of a percent: 100 means 10% off.
             float discount_per = 1f - Static.GetInstance.GetGrowthManager().GetGrowthValue(PLAYER.GROWTH_TYPE.DISCOUNT) / 1000f;
-            GreateValue temp = QuestGoldContainer[index].GoldContainer[q_level] * discount_per;
-            return temp;
+            return QuestGoldContainer[index].GoldContainer[q_level] * discount_per;
         }
         
         return null;

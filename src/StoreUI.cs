@@ -86,7 +86,7 @@ public class StoreUI : MonoBehaviour
             }
             if (i < StoreItemInfoCon.store_price_img.Count)
             {
-                StoreItemInfoCon.store_price_img[i].sprite = Static.GetInstance.GetDataManager().GetCurrencyImg(storeitem[enumitem].price_type); ;
+                StoreItemInfoCon.store_price_img[i].sprite = Static.GetInstance.GetDataManager().GetCurrencyImg(storeitem[enumitem].price_type);
             }
 
             if (i < StoreItemInfoCon.store_prices.Count)
@@ -151,7 +151,7 @@ public class StoreUI : MonoBehaviour
 
             if (i < StorePackageInfoCon.store_price_img.Count)
             {
-                StorePackageInfoCon.store_price_img[i].sprite = Static.GetInstance.GetDataManager().GetCurrencyImg(storepackage[enumitem].price_type); ;
+                StorePackageInfoCon.store_price_img[i].sprite = Static.GetInstance.GetDataManager().GetCurrencyImg(storepackage[enumitem].price_type);
             }
             if (i < StorePackageInfoCon.store_names.Count)
                 StorePackageInfoCon.store_names[i].text = Static.GetInstance.GetStoreManager().GetStorePackageName(enumitem);
@@ -238,7 +238,7 @@ public class StoreUI : MonoBehaviour
             }
         }
 
-        Button[] buttons = objs.GetComponentsInChildren<Button>(true); ;
+        Button[] buttons = objs.GetComponentsInChildren<Button>(true);
         int index = 0;
         foreach (Button button in buttons)
         {
