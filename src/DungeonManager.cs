@@ -347,7 +347,7 @@ public class DungeonManager : MonoBehaviour
 
 	public bool UpgreadeTreasure(int index)
 	{
-		if(index >= 8)
+		if(index >= (int)TREASURE.MAX)
 		{
 			return false;
 		}

@@ -70,7 +70,7 @@ public class EventUI : MonoBehaviour {
 	{
 		// Index 1 of EventPanels is the coupon panel and index 0 the reward panel, matching the
 		// EVENTPANEL values that ShowPanel compares against.
-		GameObject obj =EventPanels[1];
+		GameObject obj =EventPanels[(int)EVENTPANEL.COUPON];
 		Text[] texts =obj.GetComponentsInChildren<Text>(true);
 		
 		foreach (Text temptext in texts) 
@@ -111,7 +111,7 @@ public class EventUI : MonoBehaviour {
 	/// </summary>
 	public void ConnectSetUI()
 	{
-		GameObject obj =EventPanels[0];
+		GameObject obj =EventPanels[(int)EVENTPANEL.CONNECT];
 		Image [] images =obj.GetComponentsInChildren<Image>(true);
 		
 		foreach (Image tempimage in images) 

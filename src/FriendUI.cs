@@ -270,7 +270,7 @@ public class FriendUI : MonoBehaviour {
 						FriendInfoCon.friend_attack[i].text  =string.Format("{0} ~ {1}% of monster's hp",ena-temp,ena);
 					}
 				}
-				else if(friendtype==0)
+				else if(friendtype==PLAYER.FRIEND_TYPE.BUTLER)
 					FriendInfoCon.friend_attack[i].text =Static.GetInstance.GetTextManager().GetText(27);
 				else if (friendtype == PLAYER.FRIEND_TYPE.PRIEST)
 				{
@@ -356,9 +356,9 @@ public class FriendUI : MonoBehaviour {
 				if(Friends.Count > i)
 				{
 					Friends[i].SetActive(true);
-					// Index 4 never turns its bar on here, although the else branch can still turn
+					// The warlock never turns its bar on here, although the else branch can still turn
 					// it off.
-					if(i != 4)
+					if(i != (int)PLAYER.FRIEND_TYPE.WARLOCK)
 					FriendBars[i].SetActive(true);
 				}
 			}

@@ -33,9 +33,9 @@ public class QuestManager : MonoBehaviour
             QuestList.Add(info);
         }
 
-        // One gold table per quest slot; the 50 here must match the QUEST_GOLD0..49 columns read
-        // below and the quest loop in MakeEnemyGold.
-        for (int i = 0; i < 50; i++)
+        // One gold table per quest slot; MAX_QUEST_COUNT (50) must match the QUEST_GOLD0..49 columns
+        // read below and the quest loop in MakeEnemyGold.
+        for (int i = 0; i < (int)PLAYER.DATA.MAX_QUEST_COUNT; i++)
         {
             QuestGoldContainer.Add(new QuestLevelGold());
         }
@@ -48,7 +48,7 @@ public class QuestManager : MonoBehaviour
         {
             
             int lv = dataArray2[j]["LEVEL"].AsInt;
-            for (int i = 0; i < 50; ++i)
+            for (int i = 0; i < (int)PLAYER.DATA.MAX_QUEST_COUNT; ++i)
             {
                 float _value = dataArray2[j][string.Format("QUEST_GOLD{0}",i)].AsFloat;
                 ETC.GRATEVALUE_GRADE _grade = (ETC.GRATEVALUE_GRADE)dataArray2[j][string.Format("QUEST_GRADE{0}", i)].AsInt;
@@ -377,7 +377,7 @@ public class QuestManager : MonoBehaviour
         // A base of 30 in the lowest grade slot is always included, so enemies drop gold even with
         // no quests.
         EnemyGold.GValues[0] = 30;
-        for (int i = 0; i < 50; i++)
+        for (int i = 0; i < (int)PLAYER.DATA.MAX_QUEST_COUNT; i++)
         {
             if (Static.GetInstance.PlayerC.record.QuestLevels[i] > 0)
             {

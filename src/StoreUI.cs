@@ -205,7 +205,7 @@ public class StoreUI : MonoBehaviour
     public void StorePanelItemUI()
     {
 
-        GameObject objs = StorePanels[0];
+        GameObject objs = StorePanels[(int)UI.STOREPANEL.ITEM];
         Image[] imgs = objs.GetComponentsInChildren<Image>(true);
 
         foreach (Image img in imgs)
@@ -262,7 +262,7 @@ public class StoreUI : MonoBehaviour
     public void StoreJewelUI()
     {
 
-        GameObject objs = StorePanels[1];
+        GameObject objs = StorePanels[(int)UI.STOREPANEL.JEWELSTORE];
 
         Image[] imgs = objs.GetComponentsInChildren<Image>(true);
 
@@ -318,7 +318,7 @@ public class StoreUI : MonoBehaviour
     public void StorePackageUI()
     {
 
-        GameObject objs = StorePanels[2];
+        GameObject objs = StorePanels[(int)UI.STOREPANEL.PACKAGE];
         Image[] imgs = objs.GetComponentsInChildren<Image>(true);
 
         foreach (Image img in imgs)
@@ -385,16 +385,16 @@ public class StoreUI : MonoBehaviour
             switch ((PLAYER.STORE_ITEM)i)
             {
                 case PLAYER.STORE_ITEM.AD_JEWEL:
-                    checkindex = 0;
+                    checkindex = (int)UI.CHECKTIME.ADS_JEWEL;
                     break;
                 case PLAYER.STORE_ITEM.AD_GOLD:
-                    checkindex = 1;
+                    checkindex = (int)UI.CHECKTIME.ADS_GOLD;
                     break;
                 case PLAYER.STORE_ITEM.AD_SPEEDBUFF:
-                    checkindex = 2;
+                    checkindex = (int)UI.CHECKTIME.ADS_SPEED;
                     break;
                 case PLAYER.STORE_ITEM.AD_ATTACKBUFF:
-                    checkindex = 3;
+                    checkindex = (int)UI.CHECKTIME.ADS_POWER;
                     break;
                 default:
                     continue;
