@@ -459,9 +459,9 @@ public class DungeonManager : MonoBehaviour
 
 	public double GetTreasureCriticalAddValue()
 	{
-		double RClock = GetClockData(TREASURE.GOLD_CLOCK);
+		double goldClock = GetClockData(TREASURE.GOLD_CLOCK);
 		// Sums the percents of goggle, glove and gold clock and turns them into a fraction: 10 + 5
 		// + 6 = 21 gives 0.21.
-		return (GetTreasureValue(TREASURE.GOGGLE) + GetTreasureValue(TREASURE.GLOVE) + RClock) * 0.01f;
+		return (GetTreasureValue(TREASURE.GOGGLE) + GetTreasureValue(TREASURE.GLOVE) + goldClock) * 0.01f;
 	}
 }

@@ -164,14 +164,14 @@ public class EventUI : MonoBehaviour {
 			}
 		}
 		
-		// The index is copied into Tempi so each closure claims its own row; capturing i would
+		// The index is copied into rowIndex so each closure claims its own row; capturing i would
 		// give every button the final loop value.
 		for(int i=0;i<ConnectEventUICon.connect_button.Count;i++)
 		{
-			int Tempi =i;
+			int rowIndex =i;
 		
 			ConnectEventUICon.connect_button[i].onClick.AddListener(()=>{
-				Static.GetInstance.GetEventManager().RunConnectEvent(Tempi);
+				Static.GetInstance.GetEventManager().RunConnectEvent(rowIndex);
 			});
 
 
@@ -184,7 +184,7 @@ public class EventUI : MonoBehaviour {
 	public void StorePanelButtonUI()
 	{
 
-		// Tempi is the index in the whole Button array, not a count of matches, so it equals the
+		// panelIndex is the index in the whole Button array, not a count of matches, so it equals the
 		// EVENTPANEL value only while every Button under EventButtonObj is a PanelButton in panel
 		// order.
 		Button[] buttons =EventButtonObj.GetComponentsInChildren<Button>(true);
@@ -193,11 +193,11 @@ public class EventUI : MonoBehaviour {
 			switch (buttons[i].name)
 			{
 			case "PanelButton":
-				int Tempi =i;
+				int panelIndex =i;
 
 
 				EventButtons.Add(buttons[i]);
-				buttons[i].onClick.AddListener(() => {ShowPanel((UI.EVENTPANEL)Tempi);});
+				buttons[i].onClick.AddListener(() => {ShowPanel((UI.EVENTPANEL)panelIndex);});
 				break;
 
 			}
@@ -289,7 +289,7 @@ public class EventUI : MonoBehaviour {
 	/// </summary>
 	public bool IsCheckEvent()
 	{
-		bool aa =false;
+		bool claimable =false;
 		Dictionary<int,ConnectEventInfo> tempcon =Static.GetInstance.GetEventManager().ConnectEventContainer;
 		for(int i=0;i<tempcon.Count;i++)
 		{
@@ -298,11 +298,11 @@ public class EventUI : MonoBehaviour {
 			// without a bounds check.
 			if(i<ConnectEventUICon.connect_button.Count && Static.GetInstance.GetEventManager().IsTimeOn(i) && !Static.GetInstance.PlayerC.record.ConnectEvents[i])
 			{
-				aa=true;
+				claimable=true;
 				break;
 			}
 			
-		}return aa;
+		}return claimable;
 	}
 	public void ShowConnectEvent()
 	{

@@ -90,18 +90,18 @@ public class FriendUI : MonoBehaviour {
 		Button[] buttons =FriendPanel.GetComponentsInChildren<Button>(true);
 		// Counts only FriendButton matches, so the upgrade target follows the order of those
 		// buttons in the hierarchy, not their position among all buttons.
-		int Really =0;
+		int index =0;
 		foreach (Button tempbut in buttons) 
 		{
 			
 			switch (tempbut.name)
 			{
 			case "FriendButton":
-				int TempI =Really;
+				int friendIndex =index;
 				
 				FriendInfoCon.friend_buttons.Add(tempbut);
 				tempbut.onClick.AddListener(()=>{
-					if (Static.GetInstance.GetFriendManager().UpgradeFriend((PLAYER.FRIEND_TYPE)TempI))
+					if (Static.GetInstance.GetFriendManager().UpgradeFriend((PLAYER.FRIEND_TYPE)friendIndex))
 					{
 						Static.GetInstance.GetSoundManager().OneShotOtherSound(SOUND.OTHER.UPGRADE);
 						ShowFriendInfo();
@@ -111,7 +111,7 @@ public class FriendUI : MonoBehaviour {
 						Save.SaveInfo(Static.GetInstance.PlayerC);
 					}
 				});
-				Really ++;
+				index ++;
 				break;
 							
 
@@ -255,19 +255,19 @@ public class FriendUI : MonoBehaviour {
 			}
 			if(i<FriendInfoCon.friend_attack.Count)
 			{	
-				float ena =Static.GetInstance.GetFriendManager().GetFriendAttack(friendtype);
+				float attack =Static.GetInstance.GetFriendManager().GetFriendAttack(friendtype);
 				if(friendtype==PLAYER.FRIEND_TYPE.WARLOCK)
 				{
-					int temp=tempinfo[friendtype].attack;
+					int baseAttack=tempinfo[friendtype].attack;
 					if(Static.GetInstance.GetLanguageManager().IsLang(LANGUAGE.KOREAN))
 					{
-						FriendInfoCon.friend_attack[i].text  =string.Format("몬스터 체력의 \n{0} ~ {1}%",ena-temp,ena);
+						FriendInfoCon.friend_attack[i].text  =string.Format("몬스터 체력의 \n{0} ~ {1}%",attack-baseAttack,attack);
 					}
 					else
 					{
 						// Range shown is from the displayed value minus the base attack up to the
 						// displayed value, as a percentage of monster HP.
-						FriendInfoCon.friend_attack[i].text  =string.Format("{0} ~ {1}% of monster's hp",ena-temp,ena);
+						FriendInfoCon.friend_attack[i].text  =string.Format("{0} ~ {1}% of monster's hp",attack-baseAttack,attack);
 					}
 				}
 				else if(friendtype==PLAYER.FRIEND_TYPE.BUTLER)
@@ -286,15 +286,15 @@ public class FriendUI : MonoBehaviour {
 				}
 				else
 				{
-					if(ena >0)
+					if(attack >0)
 					{
 						if(Static.GetInstance.GetLanguageManager().IsLang(LANGUAGE.KOREAN))
 						{
-							FriendInfoCon.friend_attack[i].text =string.Format("엘 공격력의 {0}%",ena);
+							FriendInfoCon.friend_attack[i].text =string.Format("엘 공격력의 {0}%",attack);
 						}
 						else
 						{
-							FriendInfoCon.friend_attack[i].text =string.Format("{0}% of El attack power",ena);
+							FriendInfoCon.friend_attack[i].text =string.Format("{0}% of El attack power",attack);
 						}
 					}
 					else

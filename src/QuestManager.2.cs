@@ -40,18 +40,18 @@ public class QuestManager : MonoBehaviour
             QuestGoldContainer.Add(new QuestLevelGold());
         }
 
-        JSONArray dataArray2 = Static.GetInstance.GetJsonManager().GetJsonObj(ETC.JSON_TYPE.QUEST).GetSubName("QUESTLEVELGOLD");
+        JSONArray levelGoldArray = Static.GetInstance.GetJsonManager().GetJsonObj(ETC.JSON_TYPE.QUEST).GetSubName("QUESTLEVELGOLD");
 
         // Each row holds one level's cost for all 50 quests, so the table is transposed into
         // per-quest dictionaries keyed by level. A repeated LEVEL row throws on Dictionary.Add.
-        for (int j = 0; j < dataArray2.Count; j++)
+        for (int j = 0; j < levelGoldArray.Count; j++)
         {
             
-            int lv = dataArray2[j]["LEVEL"].AsInt;
+            int lv = levelGoldArray[j]["LEVEL"].AsInt;
             for (int i = 0; i < (int)PLAYER.DATA.MAX_QUEST_COUNT; ++i)
             {
-                float _value = dataArray2[j][string.Format("QUEST_GOLD{0}",i)].AsFloat;
-                ETC.GRATEVALUE_GRADE _grade = (ETC.GRATEVALUE_GRADE)dataArray2[j][string.Format("QUEST_GRADE{0}", i)].AsInt;
+                float _value = levelGoldArray[j][string.Format("QUEST_GOLD{0}",i)].AsFloat;
+                ETC.GRATEVALUE_GRADE _grade = (ETC.GRATEVALUE_GRADE)levelGoldArray[j][string.Format("QUEST_GRADE{0}", i)].AsInt;
                 QuestGoldContainer[i].GoldContainer.Add(lv, new GreateValue(_grade, _value));
             }
             
@@ -475,15 +475,15 @@ public class QuestManager : MonoBehaviour
         int skill = Static.GetInstance.GetGrowthManager().GetGrowthValue(PLAYER.GROWTH_TYPE.BUTLER_TRAINING);
         // Picks a random quest among those unlocked, from 0 up to and including the acquire count.
         // When the BUTLER_TRAINING roll succeeds, the highest unlocked quest is used instead.
-        int skill_index = UnityEngine.Random.Range(0, (Static.GetInstance.PlayerC.record.QuestAcquireCount + 1));
+        int quest_index = UnityEngine.Random.Range(0, (Static.GetInstance.PlayerC.record.QuestAcquireCount + 1));
 
         if(Rand.RandCheck(skill))
         {
             Static.GetInstance.GetCommonLogic().AddViewInfo(OBJ.VIEW_TYPE.DAMAGE, "스킬발동", Static.GetInstance.GetFriendManager().BurtlerViewPos.position, Color.red);
-            skill_index = Static.GetInstance.PlayerC.record.QuestAcquireCount;
+            quest_index = Static.GetInstance.PlayerC.record.QuestAcquireCount;
         }
 
-        GreateValue gold = Static.GetInstance.GetQuestManager().GetQuestRewardGold(skill_index);
+        GreateValue gold = Static.GetInstance.GetQuestManager().GetQuestRewardGold(quest_index);
         float _skill = SkillAddQuestReward();
         if (_skill > 1f)
         {

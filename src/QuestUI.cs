@@ -102,25 +102,25 @@ public class QuestUI : MonoBehaviour {
 		}
 
 		Button[] Buttons = QuestPanel.GetComponentsInChildren<Button>(true);
-        int val = 0;
+        int index = 0;
         foreach (Button button in Buttons)
         {
             switch (button.name)
             {
                 case "QuestButton":
                     QuestInfoCon.quest_button.Add(button);
-                    int TempI = val;
+                    int questIndex = index;
                     button.onClick.AddListener(() =>
                     {
-                        GreateValue gValue = Static.GetInstance.GetQuestManager().GetQuestRewardGold(TempI);
+                        GreateValue gValue = Static.GetInstance.GetQuestManager().GetQuestRewardGold(questIndex);
                         if (gValue != null)
                         {
                             // A quest at level 0 gets its timer set before its first level-up.
-                            if (Static.GetInstance.PlayerC.record.QuestLevels[TempI] == 0)
+                            if (Static.GetInstance.PlayerC.record.QuestLevels[questIndex] == 0)
                             {
-                                Static.GetInstance.GetQuestManager().QuestTimeSet(TempI);
+                                Static.GetInstance.GetQuestManager().QuestTimeSet(questIndex);
                             }
-                            if (Static.GetInstance.GetQuestManager().QuestLevelup(TempI))
+                            if (Static.GetInstance.GetQuestManager().QuestLevelup(questIndex))
                             {
                                 Static.GetInstance.GetSoundManager().OneShotOtherSound(SOUND.OTHER.UPGRADE);
                                 ShowQuestInfo();
@@ -128,7 +128,7 @@ public class QuestUI : MonoBehaviour {
                             }
                         }
                     });
-                    val++;
+                    index++;
                     break;
             }
 		}

@@ -266,11 +266,11 @@ public class RegenManager : MonoBehaviour
             if (Rand.RandCheck(450) && RegenBoxList.Count < 5)
             {
                 GameObject obj = Static.GetInstance.GetPoolManager().GolBoxObjPool.pop();
-                GoldBox temp = obj.GetComponent<GoldBox>();
-                if(null != temp)
+                GoldBox goldBox = obj.GetComponent<GoldBox>();
+                if(null != goldBox)
                 {
                     obj.SetActive(true);
-                    RegenBoxList.Add(temp);
+                    RegenBoxList.Add(goldBox);
                     Static.GetInstance.GetUIManager().SetGoldBoxCountText();
                 }                
             }
@@ -342,18 +342,18 @@ public class RegenManager : MonoBehaviour
 
         GameObject g_obj = Static.GetInstance.GetPoolManager().EnemyObjPool.pop();
 
-        EnemyController temp_info = g_obj.GetComponent<EnemyController>();
+        EnemyController enemy_info = g_obj.GetComponent<EnemyController>();
 
-        temp_info.SetHpInfo(info.Hp);
-        temp_info.SetRewardType(0, Static.GetInstance.PlayerC.record.CurrentStage);
-        temp_info.SetAnimation(Static.GetInstance.GetDataManager().GetDungeonEnemy(DungeonIndex));
+        enemy_info.SetHpInfo(info.Hp);
+        enemy_info.SetRewardType(0, Static.GetInstance.PlayerC.record.CurrentStage);
+        enemy_info.SetAnimation(Static.GetInstance.GetDataManager().GetDungeonEnemy(DungeonIndex));
 
         g_obj.transform.position = DungeonRegenPos.position;
-        regen_enemy = temp_info;
+        regen_enemy = enemy_info;
 
         g_obj.SetActive(true);
-        temp_info.bDungeon = true;
-        temp_info.DungeonIndex = DungeonIndex;
+        enemy_info.bDungeon = true;
+        enemy_info.DungeonIndex = DungeonIndex;
 
         Static.GetInstance.GetFriendManager().bWarlock = true;
         StartCoroutine(WarlockProcess());
@@ -379,11 +379,11 @@ public class RegenManager : MonoBehaviour
         bEndFlag = true;
     }
 
-    public void SetDungeonFlag(bool bret, int DIndex = 0)
+    public void SetDungeonFlag(bool bDungeon, int DIndex = 0)
     {
-        bDungeonFlag = bret;
+        bDungeonFlag = bDungeon;
         DungeonIndex = DIndex;
-        if (bret)
+        if (bDungeon)
             bBeforeDungeonFlag = true;
 
         Static.GetInstance.PlayerC.SetAttack();

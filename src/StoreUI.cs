@@ -180,8 +180,8 @@ public class StoreUI : MonoBehaviour
                     // see its final value. The index is the position among all Buttons under
                     // StoreButtonObj, not just the PanelButton ones, so hierarchy order must match
                     // UI.STOREPANEL order.
-                    int Tempi = i;
-                    buttons[i].onClick.AddListener(() => this.ShowPanel((UI.STOREPANEL)Tempi));
+                    int panelIndex = i;
+                    buttons[i].onClick.AddListener(() => this.ShowPanel((UI.STOREPANEL)panelIndex));
                     PanelButtonTexts.Add(buttons[i].gameObject.GetComponentInChildren<Text>());
                     break;
             }
@@ -246,12 +246,12 @@ public class StoreUI : MonoBehaviour
             {
                 case "StoreButton":
                     // index counts only "StoreButton" matches, so the nth StoreButton in hierarchy
-                    // order buys the nth PLAYER.STORE_ITEM. TempI copies it so each listener keeps
+                    // order buys the nth PLAYER.STORE_ITEM. itemIndex copies it so each listener keeps
                     // its own value.
-                    int TempI = index;
+                    int itemIndex = index;
                     StoreItemInfoCon.store_buttons.Add(button);
                     // The upgrade sound plays only when RunItemStore returns true.
-                    button.onClick.AddListener(() => { if (Static.GetInstance.GetStoreManager().RunItemStore((PLAYER.STORE_ITEM)(TempI))) Static.GetInstance.GetSoundManager().OneShotOtherSound(SOUND.OTHER.UPGRADE); } );
+                    button.onClick.AddListener(() => { if (Static.GetInstance.GetStoreManager().RunItemStore((PLAYER.STORE_ITEM)(itemIndex))) Static.GetInstance.GetSoundManager().OneShotOtherSound(SOUND.OTHER.UPGRADE); } );
                     index++;
                     break;
             }
@@ -306,9 +306,9 @@ public class StoreUI : MonoBehaviour
                 case "StoreButton":
                     // Same rule as the item panel: the nth StoreButton maps to the nth
                     // PLAYER.STORE_JEWEL.
-                    int TempI = index;
+                    int jewelIndex = index;
                     StoreJewelInfoCon.store_buttons.Add(button);
-                    button.onClick.AddListener(() => Static.GetInstance.GetStoreManager().RunJewelStore((PLAYER.STORE_JEWEL)(TempI)));
+                    button.onClick.AddListener(() => Static.GetInstance.GetStoreManager().RunJewelStore((PLAYER.STORE_JEWEL)(jewelIndex)));
                     index++;
                     break;
             }
@@ -361,9 +361,9 @@ public class StoreUI : MonoBehaviour
                 case "StoreButton":
                     // Same rule as the item panel: the nth StoreButton maps to the nth
                     // PLAYER.STORE_PACKAGE.
-                    int TempI = index;
+                    int packageIndex = index;
                     StorePackageInfoCon.store_buttons.Add(button);
-                    button.onClick.AddListener(() => Static.GetInstance.GetStoreManager().RunPackageStore((PLAYER.STORE_PACKAGE)(TempI)));
+                    button.onClick.AddListener(() => Static.GetInstance.GetStoreManager().RunPackageStore((PLAYER.STORE_PACKAGE)(packageIndex)));
                     index++;
                     break;
             }
