@@ -25,7 +25,7 @@ public class EnemyController : MonoBehaviour
     internal StoreGV EnemyHp = new StoreGV();
     internal GreateValue MaxHp = new GreateValue();
 
-    internal int[] DeBuffs = new int[1];
+    internal int[] DeBuffs = new int[(int)ENEMY.DEBUFF.MAX];
 
     public bool bDungeon = false;
     public int DungeonIndex = 0;
@@ -78,7 +78,7 @@ public class EnemyController : MonoBehaviour
             yield return new WaitForSeconds(0.1f * Time.timeScale);
 
             //영웅의 방향
-            if ((bool)Static.GetInstance)
+            if (Static.GetInstance)
             {
                 Vector3 HeroDir = Static.GetInstance.PlayerC.transform.position;
                 Vector3 DirVector = HeroDir - transform.position;
@@ -197,16 +197,16 @@ public class EnemyController : MonoBehaviour
         {
             float per = Static.GetInstance.GetQuestManager().GetQuestLevelAddGoldPer();
             if (per < 1.0f) per = 1.0f;
-            int rand = (int)(((stage / 50) + 1) * per);
+            int rate = (int)(((stage / 50) + 1) * per);
 
             switch (reward_type)
             {
                 case 1:
-                    return 3 * rand;
+                    return 3 * rate;
                 case 2:
-                    return 15 * rand;
+                    return 15 * rate;
                 case 3:
-                    return 30 * rand;
+                    return 30 * rate;
             }
         }
 

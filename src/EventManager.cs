@@ -229,7 +229,7 @@ public class EventManager : MonoBehaviour {
 			{
 			case "cafe_0807" :		// 커뮤니티
 
-				if (!Static.GetInstance.PlayerC.record.CouponEnable[2])
+				if (!Static.GetInstance.PlayerC.record.CouponEnable[(int)EVENT.COUPON_INDEX.CAFE2])
 				{
 					int jewel = 400;
 					int point = 30000;
@@ -237,7 +237,7 @@ public class EventManager : MonoBehaviour {
 					Static.GetInstance.PlayerC.AddJewel(jewel,false);
 					Static.GetInstance.PlayerC.AddPoint(point,false);
 
-					Static.GetInstance.PlayerC.record.CouponEnable[2] = true;
+					Static.GetInstance.PlayerC.record.CouponEnable[(int)EVENT.COUPON_INDEX.CAFE2] = true;
 					Save.SaveInfo (Static.GetInstance.PlayerC);
 					Static.GetInstance.GetMsgBoxManager().InsertMsgBox(
 						string.Format("[쿠폰 보상 지급]\n보석 {0}, 포인트{1} 지급되었습니다.",jewel,point));
@@ -251,7 +251,7 @@ public class EventManager : MonoBehaviour {
 
 				break;
 			case "indis_001" :
-				if (!Static.GetInstance.PlayerC.record.CouponEnable[1])
+				if (!Static.GetInstance.PlayerC.record.CouponEnable[(int)EVENT.COUPON_INDEX.INDIGAME1])
 				{
 					int jewel = 300;
 					int point = 20000;
@@ -259,7 +259,7 @@ public class EventManager : MonoBehaviour {
 					Static.GetInstance.PlayerC.AddJewel(jewel,false);
 					Static.GetInstance.PlayerC.AddPoint(point,false);
 					
-					Static.GetInstance.PlayerC.record.CouponEnable[1] = true;
+					Static.GetInstance.PlayerC.record.CouponEnable[(int)EVENT.COUPON_INDEX.INDIGAME1] = true;
 					Save.SaveInfo (Static.GetInstance.PlayerC);
 					Static.GetInstance.GetMsgBoxManager().InsertMsgBox(
 						string.Format("[쿠폰 보상 지급]\n보석 {0}, 포인트{1} 지급되었습니다.",jewel,point));
@@ -273,7 +273,7 @@ public class EventManager : MonoBehaviour {
 				break;
 			// 1000명 돌파 							
 			case "down_1000" :		// 다운로드 
-				if (!Static.GetInstance.PlayerC.record.CouponEnable[5])
+				if (!Static.GetInstance.PlayerC.record.CouponEnable[(int)EVENT.COUPON_INDEX.DOWN_1000])
 				{
 					int jewel = 300;
 					int point = 20000;
@@ -281,7 +281,7 @@ public class EventManager : MonoBehaviour {
 					Static.GetInstance.PlayerC.AddJewel(jewel,false);
 					Static.GetInstance.PlayerC.AddPoint(point,false);
 					
-					Static.GetInstance.PlayerC.record.CouponEnable[5] = true;
+					Static.GetInstance.PlayerC.record.CouponEnable[(int)EVENT.COUPON_INDEX.DOWN_1000] = true;
 					Save.SaveInfo (Static.GetInstance.PlayerC);
 					Static.GetInstance.GetMsgBoxManager().InsertMsgBox(
 						string.Format("[다운로드 1000명 돌파 기념]\n보석 {0}, 포인트{1} 지급되었습니다.",jewel,point));
@@ -294,13 +294,13 @@ public class EventManager : MonoBehaviour {
 				}
 				break;
 			case "2017_1123" :		// 수능 완료
-				if (!Static.GetInstance.PlayerC.record.CouponEnable[7])
+				if (!Static.GetInstance.PlayerC.record.CouponEnable[(int)EVENT.COUPON_INDEX.DAY_2017_1123])
 				{
 					int jewel = 300;
 					
 					Static.GetInstance.PlayerC.AddJewel(jewel,false);
 					
-					Static.GetInstance.PlayerC.record.CouponEnable[7] = true;
+					Static.GetInstance.PlayerC.record.CouponEnable[(int)EVENT.COUPON_INDEX.DAY_2017_1123] = true;
 					Static.GetInstance.PlayerC.OnBuff(PLAYER.BUFF.SPEED_BUFF, 10000);
 
 					Save.SaveInfo (Static.GetInstance.PlayerC);
