@@ -117,8 +117,7 @@ public class GrowthManager : MonoBehaviour
     {
         if(true == GrowthContainer.ContainsKey(gtype))
         {
-            int Level            = Static.GetInstance.PlayerC.record.GrowthLevels[(int)gtype];
-            return GetGrowthPoint(gtype, Level);
+            return GetGrowthPoint(gtype, Static.GetInstance.PlayerC.record.GrowthLevels[(int)gtype]);
         }
 
         return 99999;
@@ -201,8 +200,8 @@ public class GrowthManager : MonoBehaviour
     {
         if(true == GrowthContainer.ContainsKey(gtype))
         {
-            int updownvalue          = GrowthContainer[gtype].level_value;
-            int updown50value          = GrowthContainer[gtype].level_50value;
+            int levelValue          = GrowthContainer[gtype].level_value;
+            int level50Value          = GrowthContainer[gtype].level_50value;
 
             int Level           = Static.GetInstance.PlayerC.record.GrowthLevels[(int)gtype];
             if(Level <= 0)
@@ -214,8 +213,7 @@ public class GrowthManager : MonoBehaviour
 
             for(int i = 0; i < Level; i ++)
             {
-                int plusvalue = i / 25;
-                sum +=  updownvalue + updown50value * plusvalue;
+                sum +=  levelValue + level50Value * (i / 25);
             }
 
             return sum;

@@ -58,15 +58,15 @@ public class WeaponManager : MonoBehaviour
 			TempWepoonInfo.name = JsonData[weaponindex]["NAME"].Value;
 			TempWepoonInfo.name_en = JsonData[weaponindex]["NAME_EN"].Value;
 			TempWepoonInfo.sprite_index = JsonData[weaponindex]["SPRITE_INDEX"].AsInt;
-			GreateValue TempLevelAddAttack = new GreateValue((ETC.GRATEVALUE_GRADE)(JsonData[weaponindex]["ATTACK_GRADE"].AsInt), JsonData[weaponindex]["ATTACK"].AsFloat);
-			TempWepoonInfo.attacks.Add(TempLevelAddAttack);
+			GreateValue BaseAttack = new GreateValue((ETC.GRATEVALUE_GRADE)(JsonData[weaponindex]["ATTACK_GRADE"].AsInt), JsonData[weaponindex]["ATTACK"].AsFloat);
+			TempWepoonInfo.attacks.Add(BaseAttack);
 			// Each level adds 10% of the base attack. For example, base 100 gives levels 1 through
 			// 10 = 100, 110, 120 ... 190.
-			TempWepoonInfo.add_attack = TempLevelAddAttack * level_addattack;
+			TempWepoonInfo.add_attack = BaseAttack * level_addattack;
 
 			for (int level = 1; level < 10; level++)
 			{
-				TempWepoonInfo.attacks.Add(TempLevelAddAttack * (1 + level_addattack * level));
+				TempWepoonInfo.attacks.Add(BaseAttack * (1 + level_addattack * level));
 			}
 
 			ETC.GRATEVALUE_GRADE upgrademoneygrade = (ETC.GRATEVALUE_GRADE)JsonData[weaponindex]["UPGRADEGOLD_GRADE"].AsInt;
@@ -221,7 +221,7 @@ public class WeaponManager : MonoBehaviour
 
 		// Upgrades one level at a time until level 10 or until gold runs out. It returns true even
 		// if no level was bought.
-		while (Static.GetInstance.PlayerC.record.WeaponLevels[index] < 10)
+		while (Static.GetInstance.PlayerC.record.WeaponLevels[index] < WEAPON_MAX_LEVEL)
 		{
 			if (UpgradeWeapon(index) == false)
 				break;
@@ -244,7 +244,7 @@ public class WeaponManager : MonoBehaviour
 		// touched.
 		TempWeaponGold.Add(Static.GetInstance.PlayerC.record.Gold.CurrentGValue);
 		//최대 레벨이 될때까지
-		while (NowWeaponLevel < 10)
+		while (NowWeaponLevel < WEAPON_MAX_LEVEL)
 		{
 			//무기 레벨에 맞는 골드 획득
 			GreateValue NeedGold = GetWeaponUpgradeGold(index, NowWeaponLevel);
@@ -301,8 +301,7 @@ public class WeaponManager : MonoBehaviour
 
 		// A DISCOUNT growth value of 100 takes 10% off the price.
 		float Discount = 1 - Static.GetInstance.GetGrowthManager().GetGrowthValue(PLAYER.GROWTH_TYPE.DISCOUNT) / 1000f;
-		GreateValue gv = WeaponInfoList[index].upgrade_golds[level] * Discount;
-		return gv;
+		return WeaponInfoList[index].upgrade_golds[level] * Discount;
 	}
 
 	//레벨당 추가되는 공격력
