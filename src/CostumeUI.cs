@@ -150,7 +150,7 @@ public class CostumeUI : MonoBehaviour
         }
 
         // Resets the scroll list to its starting offset of -580.
-        ListRect.anchoredPosition = Vector2.up * (START_Y_POS);
+        ListRect.anchoredPosition = Vector2.up * START_Y_POS;
 
         
     }
@@ -163,11 +163,11 @@ public class CostumeUI : MonoBehaviour
         // widget in the panel.
         for (int i =0; i < CoustumeContainer.Count; i++)
         {
-            PLAYER.COSTUME Money = (PLAYER.COSTUME)i;
+            PLAYER.COSTUME CostumeType = (PLAYER.COSTUME)i;
             
             if (i < CostumeInfoCon.costume_names.Count)
             {
-                CostumeInfoCon.costume_names[i].text = Static.GetInstance.GetCostumeManager().GetCostumeName(Money);
+                CostumeInfoCon.costume_names[i].text = Static.GetInstance.GetCostumeManager().GetCostumeName(CostumeType);
             }
             
             
@@ -183,7 +183,7 @@ public class CostumeUI : MonoBehaviour
 
             if (i < CostumeInfoCon.costume_stat.Count)
             {
-                CostumeInfoCon.costume_stat[i].text = Static.GetInstance.GetCostumeManager().GetStrStat(Money);
+                CostumeInfoCon.costume_stat[i].text = Static.GetInstance.GetCostumeManager().GetStrStat(CostumeType);
             }
         }
 
@@ -240,7 +240,7 @@ public class CostumeUI : MonoBehaviour
 
     public void SetListPos()
     {
-        ListRect.anchoredPosition = Vector2.up * (START_Y_POS);
+        ListRect.anchoredPosition = Vector2.up * START_Y_POS;
     }
 
     //선 이펙트
@@ -248,13 +248,13 @@ public class CostumeUI : MonoBehaviour
     {
         // Shows or hides the line objects eight at a time with a 0.25 second pause between groups;
         // 20 lines take two pauses.
-        int GrowthCount = CostumeInfoCon.costume_gameobjs.Count;
+        int LineCount = CostumeInfoCon.costume_gameobjs.Count;
         int RunIndex = 0;
-        for (int i = 0; i < GrowthCount; i++)
+        for (int i = 0; i < LineCount; i++)
         {
             CostumeInfoCon.costume_gameobjs[i].SetActive(bRet);
             RunIndex++;
-            if ((RunIndex) > 7)
+            if (RunIndex > 7)
             {
                 yield return new WaitForSeconds(.25f);
                 RunIndex = 0;

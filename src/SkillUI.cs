@@ -98,19 +98,18 @@ public class SkillUI : MonoBehaviour
         int index = 0;
 		foreach (Button FindObject in ButtonList)
 		{
-            string name = FindObject.name;
-			switch (name)
+			switch (FindObject.name)
 			{
                 case "SkillButton":
                         SkillInfoCon.skill_upgradebutton.Add(FindObject);
                         // Copies index so each listener keeps its own value instead of sharing the
                         // loop variable.
-                        int TempI = index;
+                        int SkillIndex = index;
                         FindObject.onClick.AddListener(() =>
                         {
                             // Stats, display and sound are refreshed only when the upgrade
                             // succeeds.
-                            if(Static.GetInstance.GetSkillManager().UpgradeSkill((SKILL.TYPE)TempI))
+                            if(Static.GetInstance.GetSkillManager().UpgradeSkill((SKILL.TYPE)SkillIndex))
                             {
                                 ShowData();
                                 Static.GetInstance.PlayerC.MakeStat();
@@ -204,7 +203,7 @@ public class SkillUI : MonoBehaviour
             {
                 // COWARD shows a capped value with a Korean "max" prefix regardless of language;
                 // the listed types show a raw value and all others a percentage.
-                switch ((SKILL.TYPE)(i))
+                switch (type)
                 {
                     case SKILL.TYPE.COWARD:
                         SkillInfoCon.skill_stat[i].text 
