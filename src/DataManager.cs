@@ -158,25 +158,19 @@ public class DataManager : MonoBehaviour
         // Integer Random.Range excludes its maximum, so with 5 entries the index is 0 to 4. With
         // an empty array it returns 0 and the lookup throws. The other random getters behave the
         // same way.
-        int randIndex = Random.Range(0, EnemyAnim.Length);
-        return EnemyAnim[randIndex];
+        return EnemyAnim[Random.Range(0, EnemyAnim.Length)];
     }
     public RuntimeAnimatorController GetRandBossEnemy()
     {
-        int randIndex = Random.Range(0, BossEnemyAnim.Length);
-        return BossEnemyAnim[randIndex];
+        return BossEnemyAnim[Random.Range(0, BossEnemyAnim.Length)];
     }
     public Sprite GetRandStage()
     {
-        int randInex = Random.Range(0, StageSprites.Length);
-        
-        return StageSprites[randInex];
+        return StageSprites[Random.Range(0, StageSprites.Length)];
     }
     public Sprite GetDungeonStage()
     {
-        int randIndex = Random.Range(0, DungeonStageSprites.Length);
-        
-        return DungeonStageSprites[randIndex];
+        return DungeonStageSprites[Random.Range(0, DungeonStageSprites.Length)];
     }
     public RuntimeAnimatorController GetDungeonEnemy(int index)
     {
@@ -189,10 +183,9 @@ public class DataManager : MonoBehaviour
     }
     public Sprite GetPlayerBuff(PLAYER.BUFF pb)
     {
-        int index = (int)pb;
         // The enum value is used directly as the index, so PlayerBuffs must be ordered like
         // PLAYER.BUFF. There is no range check, so a value past the array's end throws.
-        return PlayerBuffs[index];
+        return PlayerBuffs[(int)pb];
     }
     #region Toggle ButtonSprite
     public void SetSpriteLine(bool bEnable ,Image img)

@@ -82,8 +82,7 @@ public class SoundManager : MonoBehaviour
         }
             
 
-        float value = ((float)sound_volume * 0.1f);
-        BgmSource.volume = value;
+        BgmSource.volume = sound_volume * 0.1f;
 
         Static.GetInstance.GetUIManager().GetRankingUI().ShowTextData(PLAYER.SOUNDOPTION.BGM, sound_volume * 10);
     }
@@ -109,7 +108,7 @@ public class SoundManager : MonoBehaviour
             sound_volume = 0;
         }
 
-        float value = ((float)sound_volume * 0.1f);
+        float value = sound_volume * 0.1f;
 
         PlayerSource.volume = value;
         EnemySource.volume = value;
@@ -126,7 +125,7 @@ public class SoundManager : MonoBehaviour
     {
         bool Mute = Static.GetInstance.PlayerC.record.SoundMute[(int)PLAYER.SOUNDOPTION.BGM];
 
-        BgmSource.mute = Mute ? true : false;
+        BgmSource.mute = Mute;
 
         Static.GetInstance.GetUIManager().GetRankingUI().CheckImgSet(PLAYER.SOUNDOPTION.BGM, !Mute);
     }
@@ -135,10 +134,10 @@ public class SoundManager : MonoBehaviour
     {
         bool Mute = Static.GetInstance.PlayerC.record.SoundMute[(int)PLAYER.SOUNDOPTION.OTHER];
 
-        PlayerSource.mute = Mute ? true : false;
-        EnemySource.mute = Mute ? true : false;
-        OtherSource.mute = Mute ? true : false;
-        FriendSource.mute = Mute ? true : false;
+        PlayerSource.mute = Mute;
+        EnemySource.mute = Mute;
+        OtherSource.mute = Mute;
+        FriendSource.mute = Mute;
 
         Static.GetInstance.GetUIManager().GetRankingUI().CheckImgSet(PLAYER.SOUNDOPTION.OTHER, !Mute);
     }

@@ -59,7 +59,7 @@ public class StatUI : MonoBehaviour
 			{
 				//플레이타임.
 				case UI.STAT_TEXT.PLAY_TIME:
-					int Time = (int)Static.GetInstance.PlayerC.record.GetRecordData(PLAYER.RECORD.PLAYTIME);
+					int Time = Static.GetInstance.PlayerC.record.GetRecordData(PLAYER.RECORD.PLAYTIME);
 					// Seconds split into hours, minutes and seconds; 3725 shows "01:02:05", and
 					// hours are not wrapped at 24.
 					int Hour = Time / 3600;
