@@ -124,9 +124,9 @@ public class StartUI : MonoBehaviour
             Static.GetInstance.PlayerC.SetCostumData((PLAYER.COSTUME)Static.GetInstance.PlayerC.record.CostumeIndex);
             Static.GetInstance.PlayerCopy.SetCostumData((PLAYER.COSTUME)Static.GetInstance.PlayerC.record.CostumeIndex);
 
-            // Skill slot 5 being learned enables and starts the copy player; otherwise it is
+            // The COPY_CHAR skill being learned enables and starts the copy player; otherwise it is
             // hidden.
-            if (0 < Static.GetInstance.PlayerC.record.SkillLevels[5])
+            if (0 < Static.GetInstance.PlayerC.record.SkillLevels[(int)SKILL.TYPE.COPY_CHAR])
             {
                 Static.GetInstance.PlayerCopy.gameObject.SetActive(true);
                 Static.GetInstance.PlayerCopy.StartThread();

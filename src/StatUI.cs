@@ -41,7 +41,7 @@ public class StatUI : MonoBehaviour
     /// </summary>
     public void SetData()
 	{
-		for (int i = 0; i < 12; ++i)
+		for (int i = 0; i < (int)UI.STAT_TEXT.MAX; ++i)
 		{
 			StatStaticTexts[i].text = Static.GetInstance.GetTextManager().GetText(i + 33);
 		}	
@@ -70,7 +70,7 @@ public class StatUI : MonoBehaviour
 					break;
 				//최고 스테이지.
 				case UI.STAT_TEXT.MAX_STAGE:
-					strData = Static.GetInstance.PlayerC.record.RecordDatas[0].ToString();
+					strData = Static.GetInstance.PlayerC.record.RecordDatas[(int)PLAYER.RECORD.MAX_STAGE].ToString();
 					StatTexts[i].text = string.Format("{0}", strData);
 					break;
 				//첫 스테이지 클리어까지 가장 높은 공격력.			
@@ -80,13 +80,13 @@ public class StatUI : MonoBehaviour
 					break;
 				//환생 횟수.
 				case UI.STAT_TEXT.RIVIVE_COUNT:
-					strData = Static.GetInstance.PlayerC.record.RecordDatas[5].ToString();
+					strData = Static.GetInstance.PlayerC.record.RecordDatas[(int)PLAYER.RECORD.REVIVE_COUNT].ToString();
 					StatTexts[i].text = string.Format("{0}", strData);
 					break;
 		
 				//누적 스테이지.
 				case UI.STAT_TEXT.ACCUM_STAGE:
-					strData = Static.GetInstance.PlayerC.record.RecordDatas[1].ToString();
+					strData = Static.GetInstance.PlayerC.record.RecordDatas[(int)PLAYER.RECORD.ACCUM_STAGE].ToString();
 					StatTexts[i].text = string.Format("{0}", strData);
 					break;
 
@@ -99,7 +99,7 @@ public class StatUI : MonoBehaviour
 					StatTexts[i].text = string.Format("{0}", strData);
 					break;
 				case UI.STAT_TEXT.ACCUM_JEWEL:
-					strData = Static.GetInstance.PlayerC.record.RecordDatas[3].ToString();
+					strData = Static.GetInstance.PlayerC.record.RecordDatas[(int)PLAYER.RECORD.ACCUM_JEWEL].ToString();
 					StatTexts[i].text = string.Format("{0}", strData);
 					break;
                 case UI.STAT_TEXT.CRITICAL_PER:

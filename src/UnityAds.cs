@@ -67,15 +67,15 @@ public class UnityAds : MonoBehaviour
         if (!bRun)
         {
             //실패시 15번 무료 처리
-            if (Static.GetInstance.PlayerC.record.DailyDatas[0] < FREE_ADS_COUNT)
+            if (Static.GetInstance.PlayerC.record.DailyDatas[(int)PlayerController.RecordInfo.EDailyDatas.FREE_ADS] < FREE_ADS_COUNT)
             {
-                Static.GetInstance.PlayerC.record.DailyDatas[0]++;
+                Static.GetInstance.PlayerC.record.DailyDatas[(int)PlayerController.RecordInfo.EDailyDatas.FREE_ADS]++;
 
                 action(ShowResult.Finished);
 
                 Static.GetInstance.GetMsgBoxManager().InsertMsgBox(
                     string.Format("{2}\n{1} {3} ({0}/{1})",
-                    Static.GetInstance.PlayerC.record.DailyDatas[0], FREE_ADS_COUNT,
+                    Static.GetInstance.PlayerC.record.DailyDatas[(int)PlayerController.RecordInfo.EDailyDatas.FREE_ADS], FREE_ADS_COUNT,
                     Static.GetInstance.GetTextManager().GetText(62),
                     Static.GetInstance.GetTextManager().GetText(63)));
             }
@@ -111,7 +111,7 @@ public class UnityAds : MonoBehaviour
             AdsAddJewel();
 
             Static.GetInstance.PlayerC.
-                record.CheckTimes[0] = Static.GetInstance.
+                record.CheckTimes[(int)UI.CHECKTIME.ADS_JEWEL] = Static.GetInstance.
                 GetNetworkManager().GetServerTime().
                 AddMinutes(10);
 
@@ -142,7 +142,7 @@ public class UnityAds : MonoBehaviour
             AdsAddGold();
 
             Static.GetInstance.PlayerC.
-                record.CheckTimes[1] = Static.GetInstance.
+                record.CheckTimes[(int)UI.CHECKTIME.ADS_GOLD] = Static.GetInstance.
                 GetNetworkManager().GetServerTime().
                 AddMinutes(4);
 
@@ -163,7 +163,7 @@ public class UnityAds : MonoBehaviour
             rand);
 
         Static.GetInstance.PlayerC.
-                record.CheckTimes[2] = Static.GetInstance.
+                record.CheckTimes[(int)UI.CHECKTIME.ADS_SPEED] = Static.GetInstance.
                 GetNetworkManager().GetServerTime().
                 AddMinutes(10);
 
@@ -194,7 +194,7 @@ public class UnityAds : MonoBehaviour
             rand);
 
         Static.GetInstance.PlayerC.
-                record.CheckTimes[3] = Static.GetInstance.
+                record.CheckTimes[(int)UI.CHECKTIME.ADS_POWER] = Static.GetInstance.
                 GetNetworkManager().GetServerTime().
                 AddMinutes(10);
     }
