@@ -161,7 +161,7 @@ public class Arrow : MonoBehaviour
     {
         // Effect size: 0.1 by default, 0.15 for the magic-like types, doubled on a critical (0.3
         // for MAGIC).
-        float stable = 0.1f;
+        float scale = 0.1f;
 
         switch (type)
         {
@@ -171,18 +171,18 @@ public class Arrow : MonoBehaviour
             case OBJ.EFFECT_TYPE.HONEYATTACK:
             case OBJ.EFFECT_TYPE.CHERRY:
             {
-                stable = 0.15f;
+                scale = 0.15f;
                 break;
             }
         }
 
         if (bCritical)
         {
-            CommonLogic.EffectPrint(type, EffectPos.position, stable*2, true);
+            CommonLogic.EffectPrint(type, EffectPos.position, scale*2, true);
         }
         else
         {
-            CommonLogic.EffectPrint(type, EffectPos.position, stable, true);
+            CommonLogic.EffectPrint(type, EffectPos.position, scale, true);
         }
     }
 

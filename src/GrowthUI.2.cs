@@ -70,19 +70,19 @@ public class GrowthUI : MonoBehaviour {
 		Button[] Buttons = GrowthPanel.GetComponentsInChildren<Button>(true);
         // Separate counters because single and ten-step buttons are counted apart; each one's
         // index is its position among buttons of the same name.
-        int val = 0, val2 = 0;
+        int iButtonIndex = 0, i10ButtonIndex = 0;
         foreach (Button button in Buttons)
 		{
 			switch (button.name)
 			{
 	            case "GrowthButton":
-                    // Copied into a local so each listener keeps its own index; capturing val
-                    // itself would leave every button with its final count.
-                    int TempI = val;
+                    // Copied into a local so each listener keeps its own index; capturing
+                    // iButtonIndex itself would leave every button with its final count.
+                    int iGrowthType = iButtonIndex;
 	                GrowthInfoCon.growth_buttons.Add(button);
 	                button.onClick.AddListener(() =>
 	                {
-	                    if (Static.GetInstance.GetGrowthManager().UpgradeGrowth((PLAYER.GROWTH_TYPE)TempI))
+	                    if (Static.GetInstance.GetGrowthManager().UpgradeGrowth((PLAYER.GROWTH_TYPE)iGrowthType))
 	                    {
 	                        Static.GetInstance.GetSoundManager().OneShotOtherSound(SOUND.OTHER.UPGRADE);
 	                        ShowGrowthInfo();
@@ -90,10 +90,10 @@ public class GrowthUI : MonoBehaviour {
 	                        Save.SaveInfo(Static.GetInstance.PlayerC);
 	                    }
 	                });
-	                val++;
+	                iButtonIndex++;
 	                break;
 	            case "10GrowthButton":
-	                int TempI2 = val2;
+	                int i10GrowthType = i10ButtonIndex;
 	                GrowthInfoCon.growth_10buttons.Add(button);
 	                button.onClick.AddListener(() =>
 	                {
@@ -103,7 +103,7 @@ public class GrowthUI : MonoBehaviour {
 	                    // least one step succeeded.
 	                    for (int i = 0; i < 10; i++)
 	                    {
-	                        if (Static.GetInstance.GetGrowthManager().UpgradeGrowth((PLAYER.GROWTH_TYPE)TempI2))
+	                        if (Static.GetInstance.GetGrowthManager().UpgradeGrowth((PLAYER.GROWTH_TYPE)i10GrowthType))
 	                        {
 	                            bSuccess = true;
 	                        }
@@ -116,7 +116,7 @@ public class GrowthUI : MonoBehaviour {
 	                        Save.SaveInfo(Static.GetInstance.PlayerC);
 	                    }
 	                });
-	                val2++;
+	                i10ButtonIndex++;
 	                break;
 	        }
 		}

@@ -52,7 +52,7 @@ public class MsgBoxManager : MonoBehaviour
     public GameObject PopUp;
     public UnityEngine.UI.Text PopUpText;
 
-    List<MsgValue> MsgBoxStringList = new List<MsgValue>();
+    List<MsgValue> MsgValueList = new List<MsgValue>();
 
     void Start()
     {
@@ -82,10 +82,10 @@ public class MsgBoxManager : MonoBehaviour
             yield return MsgTime;
 
             // 메시지 출력창이 비활성되어있고, 메시지 리스트에 메시지가 존재할때
-            if (!MsgBox.activeSelf && MsgBoxStringList.Count > 0)
+            if (!MsgBox.activeSelf && MsgValueList.Count > 0)
             {
-                RunMsgBox(MsgBoxStringList[0]);
-                MsgBoxStringList.RemoveAt(0);
+                RunMsgBox(MsgValueList[0]);
+                MsgValueList.RemoveAt(0);
             }
         }
     }
@@ -97,7 +97,7 @@ public class MsgBoxManager : MonoBehaviour
         msg_value.YesFunc = null;
         msg_value.msg_type = OBJ.MSGBOX_TYPE.OK;
         msg_value.color = c;
-        MsgBoxStringList.Add(msg_value);
+        MsgValueList.Add(msg_value);
     }
     public void InsertMsgBox(string msg)
     {
@@ -105,7 +105,7 @@ public class MsgBoxManager : MonoBehaviour
         msg_value.strmsg = msg;
         msg_value.YesFunc = null;
         msg_value.msg_type = OBJ.MSGBOX_TYPE.OK;
-        MsgBoxStringList.Add(msg_value);
+        MsgValueList.Add(msg_value);
     }
     public void InsertMsgBox(string msg, OBJ.MSGBOX_TYPE MsgType, MsgValue.RunFunc YesF, MsgValue.RunFunc NoF = null)
     {
@@ -114,7 +114,7 @@ public class MsgBoxManager : MonoBehaviour
         msg_value.YesFunc = YesF;
         msg_value.NoFunc = NoF;
         msg_value.msg_type = MsgType;
-        MsgBoxStringList.Add(msg_value);
+        MsgValueList.Add(msg_value);
     }
     public void InsertOkFunMsgBox(string msg, Color c, MsgValue.RunFunc OkF)
     {
@@ -123,7 +123,7 @@ public class MsgBoxManager : MonoBehaviour
         msg_value.OKFunc = OkF;
         msg_value.msg_type = OBJ.MSGBOX_TYPE.OK;
         msg_value.color = c;
-        MsgBoxStringList.Add(msg_value);
+        MsgValueList.Add(msg_value);
     }
 
     void RunMsgBox(MsgValue msg_value)

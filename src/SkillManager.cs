@@ -158,8 +158,8 @@ public class SkillManager : MonoBehaviour {
     }
 
     // 스킬 업그레이드 스테이지
-    public int GetNeedStage(SKILL.TYPE gtype) {
-        int itype = (int)gtype;
+    public int GetNeedStage(SKILL.TYPE stype) {
+        int itype = (int)stype;
         if (itype >= SkillInfoList.Count) return 0;
 
         int stage = SkillInfoList[itype].need_stage;

@@ -159,8 +159,8 @@ public class StartUI : MonoBehaviour
         });
 
         // Shown as "VER 2.10 G" on the start screen.
-        string VersionText = "2.10";
-        this.VersionText.text = string.Format("VER {0} G", VersionText);
+        string Version = "2.10";
+        this.VersionText.text = string.Format("VER {0} G", Version);
     }
 
     /// <summary>

@@ -147,11 +147,11 @@ public class StatUI : MonoBehaviour
                     break;
 
                 case UI.STAT_TEXT.MAGIC_ATTACK:
-                    float MageNomslAdd = Static.GetInstance.GetFriendManager().GetMagicAttackPer(false);
+                    float MageNormalAdd = Static.GetInstance.GetFriendManager().GetMagicAttackPer(false);
                     float MageMiracleAdd = Static.GetInstance.GetFriendManager().GetMagicAttackPer(true);
 
                     strData = string.Format("{0} <color={2}>\n[{3}] {1}</color>", 
-                        (Static.GetInstance.PlayerC.record.Attack.CurrentGValue * MageNomslAdd).ToString(), 
+                        (Static.GetInstance.PlayerC.record.Attack.CurrentGValue * MageNormalAdd).ToString(), 
                         (Static.GetInstance.PlayerC.record.Attack.CurrentGValue * MageMiracleAdd).ToString(),
                         Static.GetInstance.GetDataManager().text_red,
                         Static.GetInstance.GetTextManager().GetText(45));
