@@ -38,8 +38,7 @@ public class GoldBox : MonoBehaviour
 				int RetAdd = 2;
 				Static.GetInstance.PlayerC.AddJewel(RetAdd, false);
 				CommonLogic.JewelViewPrint(string.Format("+{0}", RetAdd.ToString()), ViewPos.position, Color.yellow);
-				string retAdd = "AdMob";
-				Analytics.CustomEvent(retAdd, new Dictionary<string, object>
+				Analytics.CustomEvent("AdMob", new Dictionary<string, object>
 				{
 					{"Type", 3 }
 				});
@@ -48,7 +47,7 @@ public class GoldBox : MonoBehaviour
 			{
 				// Gold is the enemy gold times a random whole number from 30 to 119, since
 				// Range(int, int) excludes the upper bound.
-				GreateValue RetAdd = Static.GetInstance.GetQuestManager().GetEnemyGold() * (float)Random.Range(30, 120);
+				GreateValue RetAdd = Static.GetInstance.GetQuestManager().GetEnemyGold() * Random.Range(30, 120);
 				Static.GetInstance.PlayerC.AddGold(RetAdd, false);
 				CommonLogic.GoldViewPrint(string.Format("+{0}", RetAdd.ToString()), ViewPos.position, Color.yellow);
 			}

@@ -57,7 +57,6 @@ public class JsonManager : MonoBehaviour {
     }
     public JsonObject GetJsonObj(ETC.JSON_TYPE json_type)
     {
-        int index = (int)json_type;
-        return jsonobjs[index];
+        return jsonobjs[(int)json_type];
     }
 }

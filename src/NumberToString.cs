@@ -49,9 +49,8 @@ public class NumberToString
             return sb.ToString();
         }
 
-        ulong max = 10;
         sb.Append('.');
-        sb.AppendFormat("{0:00}", mod / max);
+        sb.AppendFormat("{0:00}", mod / 10);
         if (Numberings.Length > count)
         {
             sb.Append(Numberings[count]);

@@ -31,7 +31,7 @@ public class PoolManager : MonoBehaviour {
     /// </summary>
     void Awake() {
         MsgValuePool = new GameObjectPool<MsgValue>( 20, new MsgValue("None") , (msg) => { MsgValue value=new MsgValue( string.Empty ); value.color=Color.white; return value; }, false );
-        ViewInfoPool = new GameObjectPool<ViewInfo>( 20, new ViewInfo() , (view) => { ViewInfo value=new ViewInfo(); return value; }, false );
+        ViewInfoPool = new GameObjectPool<ViewInfo>( 20, new ViewInfo() , (view) => { return new ViewInfo(); }, false );
     }
 
     /// <summary>
@@ -49,7 +49,7 @@ public class PoolManager : MonoBehaviour {
 
             // Each new instance is created inactive, so pooled objects stay hidden until taken.
             ObjPools[i] = new GameObjectPool<UnityEngine.GameObject>(NewCount, objs[i], (original) => {
-                UnityEngine.GameObject go = Instantiate(original) as UnityEngine.GameObject;
+                UnityEngine.GameObject go = Instantiate(original);
                 go.SetActive( false );
                 return go;
             }, false );
@@ -58,7 +58,7 @@ public class PoolManager : MonoBehaviour {
     void InitPool(ref UnityEngine.GameObject obj, ref GameObjectPool<UnityEngine.GameObject> ObjPool, short NewCount)
     {
         ObjPool = new GameObjectPool<UnityEngine.GameObject>(NewCount, obj, (original) => {
-            UnityEngine.GameObject go = Instantiate(original) as UnityEngine.GameObject;
+            UnityEngine.GameObject go = Instantiate(original);
             go.SetActive( false );
             return go;
         }, false );

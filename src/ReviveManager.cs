@@ -23,9 +23,7 @@ public class ReviveManager : MonoBehaviour
 
         int dist = Revive-100;
         // The cast truncates toward zero.
-        int point =  (int)((Revive) + Mathf.Pow(dist,RevivePointFloat)); 
-        
-        return point;
+        return (int)(Revive + Mathf.Pow(dist,RevivePointFloat));
     }
 
     /// <summary>

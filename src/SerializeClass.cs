@@ -24,8 +24,7 @@ public class SerializeClass
     public static T DeserializeObject<T>(string str)
     {
         BinaryFormatter ms = new BinaryFormatter();
-        byte[] b = System.Convert.FromBase64String(str);
-        MemoryStream stream = new MemoryStream(b);
+        MemoryStream stream = new MemoryStream(System.Convert.FromBase64String(str));
         try
         {
             return (T)ms.Deserialize(stream);
