@@ -29,7 +29,7 @@ public class JsonManager : MonoBehaviour {
     //파일이름 가져오기
     public void DataSet()
     {
-        for (int i = 0; i < 12; i++)
+        for (int i = 0; i < (int)ETC.JSON_TYPE.MAX; i++)
         {
             jsonobjs.Add(new JsonObject());
             JSonFileNames.Add(((ETC.JSON_TYPE)i).ToString());
