@@ -35,9 +35,9 @@ public class GoldBox : MonoBehaviour
 			if (Rand.RandCheck(70))
 			{
 				Static.GetInstance.GetAdmob().Show();
-				int RetAdd = 2;
-				Static.GetInstance.PlayerC.AddJewel(RetAdd, false);
-				CommonLogic.JewelViewPrint(string.Format("+{0}", RetAdd.ToString()), ViewPos.position, Color.yellow);
+				int Amount = 2;
+				Static.GetInstance.PlayerC.AddJewel(Amount, false);
+				CommonLogic.JewelViewPrint(string.Format("+{0}", Amount.ToString()), ViewPos.position, Color.yellow);
 				Analytics.CustomEvent("AdMob", new Dictionary<string, object>
 				{
 					{"Type", 3 }
@@ -47,15 +47,15 @@ public class GoldBox : MonoBehaviour
 			{
 				// Gold is the enemy gold times a random whole number from 30 to 119, since
 				// Range(int, int) excludes the upper bound.
-				GreateValue RetAdd = Static.GetInstance.GetQuestManager().GetEnemyGold() * Random.Range(30, 120);
-				Static.GetInstance.PlayerC.AddGold(RetAdd, false);
-				CommonLogic.GoldViewPrint(string.Format("+{0}", RetAdd.ToString()), ViewPos.position, Color.yellow);
+				GreateValue Amount = Static.GetInstance.GetQuestManager().GetEnemyGold() * Random.Range(30, 120);
+				Static.GetInstance.PlayerC.AddGold(Amount, false);
+				CommonLogic.GoldViewPrint(string.Format("+{0}", Amount.ToString()), ViewPos.position, Color.yellow);
 			}
 			else
 			{
-				int RetAdd = 1;
-				Static.GetInstance.PlayerC.AddJewel(RetAdd, false);
-				CommonLogic.JewelViewPrint(string.Format("+{0}", RetAdd.ToString()), ViewPos.position, Color.yellow);
+				int Amount = 1;
+				Static.GetInstance.PlayerC.AddJewel(Amount, false);
+				CommonLogic.JewelViewPrint(string.Format("+{0}", Amount.ToString()), ViewPos.position, Color.yellow);
 			}
 
 			bEnable = false;

@@ -15,8 +15,8 @@ public class JsonManager : MonoBehaviour {
 
         try
         {
-            TextAsset tt = Resources.Load("Json/" + filename, typeof(TextAsset)) as TextAsset;
-            StringReader r = new StringReader(tt.text);
+            TextAsset asset = Resources.Load("Json/" + filename, typeof(TextAsset)) as TextAsset;
+            StringReader r = new StringReader(asset.text);
             data = r.ReadToEnd();
         }
         catch (System.Exception ex)

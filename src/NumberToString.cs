@@ -19,21 +19,21 @@ public class NumberToString
     {
         sb.Remove(0, sb.Length);
 
-        ulong temp = value;
+        ulong scaled = value;
         ulong mod = 0;
         int count = 0;
 
-        while (temp > 1000)
+        while (scaled > 1000)
         {
-            if (temp < 1000000)
+            if (scaled < 1000000)
             {
-                mod = temp % 1000;
+                mod = scaled % 1000;
             }
-            temp /= 1000;
+            scaled /= 1000;
             count++;
         }
 
-        sb.Append(temp.ToString());
+        sb.Append(scaled.ToString());
 
         if (count == 0) 
         {

@@ -5,7 +5,7 @@ using UnityEngine;
 public class ReviveManager : MonoBehaviour
 {
     //revive
-    static private float RevivePointFloat = 1.73f;
+    static private float RevivePointExponent = 1.73f;
 
     /// <summary>
     /// Rebirth payout is the current stage plus the REVIVE_LOAD bonus, plus (that sum minus 100)
@@ -23,7 +23,7 @@ public class ReviveManager : MonoBehaviour
 
         int dist = Revive-100;
         // The cast truncates toward zero.
-        return (int)(Revive + Mathf.Pow(dist,RevivePointFloat));
+        return (int)(Revive + Mathf.Pow(dist,RevivePointExponent));
     }
 
     /// <summary>

@@ -20,13 +20,13 @@ public class RewardManager : MonoBehaviour
         {
             StageRewardInfo stageInfo = new StageRewardInfo();
 
-            int sage_key = stage_reward_parse[i]["STAGE"].AsInt;
+            int stage_key = stage_reward_parse[i]["STAGE"].AsInt;
             stageInfo.point = stage_reward_parse[i]["POINT"].AsInt;
             stageInfo.friend = stage_reward_parse[i]["FRIEND"].AsInt;
             stageInfo.buff = stage_reward_parse[i]["BUFF"].AsInt;
             stageInfo.jewel = stage_reward_parse[i]["JEWEL"].AsInt;
 
-            StageRewardContainer.Add(sage_key, stageInfo);
+            StageRewardContainer.Add(stage_key, stageInfo);
         }
     }
 

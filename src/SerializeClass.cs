@@ -7,11 +7,11 @@ public class SerializeClass
 {
     public static string SerializeObject<T>(T objectToSerialize)
     {
-        BinaryFormatter ms = new BinaryFormatter();
+        BinaryFormatter formatter = new BinaryFormatter();
         MemoryStream stream = new MemoryStream();
         try
         {
-            ms.Serialize(stream, objectToSerialize);
+            formatter.Serialize(stream, objectToSerialize);
             stream.Position = 0;
             return System.Convert.ToBase64String(stream.ToArray());
         }
@@ -23,11 +23,11 @@ public class SerializeClass
 
     public static T DeserializeObject<T>(string str)
     {
-        BinaryFormatter ms = new BinaryFormatter();
+        BinaryFormatter formatter = new BinaryFormatter();
         MemoryStream stream = new MemoryStream(System.Convert.FromBase64String(str));
         try
         {
-            return (T)ms.Deserialize(stream);
+            return (T)formatter.Deserialize(stream);
         }
         finally
         {

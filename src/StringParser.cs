@@ -27,13 +27,13 @@ public class StringParser
 
         if (strValue != string.Empty)
         {
-            string[] tempArr = strValue.Split(',');
+            string[] parts = strValue.Split(',');
 
-            for (int i = 0; i < tempArr.Length; i++)
+            for (int i = 0; i < parts.Length; i++)
             {
                 if (IntDatas.Length > i)
                 {
-                    if (!int.TryParse(tempArr[i], out IntDatas[i])) IntDatas[i] = default_value;
+                    if (!int.TryParse(parts[i], out IntDatas[i])) IntDatas[i] = default_value;
                 }
             }
         }

@@ -35,14 +35,14 @@ public class TextManager : MonoBehaviour
     /// </summary>
     public void Parser()
     {
-        var weapon_parse = Static.GetInstance.GetJsonManager().GetJsonObj(ETC.JSON_TYPE.TEXT).GetSubName("TEXT");
-        for (int i = 0; i < weapon_parse.Count; ++i)
+        var text_parse = Static.GetInstance.GetJsonManager().GetJsonObj(ETC.JSON_TYPE.TEXT).GetSubName("TEXT");
+        for (int i = 0; i < text_parse.Count; ++i)
         {
-            int weapon_key = weapon_parse[i]["INDEX"].AsInt;
+            int text_key = text_parse[i]["INDEX"].AsInt;
             TextInfo text_info = new TextInfo();
-            text_info.text = weapon_parse[i]["TEXT"].Value;
-            text_info.text_en = weapon_parse[i]["TEXT_EN"].Value;
-            TextContainer.Add(weapon_key, text_info);
+            text_info.text = text_parse[i]["TEXT"].Value;
+            text_info.text_en = text_parse[i]["TEXT_EN"].Value;
+            TextContainer.Add(text_key, text_info);
         }
     }
 

@@ -6,7 +6,7 @@ public class VanishObject : MonoBehaviour {
     public SpriteRenderer SR;
     public float Runtime;
     Color OriginC;
-    Color TempC;
+    Color FadeC;
     WaitForSeconds ProcessTime = new WaitForSeconds(0.02f);
 
     void Awake()
@@ -17,7 +17,7 @@ public class VanishObject : MonoBehaviour {
     void OnEnable()
     {
         SR.color = OriginC;
-        TempC = OriginC;
+        FadeC = OriginC;
     }
 
     public void Run()
@@ -31,8 +31,8 @@ public class VanishObject : MonoBehaviour {
 
         while (time < Runtime)
         {
-            TempC.a = 1 - (1 * (time / Runtime));
-            SR.color = TempC;
+            FadeC.a = 1 - (1 * (time / Runtime));
+            SR.color = FadeC;
 
             yield return ProcessTime;
             time += 0.02f;
