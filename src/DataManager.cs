@@ -137,7 +137,7 @@ public class DataManager : MonoBehaviour
         }
         return CostumeImgs[index];
     }
-    public Sprite GetTreasureImgs(int index)
+    public Sprite GetTreasureImg(int index)
     {
         if (TreasureImgs.Length <= index)
         {
@@ -145,7 +145,7 @@ public class DataManager : MonoBehaviour
         }
         return TreasureImgs[index];
     }
-    public Sprite GetDungeonImgs(int index)
+    public Sprite GetDungeonImg(int index)
     {
         if (DungeonImgs.Length <= index)
         {

@@ -89,7 +89,7 @@ public class DungeonUI : MonoBehaviour
             
             if (i < DungeonInfoCon.dungeon_imgs.Count)
             {
-                Sprite Sp = Static.GetInstance.GetDataManager().GetDungeonImgs(i);
+                Sprite Sp = Static.GetInstance.GetDataManager().GetDungeonImg(i);
                 if (null != Sp)
                 {
                     DungeonInfoCon.dungeon_imgs[i].sprite = Sp;
@@ -115,7 +115,7 @@ public class DungeonUI : MonoBehaviour
 
             if (i < TreasureInfoCon.treasure_imgs.Count)
             {
-                Sprite Sp = Static.GetInstance.GetDataManager().GetTreasureImgs(i);
+                Sprite Sp = Static.GetInstance.GetDataManager().GetTreasureImg(i);
                 if (null != Sp)
                 {
                     TreasureInfoCon.treasure_imgs[i].sprite = Sp;

@@ -225,7 +225,7 @@ public class EventManager : MonoBehaviour {
 
 	public void RunCoupon()
 	{
-			switch(Static.GetInstance.GetUIManager().GetEventUI().GetCountText())
+			switch(Static.GetInstance.GetUIManager().GetEventUI().GetCouponText())
 			{
 			case "cafe_0807" :		// 커뮤니티
 

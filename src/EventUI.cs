@@ -61,7 +61,7 @@ public class EventUI : MonoBehaviour {
 		// adds every widget and click listener a second time.
 		CouponSetUI();
 		ConnectSetUI();
-		StorePanelButtonUI();
+		EventPanelButtonUI();
 	}
 	/// <summary>
 	/// 쿠폰 세틴
@@ -101,7 +101,7 @@ public class EventUI : MonoBehaviour {
 	/// <summary>
 	/// CouponText is null until CouponSetUI has run.
 	/// </summary>
-	public string GetCountText()
+	public string GetCouponText()
 	{
 		return CouponText.text;
 	}
@@ -181,7 +181,7 @@ public class EventUI : MonoBehaviour {
 	/// <summary>
 	/// 패널 버튼 세팅
 	/// </summary>
-	public void StorePanelButtonUI()
+	public void EventPanelButtonUI()
 	{
 
 		// panelIndex is the index in the whole Button array, not a count of matches, so it equals the

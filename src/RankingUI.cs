@@ -39,7 +39,7 @@ public class RankingUI : MonoBehaviour {
 	                DynamicTexts.Add(text);
 	                break;
 	            case "BarText":
-	                SoundUIs.CoolTimeText.Add(text);
+	                SoundUIs.VolumeTexts.Add(text);
 	                break;
 	            case "GoogleExplainText":
 	                GoogleExplainText = text;
@@ -123,7 +123,7 @@ public class RankingUI : MonoBehaviour {
 			switch (button.name)
 			{
 	            case "FrontBar":
-	                SoundUIs.CoolTime.Add(button);
+	                SoundUIs.VolumeBars.Add(button);
 	                break;
 	        }
         }
@@ -163,8 +163,8 @@ public class RankingUI : MonoBehaviour {
 	
 	public void ShowTextData(PLAYER.SOUNDOPTION soption, int value) {
 	    // Volume runs 0 to 100; 40 fills the bar to 0.4 and shows "40/100".
-	    SoundUIs.CoolTime[(int)soption].ShowCoolTime(((float)value / 100));
-	    SoundUIs.CoolTimeText[(int)soption].text = string.Format("{0}/100", value);
+	    SoundUIs.VolumeBars[(int)soption].ShowCoolTime(((float)value / 100));
+	    SoundUIs.VolumeTexts[(int)soption].text = string.Format("{0}/100", value);
 	}
 	
 	public void ShowData() {

@@ -11,6 +11,6 @@ public class SoundUI
     public List<Button> PlusButton = new List<Button>();
     public List<Button> MuteButton = new List<Button>();
     public List<Image> CheckImg = new List<Image>();
-    public List<CoolTimeButton> CoolTime = new List<CoolTimeButton>();
-    public List<Text> CoolTimeText = new List<Text>();
+    public List<CoolTimeButton> VolumeBars = new List<CoolTimeButton>();
+    public List<Text> VolumeTexts = new List<Text>();
 }
