@@ -1,6 +1,5 @@
 using UnityEngine;
 using UI;
-using GAME;
 using ETC;
 using UnityEngine.UI;
 using System.Collections.Generic;

@@ -1,6 +1,4 @@
 using UnityEngine;
-using Controller;
-using Data;
 
 namespace SOUND
 {

@@ -1,8 +1,6 @@
 using UnityEngine;
 using UI;
 using SimpleJSON;
-using Data;
-using Player;
 using PLAYER;
 
 namespace UI

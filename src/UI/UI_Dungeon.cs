@@ -1,7 +1,5 @@
 using UnityEngine;
 using UI;
-using Util;
-using Player;
 using PLAYER;
 
 namespace UI

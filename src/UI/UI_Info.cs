@@ -1,9 +1,5 @@
 using UnityEngine;
-using Data;
-using Weapon;
-using Skill;
 using UI;
-using Dungeon;
 using PLAYER;
 using QUEST;
 

@@ -1,8 +1,5 @@
 using UnityEngine;
-using Data;
-using Controller;
 using UI;
-using Player;
 
 
 
