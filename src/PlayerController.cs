@@ -47,34 +47,34 @@ public class PlayerController : MonoBehaviour
         public string IGARewardKey;
 
         // 각 시스템별 저장 정보
-        internal int[] WeaponLevels = new int[65];
-        internal int[] QuestLevels = new int[50];
+        internal int[] WeaponLevels = new int[(int)WEAPON.WEAPON_TYPE.MAX];
+        internal int[] QuestLevels = new int[(int)PLAYER.DATA.MAX_QUEST_COUNT];
         internal int[] Delays = new int[3];
         internal int[] FriendLevels = new int[5];
-        internal int[] GrowthLevels = new int[16];
+        internal int[] GrowthLevels = new int[(int)PLAYER.GROWTH_TYPE.MAX];
         internal int[] PlayerBuffs = new int[3];
         internal int[] FriendDelays = new int[5];
         internal bool[] FriendRunCheck = new bool[5];
-        internal int[] SkillLevels = new int[11];
-        internal int[] CostumeLevels = new int[12];
-        internal int[] TreasureLevels = new int[8];
+        internal int[] SkillLevels = new int[(int)SKILL.TYPE.MAX];
+        internal int[] CostumeLevels = new int[(int)PLAYER.COSTUME.MAX];
+        internal int[] TreasureLevels = new int[(int)PLAYER.TREASURE.MAX];
         // 기록 데이터
-        internal int[] RecordDatas = new int[7];
-        internal int[] SoundValue = new int[2];
-        internal bool[] SoundMute = new bool[2];
+        internal int[] RecordDatas = new int[(int)PLAYER.RECORD.MAX];
+        internal int[] SoundValue = new int[(int)PLAYER.SOUNDOPTION.MAX];
+        internal bool[] SoundMute = new bool[(int)PLAYER.SOUNDOPTION.MAX];
         internal int[] DailyDatas = new int[2];
         // DailyDatas index: today's free ads, seconds played today
         public enum EDailyDatas { FREE_ADS, CONNECT_TIME }
-        internal bool[] ConnectEvents = new bool[6];
+        internal bool[] ConnectEvents = new bool[(int)EVENT.CONNECT_EVENT.MAX];
 
         // 저장된 타입 체크 
-        internal bool[] CouponEnable = new bool[8];
+        internal bool[] CouponEnable = new bool[(int)EVENT.COUPON_INDEX.MAX];
 
         // 체크 타임 저장 인덱스
-        internal DateTime[] CheckTimes = new DateTime[5];
+        internal DateTime[] CheckTimes = new DateTime[(int)UI.CHECKTIME.MAX];
         //가변 저장 데이터
-        internal DateTime[] QuestDateTimes = new DateTime[50];
-        internal int[] QuestSetSecTime = new int[50];
+        internal DateTime[] QuestDateTimes = new DateTime[(int)PLAYER.DATA.MAX_QUEST_COUNT];
+        internal int[] QuestSetSecTime = new int[(int)PLAYER.DATA.MAX_QUEST_COUNT];
 
         internal StoreGV Gold = new StoreGV();
         internal StoreGV Attack = new StoreGV();
@@ -375,7 +375,7 @@ public class PlayerController : MonoBehaviour
             if(count % 10 == 0)
             {
                 record.AddRecordData(PLAYER.RECORD.PLAYTIME, 1);
-                ++Static.GetInstance.PlayerC.record.DailyDatas[1];
+                ++Static.GetInstance.PlayerC.record.DailyDatas[(int)RecordInfo.EDailyDatas.CONNECT_TIME];
             }
         }
     }
@@ -505,7 +505,7 @@ public class PlayerController : MonoBehaviour
         {
             // Companion slot 4 is never ticked or run here, so its delay and run flag do not
             // change in this loop.
-            if (fri_index == 4)
+            if (fri_index == (int)PLAYER.FRIEND_TYPE.WARLOCK)
             {
                 continue;
             }
@@ -980,7 +980,7 @@ public class PlayerController : MonoBehaviour
     {
         record.Attack.Init();
 
-        if (record.WeaponAcquireCount < 65)
+        if (record.WeaponAcquireCount < (int)WEAPON.WEAPON_TYPE.MAX)
         {
             int wv = record.WeaponLevels[record.WeaponAcquireCount];
             GreateValue wdata = Static.GetInstance.GetWeaponManager().GetWeaponAttack(record.WeaponAcquireCount, wv);
