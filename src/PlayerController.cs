@@ -118,15 +118,12 @@ public class PlayerController : MonoBehaviour
         {
             TimeSpan Span = time - Static.GetInstance.GetNetworkManager().GetServerTime();
 
-            string time_format = string.Format("{0:00}:{1:00}", Span.Minutes, Span.Seconds);
-
-            return time_format;
+            return string.Format("{0:00}:{1:00}", Span.Minutes, Span.Seconds);
         }
 
         public int GetRecordData(PLAYER.RECORD rtype)
         {
-            int i = (int)rtype;
-            return RecordDatas[i];
+            return RecordDatas[(int)rtype];
         }
         
         /// <summary>
@@ -438,8 +435,7 @@ public class PlayerController : MonoBehaviour
 
     public bool IsBuff(PLAYER.BUFF buff_type)
     {
-        int buff_index = (int)buff_type;
-        if (record.PlayerBuffs[buff_index] > 0)
+        if (record.PlayerBuffs[(int)buff_type] > 0)
         {
             return true;
         }
@@ -565,8 +561,7 @@ public class PlayerController : MonoBehaviour
     /// </summary>
     public bool IsDelay(PLAYER.DELAY delay_type)
     {
-        int del_index = (int)delay_type;
-        if (record.Delays[del_index] == 0)
+        if (record.Delays[(int)delay_type] == 0)
         {
             return true;
         }
@@ -576,8 +571,7 @@ public class PlayerController : MonoBehaviour
 
     public void SetDelay(PLAYER.DELAY delay_type, int value)
     {
-        int del_index = (int)delay_type;
-        record.Delays[del_index] = value;
+        record.Delays[(int)delay_type] = value;
     }
 
     public bool RangeCheck()
@@ -748,8 +742,7 @@ public class PlayerController : MonoBehaviour
         float sillv = Static.GetInstance.GetSkillManager().GetSkillCriticalAddValue();
         float addv = (float)Static.GetInstance.GetDungeonManger().GetTreasureCriticalAddValue();
 
-        float Total = bv + sillv + addv;
-        return Total;
+        return bv + sillv + addv;
     }
 
 
@@ -779,8 +772,7 @@ public class PlayerController : MonoBehaviour
                 value = Static.GetInstance.PlayerC.GetAttackBuffValue();
             }
 
-            float cowardv = GetCowardValue();
-            value *= cowardv;
+            value *= GetCowardValue();
             if (IsCritical())
             {
                 float beeCostumeValue = 1f;
@@ -835,8 +827,7 @@ public class PlayerController : MonoBehaviour
             {
                 pool_obj.Run(delegate(GameObject obj2)
                 {
-                    Arrow arrow2 = obj2.GetComponent<Arrow>();
-                    arrow2.ReturnObj();
+                    obj2.GetComponent<Arrow>().ReturnObj();
                 });
             }
         }
@@ -1007,10 +998,10 @@ public class PlayerController : MonoBehaviour
                 int lo = (Gettedstage / 10);
                 int cur = (Gettedstage % 10);
 
-                wdata = Static.GetInstance.GetWeaponManager().GetWeaponAttack(lo, 1 + cur) * ((1f + 0.1f * stageVa + 0.1f * (SAttack) + 0.2f * (SAttack2)) * beeCostumeValue);
+                wdata = Static.GetInstance.GetWeaponManager().GetWeaponAttack(lo, 1 + cur) * ((1f + 0.1f * stageVa + 0.1f * SAttack + 0.2f * SAttack2) * beeCostumeValue);
 
-                float pvalue = Static.GetInstance.GetGrowthManager().GetGrowthValue(PLAYER.GROWTH_TYPE.POWER_UP) / (float)1000;
-                float pvalue2 = Static.GetInstance.GetGrowthManager().GetGrowthValue(PLAYER.GROWTH_TYPE.PT_POWER_UP) / (float)1000;
+                float pvalue = Static.GetInstance.GetGrowthManager().GetGrowthValue(PLAYER.GROWTH_TYPE.POWER_UP) / 1000f;
+                float pvalue2 = Static.GetInstance.GetGrowthManager().GetGrowthValue(PLAYER.GROWTH_TYPE.PT_POWER_UP) / 1000f;
 
                 float pvalueper = 1 + pvalue;
 
@@ -1022,13 +1013,11 @@ public class PlayerController : MonoBehaviour
                     generalCostValue = 1.3f;
                 }
 
-                GreateValue pvalue2v = record.Attack.CurrentGValue * pvalue2 * generalCostValue;
-                record.Attack.Add(pvalue2v);
+                record.Attack.Add(record.Attack.CurrentGValue * pvalue2 * generalCostValue);
 
                 // Adding the current total to itself doubles the attack at this point in both
                 // branches.
-                GreateValue gfvalue = record.Attack.CurrentGValue;
-                record.Attack.Add(gfvalue);
+                record.Attack.Add(record.Attack.CurrentGValue);
 
                 Static.GetInstance.GetUIManager().SetAttackUI();
 
@@ -1043,9 +1032,9 @@ public class PlayerController : MonoBehaviour
             }
             else
             {
-                float pvalue = Static.GetInstance.GetGrowthManager().GetGrowthValue(PLAYER.GROWTH_TYPE.POWER_UP) / (float)1000;
+                float pvalue = Static.GetInstance.GetGrowthManager().GetGrowthValue(PLAYER.GROWTH_TYPE.POWER_UP) / 1000f;
                 double sea_turtleValue = Static.GetInstance.GetDungeonManger().GetClockData(PLAYER.TREASURE.RED_CLOCK) / 100d;
-                float pvalue2 = Static.GetInstance.GetGrowthManager().GetGrowthValue(PLAYER.GROWTH_TYPE.PT_POWER_UP) / (float)1000;
+                float pvalue2 = Static.GetInstance.GetGrowthManager().GetGrowthValue(PLAYER.GROWTH_TYPE.PT_POWER_UP) / 1000f;
 
                 double pvalueper = 1 + pvalue + sea_turtleValue;
 
@@ -1057,12 +1046,9 @@ public class PlayerController : MonoBehaviour
                     generalCostValue = 1.3f;
                 }
 
-                GreateValue pvalue2v = record.Attack.CurrentGValue * generalCostValue;
+                record.Attack.Add(record.Attack.CurrentGValue * generalCostValue);
 
-                record.Attack.Add(pvalue2v);
-
-                GreateValue gfvalue = record.Attack.CurrentGValue;
-                record.Attack.Add(gfvalue);
+                record.Attack.Add(record.Attack.CurrentGValue);
 
                 // Integer division happens before the conversion to float: SAttack 1100 gives (100
                 // / 20) + 1 = 6, and anything at or below 1000 is clamped to 1.

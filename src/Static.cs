@@ -123,7 +123,7 @@ public class Static : MonoBehaviour
         regen_manager.StartLogic();
         // Keeps the screen awake and caps the frame rate at 60 for the whole session.
         Screen.sleepTimeout = SleepTimeout.NeverSleep;
-        Application.targetFrameRate = (60);
+        Application.targetFrameRate = 60;
     }
 
     /// <summary>

@@ -260,8 +260,7 @@ public class GreateValue : object
 			rGrade = rGrade - 1;
 		}
 		
-		GreateValue rValueG = new GreateValue(rGrade, rValue);
-		return rValueG;
+		return new GreateValue(rGrade, rValue);
 	}
     
    	/// <summary>
