@@ -422,11 +422,11 @@ public class PlayerController : MonoBehaviour
     {
         // Every companion that is unlocked and still counting down restarts from its full
         // cooldown; ones already at zero keep their pending run.
-        for (int buf_index = 0; buf_index < record.FriendDelays.Length; buf_index++)
+        for (int fri_index = 0; fri_index < record.FriendDelays.Length; fri_index++)
         {
-            if(record.FriendLevels[buf_index] > 0 && record.FriendDelays[buf_index] > 0)
+            if(record.FriendLevels[fri_index] > 0 && record.FriendDelays[fri_index] > 0)
             {
-                record.FriendDelays[buf_index] = Static.GetInstance.GetFriendManager().GetFriendTime((PLAYER.FRIEND_TYPE)buf_index);
+                record.FriendDelays[fri_index] = Static.GetInstance.GetFriendManager().GetFriendTime((PLAYER.FRIEND_TYPE)fri_index);
             }
 
         }
@@ -775,10 +775,10 @@ public class PlayerController : MonoBehaviour
             value *= GetCowardValue();
             if (IsCritical())
             {
-                float beeCostumeValue = 1f;
+                float archeryCostumeValue = 1f;
                 if (Static.GetInstance.GetCostumeManager().IsCostumeOn(PLAYER.COSTUME.ARCHERY))
                 {
-                    beeCostumeValue = 1.3f;
+                    archeryCostumeValue = 1.3f;
                 }
 
                 float skll_cv = GetCriticalSkillAdd();
@@ -787,11 +787,11 @@ public class PlayerController : MonoBehaviour
                 // the main attack.
                 if( bCopy )
                 {
-                    arrow.ArrowAttack = record.CopyAttack.CurrentGValue * (skll_cv * value * beeCostumeValue);
+                    arrow.ArrowAttack = record.CopyAttack.CurrentGValue * (skll_cv * value * archeryCostumeValue);
                 }
                 else
                 {
-                    arrow.ArrowAttack = record.Attack.CurrentGValue * (skll_cv * value * beeCostumeValue);
+                    arrow.ArrowAttack = record.Attack.CurrentGValue * (skll_cv * value * archeryCostumeValue);
                 }
                 
                 arrow.bCritical = true;
@@ -825,9 +825,9 @@ public class PlayerController : MonoBehaviour
             // no reference back to this controller.
             if (pool_obj)
             {
-                pool_obj.Run(delegate(GameObject obj2)
+                pool_obj.Run(delegate(GameObject expired_obj)
                 {
-                    obj2.GetComponent<Arrow>().ReturnObj();
+                    expired_obj.GetComponent<Arrow>().ReturnObj();
                 });
             }
         }
@@ -986,19 +986,19 @@ public class PlayerController : MonoBehaviour
             if (Static.GetInstance.GetRegenManager().GetDungeonFlag())
             {
                 int stageVa = record.GetRecordData(PLAYER.RECORD.MAX_STAGE);
-                float beeCostumeValue = 1f;
+                float marineCostumeValue = 1f;
                 if (Static.GetInstance.GetCostumeManager().IsCostumeOn(PLAYER.COSTUME.MARINE))
                 {
-                    beeCostumeValue = 1.5f;
+                    marineCostumeValue = 1.5f;
                 }
                 // In a dungeon the weapon comes from the best stage instead: each 300 stages is
                 // one step, with ten levels per weapon. For best stage 4500: 15 steps gives weapon
                 // 1 at level 6.
                 int Gettedstage = stageVa / 300;
-                int lo = (Gettedstage / 10);
-                int cur = (Gettedstage % 10);
+                int weaponIndex = (Gettedstage / 10);
+                int levelIndex = (Gettedstage % 10);
 
-                wdata = Static.GetInstance.GetWeaponManager().GetWeaponAttack(lo, 1 + cur) * ((1f + 0.1f * stageVa + 0.1f * SAttack + 0.2f * SAttack2) * beeCostumeValue);
+                wdata = Static.GetInstance.GetWeaponManager().GetWeaponAttack(weaponIndex, 1 + levelIndex) * ((1f + 0.1f * stageVa + 0.1f * SAttack + 0.2f * SAttack2) * marineCostumeValue);
 
                 float pvalue = Static.GetInstance.GetGrowthManager().GetGrowthValue(PLAYER.GROWTH_TYPE.POWER_UP) / 1000f;
                 float pvalue2 = Static.GetInstance.GetGrowthManager().GetGrowthValue(PLAYER.GROWTH_TYPE.PT_POWER_UP) / 1000f;
@@ -1033,10 +1033,10 @@ public class PlayerController : MonoBehaviour
             else
             {
                 float pvalue = Static.GetInstance.GetGrowthManager().GetGrowthValue(PLAYER.GROWTH_TYPE.POWER_UP) / 1000f;
-                double sea_turtleValue = Static.GetInstance.GetDungeonManger().GetClockData(PLAYER.TREASURE.RED_CLOCK) / 100d;
+                double redClockValue = Static.GetInstance.GetDungeonManger().GetClockData(PLAYER.TREASURE.RED_CLOCK) / 100d;
                 float pvalue2 = Static.GetInstance.GetGrowthManager().GetGrowthValue(PLAYER.GROWTH_TYPE.PT_POWER_UP) / 1000f;
 
-                double pvalueper = 1 + pvalue + sea_turtleValue;
+                double pvalueper = 1 + pvalue + redClockValue;
 
                 record.Attack.Add(wdata * pvalueper);
 
