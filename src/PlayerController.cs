@@ -576,14 +576,14 @@ public class PlayerController : MonoBehaviour
 
     public bool RangeCheck()
     {
-        EnemyController trege = Static.GetInstance.GetRegenManager().GetRegenEnemy();
+        EnemyController target = Static.GetInstance.GetRegenManager().GetRegenEnemy();
 
-        if (null == trege || trege.IsDead())
+        if (null == target || target.IsDead())
         {
             return false;
         }
 
-        Vector3 range_value = Static.GetInstance.PlayerC.transform.position - trege.transform.position;
+        Vector3 range_value = Static.GetInstance.PlayerC.transform.position - target.transform.position;
 
         // 공격범위 보다 멀리 있다.
         if (info.AttackRange < range_value.magnitude)
@@ -600,14 +600,14 @@ public class PlayerController : MonoBehaviour
     /// </summary>
     public float GetCowardValue()
     {
-        EnemyController trege = Static.GetInstance.GetRegenManager().GetRegenEnemy();
+        EnemyController target = Static.GetInstance.GetRegenManager().GetRegenEnemy();
 
-        if (null == trege || trege.IsDead())
+        if (null == target || target.IsDead())
         {
             return 1;
         }
 
-        Vector3 range_value = Static.GetInstance.PlayerC.transform.position - trege.transform.position;
+        Vector3 range_value = Static.GetInstance.PlayerC.transform.position - target.transform.position;
 
         float dis_value = range_value.magnitude;
         // 공격범위 보다 멀리 있다.
@@ -1379,10 +1379,10 @@ public class PlayerController : MonoBehaviour
 
         if (info.DeadCount > DEADCOUNT)
         {
-            EnemyController trege = Static.GetInstance.GetRegenManager().GetRegenEnemy();
-            if (trege)
+            EnemyController target = Static.GetInstance.GetRegenManager().GetRegenEnemy();
+            if (target)
             {
-                trege.DeadProcess(false);
+                target.DeadProcess(false);
             }
 
             Static.GetInstance.GetRegenManager().PlayerDeadProcess();

@@ -34,20 +34,20 @@ public class StoreGV {
 	/// </summary>
 	public void Add(GreateValue add)
 	{
-		int iManipu = (int)add.grade;		
+		int iGrade = (int)add.grade;		
 		int EndIndex = 0;
-		if (iManipu <= 0)
+		if (iGrade <= 0)
 		{
-			GValues[iManipu] += (short)add.value;
+			GValues[iGrade] += (short)add.value;
 		}else{
-			int iShot = (int)add.value;
+			int iWhole = (int)add.value;
 			// The float cast can lose precision on the fraction, so the thousandths may come out
 			// one short.
 			double dRemaind = add.value - Mathf.Floor((float)add.value);
 			int iRemaind = (int)(dRemaind * 1000);
-			GValues[iManipu] += iShot;
-			GValues[iManipu - 1] += iRemaind;
-			EndIndex = iManipu - 1;
+			GValues[iGrade] += iWhole;
+			GValues[iGrade - 1] += iRemaind;
+			EndIndex = iGrade - 1;
 		}
 		
 		// Carrying starts at the lowest slot touched and moves upward, so a carry into the next
@@ -76,18 +76,18 @@ public class StoreGV {
 		if (CurrentGValue <= del)
 			return false;		
 		
-		int iManipu = (int)del.grade;
+		int iGrade = (int)del.grade;
 		int StartIndex = 0;
-		if (iManipu <= 0)
+		if (iGrade <= 0)
 		{
-			GValues[iManipu] -= (int)del.value;
+			GValues[iGrade] -= (int)del.value;
 		}else{
-			int iShot = (int)del.value;
+			int iWhole = (int)del.value;
 			double dRemaind = del.value - Mathf.Floor((float)del.value);
 			int iRemaind = (int)(dRemaind * 1000);
-			GValues[iManipu] -= iShot;
-			GValues[iManipu - 1] -= iRemaind;
-			StartIndex = iManipu - 1;
+			GValues[iGrade] -= iWhole;
+			GValues[iGrade - 1] -= iRemaind;
+			StartIndex = iGrade - 1;
 		}
 
 		for (int i = StartIndex; i < (int)ETC.GRATEVALUE_GRADE.MAX; i++)
@@ -121,11 +121,11 @@ public class StoreGV {
 				} else {
 					// For slots at -1000 or below, the borrow count comes from integer division;
 					// for example, -1500 gives -2, so two are taken from the next slot.
-					int iManipuT = (GValues[i] / 1000) - 1;
-					if (GValues[Carry] >= -iManipuT)
+					int iBorrow = (GValues[i] / 1000) - 1;
+					if (GValues[Carry] >= -iBorrow)
 					{
-						GValues[Carry] += iManipuT;
-						GValues[i] += 1000 * (-iManipuT);
+						GValues[Carry] += iBorrow;
+						GValues[i] += 1000 * (-iBorrow);
 					}
 				}
 			}
